@@ -1,0 +1,6 @@
+/// <summary>
+/// Empty holder type with no members.
+/// </summary>
+public class CalletorNativeBindings
+{
+}

@@ -1,0 +1,26 @@
+/// <summary>
+/// Context for the gallery; its view is shown after load and hidden before unload.
+/// </summary>
+public class GalleryContext : IGameContext
+{
+    public void OnEnterContext()
+    {
+        CalletorSingleton<CalletorSceneManager>.Get.LoadScene("Gallery", false, false);
+        CalletorSingleton<UserInterfaceManager>.Get.ShowView(UserInterfaceManager.UIViewId.HubGallery);
+    }
+
+    public void OnUpdateContext()
+    {
+    }
+
+    public void OnExitContext()
+    {
+        CalletorSingleton<UserInterfaceManager>.Get.HideView(UserInterfaceManager.UIViewId.HubGallery);
+        CalletorSingleton<CalletorSceneManager>.Get.UnloadAdditiveScene("Gallery");
+    }
+
+    public GameContextId GetContextId()
+    {
+        return GameContextId.Gallery;
+    }
+}

@@ -1,0 +1,29 @@
+using UnityEngine;
+
+public class LibraryHandler : MonoBehaviour
+{
+	protected void Awake()
+	{
+
+	}
+
+	protected void OnDestroy()
+	{
+		
+	}
+
+	private void Start()
+	{
+
+	}
+
+	private void Update()
+	{
+		
+	}
+
+	public void OnClickStory()
+	{
+		CalletorSingleton<GameContextManager>.Get.ChangeContext(GameContextId.Storybook);
+	}
+}

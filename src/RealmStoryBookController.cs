@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class RealmStoryBookController : MonoBehaviour
+{
+
+    /// <summary>
+    /// Intentionally left empty.
+    /// </summary>
+    void OnEnable()
+    {
+        
+    }
+}

@@ -1,0 +1,7 @@
+//Add more members if more information is required from the server.
+
+public class WebResponse
+{
+	public int ErrorId { get; set; }
+	public string ErrorMessage { get; set; }
+}
