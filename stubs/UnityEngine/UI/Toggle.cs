@@ -1,0 +1,36 @@
+// Stand-in for the engine's UI Toggle (UnityEngine.UI): keeps isOn, raises onValueChanged when it
+// changes; a click while active and interactable flips it. No toggle group.
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+    public partial class Toggle : Selectable, IPointerClickHandler
+    {
+        [System.Serializable]
+        public partial class ToggleEvent : UnityEvent<bool> { }
+
+        public ToggleEvent onValueChanged = new ToggleEvent();
+
+        [SerializeField] bool m_IsOn;
+
+        public bool isOn
+        {
+            get => m_IsOn;
+            set
+            {
+                if (m_IsOn == value) return;
+                m_IsOn = value;
+                onValueChanged.Invoke(value);
+            }
+        }
+
+        public void SetIsOnWithoutNotify(bool value) => m_IsOn = value;
+
+        public virtual void OnPointerClick(PointerEventData eventData)
+        {
+            if (!IsActive() || !IsInteractable()) return;
+            isOn = !isOn;
+        }
+    }
+}

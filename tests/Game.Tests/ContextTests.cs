@@ -1,0 +1,82 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class ContextTests : GameTest
+{
+    static bool Loaded(string scene) => SceneManager.GetSceneByName(scene).isLoaded;
+
+    [Fact]
+    public void StartEntersFrontEndFromBootAndLoadsItsScene()
+    {
+        Player.RunFrames(3);
+
+        Assert.Equal(GameContextId.FrontEnd, GameContextManager.Get.CurrentContextId);
+        Assert.Empty(GameContextManager.Get.PreviousContexts);
+        Assert.True(Loaded("FrontEnd"));
+    }
+
+    [Fact]
+    public void ChangeContextSwapsScenesBehindTheLoadingScreenAndGoesBack()
+    {
+        Player.RunFrames(3);
+        var raised = new List<GameContextId>();
+        CalletorSceneManager.Get.OnChangeGameContext += (sender, args) => raised.Add(args.GameContextId);
+
+        GameContextManager.Get.ChangeContext(GameContextId.StarMap);
+
+        Assert.False(Loaded("FrontEnd"));
+        Assert.True(LoadingScreen.Get.IsLoading);
+        Assert.Empty(raised);
+        Player.RunFrame();
+        Assert.True(Loaded("StarMap"));
+        Assert.Equal("StarMap", SceneManager.GetActiveScene().name);
+        Assert.False(LoadingScreen.Get.IsLoading);
+        Assert.Equal(new[] { GameContextId.StarMap }, raised);
+        Assert.Equal(GameContextId.FrontEnd, GameContextManager.Get.PreviousContexts.Peek().GetContextId());
+
+        GameContextManager.Get.GoToPreviousContext();
+        Player.RunFrame();
+        Assert.False(Loaded("StarMap"));
+        Assert.True(Loaded("FrontEnd"));
+        Assert.Equal(GameContextId.FrontEnd, GameContextManager.Get.CurrentContextId);
+        Assert.Empty(GameContextManager.Get.PreviousContexts);
+    }
+
+    [Fact]
+    public void ViewContextsShowTheirViewWhileCurrent()
+    {
+        Player.RunFrames(3);
+        GameObject gallery = View(UserInterfaceManager.UIViewId.HubGallery);
+
+        GameContextManager.Get.ChangeContext(GameContextId.Gallery);
+        Player.RunFrame();
+        Assert.True(gallery.activeSelf);
+        Assert.True(Loaded("Gallery"));
+
+        GameContextManager.Get.ChangeContext(GameContextId.StarMapMarketing);
+        Player.RunFrame();
+        Assert.False(gallery.activeSelf);
+        Assert.True(View(UserInterfaceManager.UIViewId.StarMapMarketing).activeSelf);
+        Assert.Equal(GameContextId.StarMapBio, GameContextManager.Get.CurrentContextId);
+    }
+
+    [Fact]
+    public void TelescopeContextLoadsNothingButIsStillAnnounced()
+    {
+        Player.RunFrames(3);
+        var raised = new List<GameContextId>();
+        CalletorSceneManager.Get.OnChangeGameContext += (sender, args) => raised.Add(args.GameContextId);
+
+        GameContextManager.Get.ChangeContext(GameContextId.RealmViewTelescope);
+        Player.RunFrame();
+
+        Assert.False(Loaded("FrontEnd"));
+        Assert.Equal("Boot", SceneManager.GetActiveScene().name);
+        Assert.Equal(new[] { GameContextId.RealmViewTelescope }, raised);
+    }
+
+    // The boot scene holds the views in the order of their ids.
+    static GameObject View(UserInterfaceManager.UIViewId id) => UserInterfaceManager.Get.transform.GetChild((int)id).gameObject;
+}
