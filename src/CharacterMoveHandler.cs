@@ -36,7 +36,7 @@ public class CharacterMoveHandler : MonoBehaviour
 
         // During hub onboarding the player can't move and the trail is hidden until onboarding
         // enables them.
-        if (UserSaveDataManager.Get != null && !UserSaveDataManager.Get.UserSaveData.IsUserFinishHubOnBoarding && RealmManager.Get.CurrentRealm == RealmID.Default)
+        if (UserSaveDataManager.Get != null && !UserSaveDataManager.Get.UserSaveData.IsUserFinishHubOnBoarding && RealmManager.Get.CurrentRealm == RealmID.Hub)
         {
             this.DisableMovement();
             SetUpParticlesTrail(false);

@@ -1,4 +1,3 @@
-using SpiderWeb;
 using System;
 using System.Collections;
 using System.Collections.Generic;

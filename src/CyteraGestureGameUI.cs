@@ -1,5 +1,3 @@
-using Evvivo.CalletorGames.Sockets.RoomList;
-using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;

@@ -45,7 +45,7 @@ public class HiddenObjectGameLoader : MonoBehaviour
         // Prefab resource names are "HiddenObjectGame_" followed by the realm name.
         string prefabResource = cPrefabPrefix + realmID.ToString();
         GameObject gamePrefab = (GameObject)Resources.Load(prefabResource);
-        HiddenObjectGameController.Get.SetUpGame(gamePrefab, mClueType);
+        HiddenObjectController.Get.SetUpGame(gamePrefab, mClueType);
         // The first child is taken to be the picker panel and is hidden once the game starts.
         transform.GetChild(0).gameObject.SetActive(false);
     }

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Purchasing;
-using Stores;
 
 public class IapManager : CalletorSingleton<IapManager>, IStoreListener
 {

@@ -198,7 +198,7 @@ public class RealmSelectManager : CalletorSingleton<RealmSelectManager>
 
     public void OnClickReturnToPrevRealm()
     {
-        if (RealmManager.Get.CurrentRealm == RealmID.Default)
+        if (RealmManager.Get.CurrentRealm == RealmID.Hub)
         {
             GameContextManager.Get.ChangeContext(GameContextId.Hub);
         }

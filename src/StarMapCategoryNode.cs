@@ -1,4 +1,3 @@
-using DeviceKit;
 using UnityEngine;
 
 public class StarMapCategoryNode : StarMapNodeBase
@@ -12,7 +11,7 @@ public class StarMapCategoryNode : StarMapNodeBase
 
     protected override void OnClick()
     {
-        if(NodeType == NodeType.None)
+        if(NodeType == NodeType.NotDefined)
         {
             return;
         }
