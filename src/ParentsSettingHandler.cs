@@ -46,7 +46,7 @@ public class ParentsSettingHandler : MonoBehaviour
 	{
 		if (Settings != null)
 		{
-			SerializationPersistent.WriteFileToXML(Settings, PARENTS_CORNER_SETTINGS, GetType());
+			Serialization.WriteFileToXML(Settings, PARENTS_CORNER_SETTINGS, GetType());
 		}
 	}
 
@@ -57,14 +57,14 @@ public class ParentsSettingHandler : MonoBehaviour
 	{
 		string fileName = PARENTS_CORNER_SETTINGS;
 
-		if (SerializationPersistent.FileExists(fileName))
+		if (Serialization.FileExists(fileName))
 		{
-			Settings = SerializationPersistent.ReadFileFromXML<ParentsCornerSettings>(fileName);
+			Settings = Serialization.ReadFileFromXML<ParentsCornerSettings>(fileName);
 		}
 		else
 		{
 			Settings = new ParentsCornerSettings();
-			SerializationPersistent.WriteFileToXML(Settings, fileName, GetType());
+			Serialization.WriteFileToXML(Settings, fileName, GetType());
 		}
 	}
 }
