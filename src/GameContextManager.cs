@@ -63,6 +63,9 @@ public class GameContextManager : CalletorSingleton<GameContextManager>
             case GameContextId.Library: return new LibraryContext();
             case GameContextId.Dictionary: return new DictionaryContext();
             case GameContextId.RealmViewTelescope: return new RealmViewTelescopeContext();
+            case GameContextId.RealmSelect: return new RealmSelectContext();
+            case GameContextId.JukeBox: return new JukeBoxContext();
+            case GameContextId.ParentCorner: return new ParentCornerContext();
             case GameContextId.StarMap: return new StarMapContext();
             case GameContextId.StarMapBio: return new StarMapBioContext();
             case GameContextId.StarMapMarketing: return new StarMapMarketingContext();
