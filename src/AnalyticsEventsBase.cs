@@ -41,7 +41,7 @@ public abstract class AnalyticsEventsBase : MonoBehaviour
     }
 
     /// <summary>
-    /// Logs the whole seconds since StartTimer and ends that session, so each start is reported
+    /// Logs the seconds since StartTimer, rounded, and ends that session, so each start is reported
     /// once; with no session running nothing is logged.
     /// </summary>
     protected void LogTimer(string key, string eventID)
@@ -59,7 +59,7 @@ public abstract class AnalyticsEventsBase : MonoBehaviour
 
     protected static void LogSeconds(string eventID, float seconds)
     {
-        Log(eventID, "Seconds", (int)seconds);
+        Log(eventID, "Seconds", Mathf.RoundToInt(seconds));
     }
 
     protected static void Log(string eventID, string parameter, int value)

@@ -13,6 +13,8 @@ namespace UnityEngine
 
         public static float Abs(float f) => MathF.Abs(f);
         public static float Ceil(float f) => MathF.Ceiling(f);
+        // Halves go to the even number, as in the engine.
+        public static int RoundToInt(float f) => (int)MathF.Round(f);
 
         public static float Min(float a, float b) => a < b ? a : b;
         public static float Max(float a, float b) => a > b ? a : b;
