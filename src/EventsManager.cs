@@ -10,12 +10,14 @@ public class EventsManager : CalletorSingleton<EventsManager>
     private ParentsCornerEventsManager mParentsCornerEventsManager;
     private StoryBookEventsManager mStoryBookEventsManager;
     private MinigamesEventsManager mMinigamesEventsManager;
+    private RealmsEventsManager mRealmsEventsManager;
 
     public ScreensManager ScreensManager => mScreensManager;
     public HubEventsManager HubEventsManager => mHubEventsManager;
     public ParentsCornerEventsManager ParentsCornerEventsManager => mParentsCornerEventsManager;
     public StoryBookEventsManager StoryBookEventsManager => mStoryBookEventsManager;
     public MinigamesEventsManager MinigamesEventsManager => mMinigamesEventsManager;
+    public RealmsEventsManager RealmsEventsManager => mRealmsEventsManager;
 
     protected override void Awake()
     {
@@ -25,5 +27,6 @@ public class EventsManager : CalletorSingleton<EventsManager>
         mParentsCornerEventsManager = GetComponent<ParentsCornerEventsManager>();
         mStoryBookEventsManager = GetComponent<StoryBookEventsManager>();
         mMinigamesEventsManager = GetComponent<MinigamesEventsManager>();
+        mRealmsEventsManager = GetComponent<RealmsEventsManager>();
     }
 }

@@ -66,6 +66,7 @@ public class GameContextManager : CalletorSingleton<GameContextManager>
             case GameContextId.RealmSelect: return new RealmSelectContext();
             case GameContextId.JukeBox: return new JukeBoxContext();
             case GameContextId.ParentCorner: return new ParentCornerContext();
+            case GameContextId.Storybook: return new StoryBookContext();
             case GameContextId.StarMap: return new StarMapContext();
             case GameContextId.StarMapBio: return new StarMapBioContext();
             case GameContextId.StarMapMarketing: return new StarMapMarketingContext();

@@ -35,6 +35,18 @@ public class HubEventsManager : AnalyticsEventsBase
     }
 
     /// <summary>
+    /// Logs only the first thing the player ever interacts with in the hub, gated on a flag in save
+    /// data, which is set after logging.
+    /// </summary>
+    public void AnalyticsHubFirstInteraction(string name)
+    {
+        if (CalletorSingleton<UserSaveDataManager>.Get.UserSaveData.IsUserFirstInteractOnHub) return;
+
+        CalletorSingleton<CalletorAnalaticsManager>.Get.LogAnalaticEvent(CalletorFireBaseEventIds.HubFirstInteraction, "Name", name);
+        CalletorSingleton<UserSaveDataManager>.Get.UserRealmFirstInteraction(RealmID.Hub);
+    }
+
+    /// <summary>
     /// Sent on coming back to the hub, with the realm left.
     /// </summary>
     public void AnalyticsHubTotalReturns(string realm)

@@ -76,6 +76,9 @@ public class MinigamesEventsManager : AnalyticsEventsBase
 
     // Jigsaws completed since the player last went back from the jigsaw gallery, per event name.
     private readonly Dictionary<string, int> mJigsawCompleted = new Dictionary<string, int>();
+    // Paintings played this session: the painting scene is left between pictures, so the count is
+    // kept here.
+    private int mPaintingGamesPlayed = 0;
 
     /// <summary>
     /// Counts each time a minigame is entered, per realm.
@@ -167,6 +170,22 @@ public class MinigamesEventsManager : AnalyticsEventsBase
     public void ResetJigsawCompleted()
     {
         mJigsawCompleted.Clear();
+    }
+
+    /// <summary>
+    /// Back from a painting (false) adds one and sends the session's count under the current realm;
+    /// true starts the count again.
+    /// </summary>
+    public void ModifyPaintingGamesPlayed(bool reset)
+    {
+        if (reset)
+        {
+            mPaintingGamesPlayed = 0;
+            return;
+        }
+
+        mPaintingGamesPlayed++;
+        AnalyticsSessionCompletedGames(ActivityID.PaintingGame, mPaintingGamesPlayed, CalletorSingleton<RealmManager>.Get.CurrentRealm);
     }
 
     private static bool TryGetEvent(Dictionary<ActivityID, string> events, ActivityID activityID, RealmID realm, out string eventID)

@@ -38,6 +38,22 @@ public class StoryBookEventsManager : AnalyticsEventsBase
         StartTimer(CalletorFireBaseEventIds.StorybookTimeSpentTotal);
     }
 
+    /// <summary>
+    /// Ends the time started on opening, under the storybook's realm.
+    /// </summary>
+    public void AnalyticsTimeOnStoryBook()
+    {
+        LogTimer(CalletorFireBaseEventIds.StorybookTimeSpentTotal, EventName(CalletorSingleton<RealmManager>.Get.CurrentRealm, CalletorFireBaseEventIds.StorybookTimeSpentTotal));
+    }
+
+    /// <summary>
+    /// Counted under the realm just chosen, e.g. "Belle_Storybook_opened_inBook".
+    /// </summary>
+    public void AnalyticsStoryBookOpenedFromRealmSelect()
+    {
+        LogTotal(EventName(CalletorSingleton<RealmManager>.Get.CurrentRealm, CalletorFireBaseEventIds.StorybookOpenedFromRealmSelect));
+    }
+
     public void AnalyticsStoryBookBuyPressed()
     {
         LogTotal(CalletorFireBaseEventIds.RealmPurchaseAttempt);
