@@ -58,6 +58,8 @@ public class GameContextManager : CalletorSingleton<GameContextManager>
         switch (contextId)
         {
             case GameContextId.FrontEnd: return new FrontEndContext();
+            case GameContextId.Hub: return new HubContext();
+            case GameContextId.Realm: return new RealmContext();
             case GameContextId.DevScene: return new DevSceneContext();
             case GameContextId.Gallery: return new GalleryContext();
             case GameContextId.Library: return new LibraryContext();

@@ -22,7 +22,7 @@ namespace Firebase.RemoteConfig
 
     public static class FirebaseRemoteConfig
     {
-        public const string FileVariable = "FIREBASE_REMOTE_CONFIG_FILE";
+        const string FileVariable = "FIREBASE_REMOTE_CONFIG_FILE";
 
         public static ConfigValue GetValue(string key) => GetValue(key, null);
 

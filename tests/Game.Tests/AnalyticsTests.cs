@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using Firebase.Analytics;
-using Firebase.RemoteConfig;
 using UnityEngine;
 using Xunit;
 
@@ -90,25 +89,27 @@ public class AnalyticsTests : GameTest
         Assert.Equal(new[] { Event("Belle_avg_time_session", "Seconds", 5) }, FirebaseAnalytics.Events);
     }
 
-    [Fact]
-    public void RemoteConfigReadsTheLocalFileByKey()
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void PromoDatesFromRemoteConfigDecideThePromo(bool keysInFile)
     {
         Directory.CreateDirectory(DataPath);
         string file = Path.Combine(DataPath, "remote-config.json");
-        File.WriteAllText(file, "{ \"" + CalletorAnalyticsRemoteConfigValues.FreeRealm + "\": \"Frozen\", \""
-            + CalletorAnalyticsRemoteConfigValues.ChristmasPromoStart + "\": 1700000000 }");
+        long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+        File.WriteAllText(file, !keysInFile ? "{}" : "{ \"" + CalletorAnalyticsRemoteConfigValues.ChristmasPromoStart + "\": " + (now - 3600)
+            + ", \"" + CalletorAnalyticsRemoteConfigValues.ChristmasPromoEnd + "\": \"" + (now + 3600) + "\" }");
+        Environment.SetEnvironmentVariable("FIREBASE_REMOTE_CONFIG_FILE", file);
         try
         {
-            Environment.SetEnvironmentVariable(FirebaseRemoteConfig.FileVariable, file);
-            Assert.Equal("Frozen", FirebaseRemoteConfig.GetValue(CalletorAnalyticsRemoteConfigValues.FreeRealm, null).StringValue);
-            Assert.Equal(1700000000L, FirebaseRemoteConfig.GetValue(CalletorAnalyticsRemoteConfigValues.ChristmasPromoStart).LongValue);
-            ConfigValue absent = FirebaseRemoteConfig.GetValue(CalletorAnalyticsRemoteConfigValues.ChristmasPromoEnd);
-            Assert.Equal((string.Empty, 0L), (absent.StringValue, absent.LongValue));
+            Player.RunFrame();
         }
         finally
         {
-            Environment.SetEnvironmentVariable(FirebaseRemoteConfig.FileVariable, null);
+            Environment.SetEnvironmentVariable("FIREBASE_REMOTE_CONFIG_FILE", null);
         }
-        Assert.Equal(string.Empty, FirebaseRemoteConfig.GetValue(CalletorAnalyticsRemoteConfigValues.FreeRealm).StringValue);
+
+        // Absent keys read as zero: the promo would have started and ended at the epoch.
+        Assert.Equal(keysInFile, DailyRewardManager.Get.CheckIfPromo());
     }
 }

@@ -77,6 +77,33 @@ public class ContextTests : GameTest
         Assert.Equal(new[] { GameContextId.RealmViewTelescope }, raised);
     }
 
+    [Fact]
+    public void RealmContextLoadsTheRealmSceneAndStartsItsMusicFromTheHub()
+    {
+        Player.RunFrames(3);
+        GameContextManager.Get.ChangeContext(GameContextId.Hub);
+        Player.RunFrame();
+        Assert.Equal(RealmID.Hub, RealmManager.Get.CurrentRealm);
+        Assert.Equal("Hub", SceneManager.GetActiveScene().name);
+
+        RealmManager.Get.CurrentRealm = RealmID.Belle;
+        GameContextManager.Get.ChangeContext(GameContextId.Realm);
+        Player.RunFrames(120);
+
+        Assert.False(Loaded("Hub"));
+        Assert.Equal("BeautyAndTheBeast", SceneManager.GetActiveScene().name);
+        Assert.True(MusicSource("_BeautyAndTheBeastMusic").isPlaying);
+    }
+
+    static AudioSource MusicSource(string name)
+    {
+        foreach (Transform child in AudioController.Get.transform)
+        {
+            if (child.name == name) return child.GetComponent<AudioSource>();
+        }
+        return null;
+    }
+
     // The boot scene holds the views in the order of their ids.
     static GameObject View(UserInterfaceManager.UIViewId id) => UserInterfaceManager.Get.transform.GetChild((int)id).gameObject;
 }
