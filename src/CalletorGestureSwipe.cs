@@ -31,38 +31,19 @@ public class CalletorGestureSwipe : CalletorInputController
 
     public event EventHandler<SwipeGestureEventArgs> SuccessfulSwipe;
 
-    private bool mIsPressed;
-    private Vector2 mStartPosition;
-
     private void Update()
     {
-        Vector2 position;
+        Vector2 start, end;
 
-        switch (ReadPointer(out position))
+        if (ReadRelease(out start, out end))
         {
-            case PointerPhase.Began:
-                mIsPressed = true;
-                mStartPosition = position;
-                break;
-
-            case PointerPhase.Ended:
-                if (mIsPressed)
-                {
-                    mIsPressed = false;
-                    OnRelease(position);
-                }
-                break;
-
-            case PointerPhase.None:
-                // Released unseen or a second finger came down: the press is no swipe.
-                mIsPressed = false;
-                break;
+            OnRelease(start, end);
         }
     }
 
-    private void OnRelease(Vector2 endPosition)
+    private void OnRelease(Vector2 startPosition, Vector2 endPosition)
     {
-        Vector2 drag = endPosition - mStartPosition;
+        Vector2 drag = endPosition - startPosition;
 
         if (drag.magnitude < _MinSwipeDistance)
         {
@@ -83,7 +64,7 @@ public class CalletorGestureSwipe : CalletorInputController
 
         SuccessfulSwipe?.Invoke(this, new SwipeGestureEventArgs
         {
-            SwipeParameters = new SwipeParameters { StartPosition = mStartPosition, EndPosition = endPosition, DirectionOfSwipe = direction }
+            SwipeParameters = new SwipeParameters { StartPosition = startPosition, EndPosition = endPosition, DirectionOfSwipe = direction }
         });
     }
 }

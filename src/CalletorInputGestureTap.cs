@@ -11,31 +11,13 @@ public class CalletorInputGestureTap : CalletorInputController
 
     public event EventHandler<Vector2> SuccessfulTap;
 
-    private bool mIsPressed;
-    private Vector2 mStartPosition;
-
     private void Update()
     {
-        Vector2 position;
+        Vector2 start, end;
 
-        switch (ReadPointer(out position))
+        if (ReadRelease(out start, out end) && (end - start).magnitude <= _MaxTapDistance)
         {
-            case PointerPhase.Began:
-                mIsPressed = true;
-                mStartPosition = position;
-                break;
-
-            case PointerPhase.Ended:
-                if (mIsPressed && (position - mStartPosition).magnitude <= _MaxTapDistance)
-                {
-                    SuccessfulTap?.Invoke(this, position);
-                }
-                mIsPressed = false;
-                break;
-
-            case PointerPhase.None:
-                mIsPressed = false;
-                break;
+            SuccessfulTap?.Invoke(this, end);
         }
     }
 }

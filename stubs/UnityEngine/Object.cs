@@ -15,8 +15,6 @@ namespace UnityEngine
 
         public virtual string name { get => mName; set => mName = value ?? ""; }
 
-        public int GetInstanceID() => mInstanceId;
-
         public override string ToString() => name + " (" + GetType().FullName + ")";
 
         static bool IsNull(Object o) => ReferenceEquals(o, null) || o.mDestroyed;

@@ -12,9 +12,6 @@ namespace UnityEngine
     {
         public string name = "";
         public AnimatorControllerParameterType type = AnimatorControllerParameterType.Bool;
-        public float defaultFloat;
-        public int defaultInt;
-        public bool defaultBool;
     }
 
     public partial struct AnimatorStateInfo
@@ -25,9 +22,6 @@ namespace UnityEngine
         public float length => 1f;
 
         public float normalizedTime { get; internal set; }
-
-        public bool IsName(string name) =>
-            name != null && mName != null && (name == mName || name == "Base Layer." + mName);
     }
 
     // Triggers stay set until ResetTrigger, as nothing consumes them without a state machine.
@@ -39,7 +33,6 @@ namespace UnityEngine
 
         [NonSerialized] Dictionary<string, bool> mBools;     // bools and triggers
         [NonSerialized] Dictionary<string, float> mFloats;
-        [NonSerialized] Dictionary<string, int> mInts;
         [NonSerialized] string mState;
         [NonSerialized] float mStateStartedAt, mStateStartNormalized;
 
@@ -59,28 +52,20 @@ namespace UnityEngine
 
         Dictionary<string, bool> Bools => mBools ??= new Dictionary<string, bool>();
         Dictionary<string, float> Floats => mFloats ??= new Dictionary<string, float>();
-        Dictionary<string, int> Ints => mInts ??= new Dictionary<string, int>();
-
-        AnimatorControllerParameter Parameter(string name) => m_Parameters.FirstOrDefault(p => p != null && p.name == name);
 
         public void SetTrigger(string name) => Bools[name] = true;
         public void ResetTrigger(string name) => Bools[name] = false;
 
         public void SetBool(string name, bool value) => Bools[name] = value;
-        public bool GetBool(string name) => Bools.TryGetValue(name, out bool v) ? v : Parameter(name)?.defaultBool ?? false;
 
         public void SetFloat(string name, float value) => Floats[name] = value;
-        public float GetFloat(string name) => Floats.TryGetValue(name, out float v) ? v : Parameter(name)?.defaultFloat ?? 0f;
 
-        public void SetInteger(string name, int value) => Ints[name] = value;
-        public int GetInteger(string name) => Ints.TryGetValue(name, out int v) ? v : Parameter(name)?.defaultInt ?? 0;
 
         // Back to the controller's defaults: parameter values and triggers cleared, no state played.
         public void Rebind()
         {
             mBools = null;
             mFloats = null;
-            mInts = null;
             mState = null;
         }
 
@@ -111,7 +96,6 @@ namespace UnityEngine
     public partial class StateMachineBehaviour : ScriptableObject
     {
         public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
-        public virtual void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
         public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
     }
 }

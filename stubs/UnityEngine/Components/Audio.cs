@@ -22,7 +22,6 @@ namespace UnityEngine
         [SerializeField] float m_Volume = 1f;
         [SerializeField] float m_Pitch = 1f;
         [SerializeField] bool m_Loop;
-        [SerializeField] bool m_Mute;
 
         [NonSerialized] bool mPlaying, mPaused;
         [NonSerialized] float mStartTime;       // position when play (re)started or was set
@@ -43,7 +42,6 @@ namespace UnityEngine
         public float volume { get => m_Volume; set => m_Volume = Mathf.Clamp01(value); }
         public float pitch { get => m_Pitch; set => m_Pitch = value; }
         public bool loop { get => m_Loop; set => m_Loop = value; }
-        public bool mute { get => m_Mute; set => m_Mute = value; }
 
         public bool isPlaying
         {
@@ -90,12 +88,6 @@ namespace UnityEngine
             mPaused = true;
         }
 
-        public void UnPause()
-        {
-            if (!mPaused) return;
-            mPaused = false;
-            mStartedAt = Time.time;
-        }
 
         public void PlayOneShot(AudioClip clip) => PlayOneShot(clip, 1f);
 

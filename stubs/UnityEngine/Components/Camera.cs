@@ -7,8 +7,6 @@ namespace UnityEngine
     public partial class Camera : Behaviour
     {
         [SerializeField] float m_FieldOfView = 60f;
-        [SerializeField] bool m_Orthographic;
-        [SerializeField] float m_OrthographicSize = 5f;
         [SerializeField] float m_NearClipPlane = 0.3f;
         [SerializeField] RenderTexture m_TargetTexture;
 
@@ -33,18 +31,16 @@ namespace UnityEngine
         }
 
         public float fieldOfView { get => m_FieldOfView; set => m_FieldOfView = Mathf.Clamp(value, 0.00001f, 179f); }
-        public bool orthographic { get => m_Orthographic; set => m_Orthographic = value; }
-        public float orthographicSize { get => m_OrthographicSize; set => m_OrthographicSize = value; }
         public RenderTexture targetTexture { get => m_TargetTexture; set => m_TargetTexture = value; }
 
         // Nothing is drawn: the target gets a blank image.
         public void Render() => m_TargetTexture?.FillBlank();
 
-        // Half the view's height and width at one unit in front (perspective) or in units (orthographic).
+        // Half the view's height and width at one unit in front.
         void HalfExtents(out float halfW, out float halfH)
         {
             float aspect = Screen.height > 0 ? (float)Screen.width / Screen.height : 1f;
-            halfH = m_Orthographic ? m_OrthographicSize : MathF.Tan(m_FieldOfView * 0.5f * MathF.PI / 180f);
+            halfH = MathF.Tan(m_FieldOfView * 0.5f * MathF.PI / 180f);
             halfW = halfH * aspect;
         }
 
@@ -54,8 +50,7 @@ namespace UnityEngine
             HalfExtents(out float halfW, out float halfH);
             float nx = Screen.width > 0 ? p.x / Screen.width * 2f - 1f : 0f;
             float ny = Screen.height > 0 ? p.y / Screen.height * 2f - 1f : 0f;
-            float scale = m_Orthographic ? 1f : p.z;
-            return new Vector3(nx * halfW * scale, ny * halfH * scale, p.z);
+            return new Vector3(nx * halfW * p.z, ny * halfH * p.z, p.z);
         }
 
         public Vector3 ScreenToWorldPoint(Vector3 position)
@@ -68,8 +63,7 @@ namespace UnityEngine
         {
             Transform t = transform;
             Vector3 origin = ScreenToWorldPoint(new Vector3(position.x, position.y, m_NearClipPlane));
-            Vector3 direction = m_Orthographic ? t.forward : origin - t.position;
-            return new Ray(origin, direction);
+            return new Ray(origin, origin - t.position);
         }
     }
 }

@@ -45,12 +45,6 @@ namespace UnityEngine
             set => SetSlot0(value);
         }
 
-        public Material[] sharedMaterials
-        {
-            get => m_Materials.ToArray();
-            set => m_Materials = value?.ToArray() ?? new Material[0];
-        }
-
         public Material material
         {
             get => OwnInstance(0);
@@ -126,8 +120,6 @@ namespace UnityEngine
             }
             m_Positions[index] = position;
         }
-
-        public Vector3 GetPosition(int index) => m_Positions[index];
 
         public int GetPositions(Vector3[] positions)
         {

@@ -39,22 +39,6 @@ namespace UnityEngine
 
         int Index(int x, int y) => Mathf.Clamp(y, 0, m_Height - 1) * m_Width + Mathf.Clamp(x, 0, m_Width - 1);
 
-        public Color GetPixel(int x, int y) => m_Pixels[Index(x, y)];
-
-        public void SetPixel(int x, int y, Color color)
-        {
-            if (x < 0 || y < 0 || x >= m_Width || y >= m_Height) return;
-            m_Pixels[y * m_Width + x] = color;
-        }
-
-        public Color[] GetPixels() => m_Pixels.Select(p => (Color)p).ToArray();
-
-        public void SetPixels(Color[] colors)
-        {
-            if (colors == null || colors.Length != m_Pixels.Length) throw new ArgumentException("Texture2D.SetPixels: size of data to be filled was larger than the size of the texture.");
-            m_Pixels = colors.Select(c => (Color32)c).ToArray();
-        }
-
         // Uploads to the graphics card in the engine; the pixels here are already current.
         public void Apply() { }
 
@@ -83,15 +67,6 @@ namespace UnityEngine
             using var stream = new MemoryStream();
             new StbImageWriteSharp.ImageWriter().WriteJpg(TopDownBytes(false), m_Width, m_Height,
                 StbImageWriteSharp.ColorComponents.RedGreenBlue, stream, Mathf.Clamp(quality, 1, 100));
-            return stream.ToArray();
-        }
-
-        public byte[] EncodeToPNG()
-        {
-            bool alpha = m_Format != TextureFormat.RGB24;
-            using var stream = new MemoryStream();
-            new StbImageWriteSharp.ImageWriter().WritePng(TopDownBytes(alpha), m_Width, m_Height,
-                alpha ? StbImageWriteSharp.ColorComponents.RedGreenBlueAlpha : StbImageWriteSharp.ColorComponents.RedGreenBlue, stream);
             return stream.ToArray();
         }
 

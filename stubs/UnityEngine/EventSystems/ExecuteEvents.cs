@@ -11,10 +11,8 @@ namespace UnityEngine.EventSystems
         public delegate void EventFunction<T1>(T1 handler, BaseEventData eventData);
 
         static readonly EventFunction<IPointerClickHandler> sPointerClickHandler = (h, d) => h.OnPointerClick((PointerEventData)d);
-        static readonly EventFunction<IPointerDownHandler> sPointerDownHandler = (h, d) => h.OnPointerDown((PointerEventData)d);
 
         public static EventFunction<IPointerClickHandler> pointerClickHandler => sPointerClickHandler;
-        public static EventFunction<IPointerDownHandler> pointerDownHandler => sPointerDownHandler;
 
         // Calls the functor on every component of an active target that implements T (behaviours
         // only when enabled); true when any did. A handler's exception is logged, as the engine does.

@@ -28,15 +28,6 @@ namespace UnityEngine
             m_Center = min + m_Extents;
         }
 
-        // Grows the box to include the point.
-        public void Encapsulate(Vector3 point)
-        {
-            Vector3 lo = min, hi = max;
-            SetMinMax(
-                new Vector3(MathF.Min(lo.x, point.x), MathF.Min(lo.y, point.y), MathF.Min(lo.z, point.z)),
-                new Vector3(MathF.Max(hi.x, point.x), MathF.Max(hi.y, point.y), MathF.Max(hi.z, point.z)));
-        }
-
         // Faces count as inside.
         public bool Contains(Vector3 point)
         {

@@ -7,11 +7,8 @@ namespace UnityEngine
     public partial class Collider : Component
     {
         [SerializeField] bool m_Enabled = true;
-        [SerializeField] bool m_IsTrigger;
 
         public bool enabled { get => m_Enabled; set => m_Enabled = value; }
-
-        public bool isTrigger { get => m_IsTrigger; set => m_IsTrigger = value; }
 
         // Axis-aligned box around the collider in world space.
         public Bounds bounds => WorldBounds();
