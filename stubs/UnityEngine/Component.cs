@@ -26,9 +26,6 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>() => mGameObject.GetComponentsInChildren<T>();
         public T[] GetComponentsInChildren<T>(bool includeInactive) => mGameObject.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => mGameObject.GetComponentInParent<T>();
-
-        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) =>
-            mGameObject.SendMessage(methodName, value, options);
     }
 
     public partial class Behaviour : Component

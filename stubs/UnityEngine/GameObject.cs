@@ -7,8 +7,6 @@ using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-
     public sealed partial class GameObject : Object
     {
         internal readonly List<Component> ComponentList = new List<Component>();
@@ -16,11 +14,7 @@ namespace UnityEngine
         internal bool IsAsset;            // loaded prefab: no life cycle runs on it
         internal SceneData mScene;        // set on root objects; children use their root's
 
-        public GameObject() : this("New Game Object") { }
-
-        public GameObject(string name) : this(name, Array.Empty<Type>()) { }
-
-        public GameObject(string name, params Type[] components)
+        public GameObject(string name)
         {
             this.name = name;
             Transform t = new Transform();
@@ -29,12 +23,6 @@ namespace UnityEngine
             mScene = SceneManager.SceneForNewObjects;
             mScene?.Roots.Add(this);
             Lifecycle.Register(this);
-            foreach (Type type in components) AddComponent(type);
-        }
-
-        internal GameObject(string name, bool asset) : this(name)
-        {
-            if (asset) MakeAsset();
         }
 
         internal void MakeAsset()
@@ -46,8 +34,6 @@ namespace UnityEngine
         }
 
         public Transform transform => (Transform)ComponentList[0];
-
-        public GameObject gameObject => this;
 
         public string tag { get; set; } = "Untagged";
 
@@ -124,11 +110,6 @@ namespace UnityEngine
 
         public T GetComponentInChildren<T>(bool includeInactive) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
 
-        public Component GetComponentInChildren(Type type) => GetComponentInChildren(type, false);
-
-        public Component GetComponentInChildren(Type type, bool includeInactive) =>
-            Descendants(includeInactive).SelectMany(g => g.ComponentList).FirstOrDefault(c => type.IsInstanceOfType(c) && !c.mDestroyed);
-
         public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
 
         public T[] GetComponentsInChildren<T>(bool includeInactive) =>
@@ -158,13 +139,8 @@ namespace UnityEngine
 
         // ---- messages ----
 
-        public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-
-        public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-
-        public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
-
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
+        // As the engine does by default, a message no script receives is an error.
+        public void SendMessage(string methodName, object value = null)
         {
             bool received = false;
             foreach (MonoBehaviour mb in ComponentList.OfType<MonoBehaviour>().ToArray())
@@ -172,7 +148,7 @@ namespace UnityEngine
                 if (mb.mDestroyed) continue;
                 received |= Messages.Send(mb, methodName, value);
             }
-            if (!received && options == SendMessageOptions.RequireReceiver)
+            if (!received)
             {
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
             }
