@@ -1,6 +1,7 @@
 // Stand-in for the engine's Application (UnityEngine). dataPath is the build folder;
 // persistentDataPath comes from UNITY_PERSISTENT_DATA_PATH (default under the user's home);
-// internetReachability from UNITY_INTERNET_REACHABILITY (a NetworkReachability name).
+// internetReachability from UNITY_INTERNET_REACHABILITY (a NetworkReachability name); platform
+// from UNITY_PLATFORM (a RuntimePlatform name, default Android).
 using System;
 using System.IO;
 
@@ -42,7 +43,8 @@ namespace UnityEngine
             Enum.TryParse(Environment.GetEnvironmentVariable("UNITY_INTERNET_REACHABILITY"), out NetworkReachability value)
                 ? value : NetworkReachability.ReachableViaLocalAreaNetwork;
 
-        public static RuntimePlatform platform => RuntimePlatform.Android;
+        public static RuntimePlatform platform =>
+            Enum.TryParse(Environment.GetEnvironmentVariable("UNITY_PLATFORM"), out RuntimePlatform value) ? value : RuntimePlatform.Android;
 
         public static SystemLanguage systemLanguage => SystemLanguage.English;
 

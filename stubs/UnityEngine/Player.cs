@@ -19,6 +19,7 @@ namespace UnityEngine
             Coroutines.Reset();
             Resources.Reset();
             Input.Reset();
+            Purchasing.TestStore.Reset();
             SceneManager.Reset(bootScene);
             Time.time = 0f;
             Time.deltaTime = 0f;

@@ -1,5 +1,5 @@
 // Stand-in for the engine's UI Toggle (UnityEngine.UI): keeps isOn, raises onValueChanged when it
-// changes; a click while active and interactable flips it. No toggle group.
+// changes; a click while active and interactable flips it (see ToggleGroup).
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
@@ -30,6 +30,7 @@ namespace UnityEngine.UI
         public virtual void OnPointerClick(PointerEventData eventData)
         {
             if (!IsActive() || !IsInteractable()) return;
+            if (isOn && group != null && !group.allowSwitchOff) return;
             isOn = !isOn;
         }
     }
