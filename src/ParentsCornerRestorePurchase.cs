@@ -13,12 +13,11 @@ public class ParentsCornerRestorePurchase : ParentsCornerSectionBase
     private bool mConnectionActive = true;
 
 	/// <summary>
-	/// The section hides itself at once, but the connection check coroutine keeps a result ready
-	/// for RestorePurchase.
+	/// The section stays shown while the connection check coroutine keeps a result ready for
+	/// RestorePurchase.
 	/// </summary>
 	private void Start()
 	{
-		gameObject.SetActive(false);
 		StartCoroutine(checkInternetConnection());
     }
 
