@@ -31,7 +31,7 @@ public class DotToDotManager : MonoBehaviour
             // analytics to a single send.
             if (DotToDotImageController.Get.GameFinish) FadeBackgroundOut();
         }
-        // The timer stops when the game ends and is not reset when the level restarts.
+        // The timer stops when the game ends; a restart times the new round from zero.
         if(mIsPlaying)
             mTimeToComplete += Time.deltaTime;
     }
@@ -88,6 +88,8 @@ public class DotToDotManager : MonoBehaviour
         mAlpha = 1f;
         SetUpImage(mImageID);
         mEndPopupShown = false;
+        mTimeToComplete = 0f;
+        mIsPlaying = true;
     }
 
     private void EndGamePopup()

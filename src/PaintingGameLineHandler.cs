@@ -47,6 +47,7 @@ public class PaintingGameLineHandler : MonoBehaviour
         {
             return;
         }
+        IsInsideDrawingCanvas = RectTransformUtility.RectangleContainsScreenPoint(_Frame, Input.mousePosition);
         // Leaving the canvas mid-stroke ends and saves the stroke and clears mDrawing. Coming back
         // in needs a new press before anything is drawn.
         if (IsInsideDrawingCanvas == false)

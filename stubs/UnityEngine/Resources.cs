@@ -188,7 +188,8 @@ namespace UnityEngine
         {
             if (type == typeof(GameObject) || type == typeof(Object) || typeof(Component).IsAssignableFrom(type))
             {
-                if (!objects.TryGetValue(path, out GameObject go)) throw new ArgumentException("No object at path '" + path + "' in prefab");
+                // Else another prefab, by its Resources path, as a prefab may reference one.
+                if (!objects.TryGetValue(path, out GameObject go)) go = Resources.Load<GameObject>(path) ?? throw new ArgumentException("No object at path '" + path + "' in prefab");
                 return type == typeof(GameObject) || type == typeof(Object) ? go : go.GetComponent(type);
             }
             return Resources.Load(path, type);
