@@ -255,11 +255,11 @@ public class GestureGameManager : MonoBehaviour
             return;
         }
 
-        // Exit runs before Enter and mGameState changes last, so handlers called from either step
-        // still see the old state.
+        // Exit runs with the old state; the new state is set before Enter, so a handler that moves
+        // the game on from Enter (Initialised starts the first round) is not written over.
         ExitState(mGameState);
-        EnterState(nextState);
         mGameState = nextState;
+        EnterState(nextState);
     }
 
     /// <summary>
