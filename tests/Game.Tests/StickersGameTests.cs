@@ -41,6 +41,27 @@ public class StickersGameTests : GameTest
         Assert.Equal(Vector3.one, tiara.transform.localScale);
     }
 
+    [Fact]
+    public void AStickerMovedWithinTheScrollBarStaysInItAndIsNotPinched()
+    {
+        StickersGameScene scene = StickersGameScene.Register();
+        Player.RunFrames(3);
+        SceneManager.LoadScene("StickersGame", LoadSceneMode.Additive);
+        Player.RunFrames(2);
+        GameObject tiara = scene.Stickers["Tiara"];
+
+        Drag(tiara, new Vector2(150, 800), new Vector2(250, 700));
+        Assert.NotEqual(scene.Board, tiara.transform.parent);
+        Assert.Equal(new Vector3(250, 700, 0), tiara.transform.position);
+        Player.RunFrame();
+        Assert.True(scene.Glows["Tiara"].activeSelf);
+
+        Touches(Finger(0, 500, 500, TouchPhase.Began), Finger(1, 700, 500, TouchPhase.Began));
+        Touches(Finger(0, 300, 500, TouchPhase.Moved), Finger(1, 1200, 500, TouchPhase.Moved));
+        Touches();
+        Assert.Equal(Vector3.one, tiara.transform.localScale);
+    }
+
     static AudioSource ReleaseSound()
     {
         CyteraSpecificAudio sounds = AudioController.Get.GetTitleSpecificAudioHandler<CyteraSpecificAudio>();
