@@ -68,7 +68,7 @@ public class RealmSelectManager : CalletorSingleton<RealmSelectManager>
 
     RealmSelectPage mCurrentPage;
 
-    public bool Test { [SerializeField] get; set; }
+    [field: SerializeField] public bool Test { get; set; }
     #endregion
 
     public bool AnimatePreview = true;
