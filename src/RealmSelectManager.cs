@@ -268,6 +268,8 @@ public class RealmSelectManager : CalletorSingleton<RealmSelectManager>
     /// </summary>
     void OnFlip()
     {
+        IsSwiping = false;
+
         if (_Book.CurrentPaper == 3)
         {
             EventsManager.Get.StoryBookEventsManager.AnalyticsStoryBookComingSoonAccessed(StoryBookEventsManager.ComingSoonRealm.Frozen);

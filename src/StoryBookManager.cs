@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using System;
+using System.Linq;
 
 [Serializable]
 public class StoryBookTextData
@@ -72,6 +73,7 @@ public class StoryBookManager : CalletorSingleton<StoryBookManager>
     private float mTimeTilNextAnim;
     private List<Sprite> mSprites;
     private CalletorGestureSwipe mSwipeHandler;
+    private CalletorInputGestureTap mTapHandler;
 
     private Vector3 mCameraDefaultPosition;
     private float mCameraDefaultFOV;
@@ -98,6 +100,27 @@ public class StoryBookManager : CalletorSingleton<StoryBookManager>
         _ContinueText.SetActive(false);
 
         mIsSkipingPage = false;
+
+        // A tap on a hotspot zooms to it; the next tap anywhere zooms back.
+        foreach (GameObject hotspot in _LeftHotSpots.Concat(_RightHotSpots))
+        {
+            Transform spot = hotspot.transform;
+            hotspot.GetComponent<Button>().onClick.AddListener(() => ZoomInCamera(spot.position));
+        }
+        mTapHandler = CalletorSingleton<CalletorInputManager>.Get.GetCalletorInputController<CalletorInputGestureTap>() as CalletorInputGestureTap;
+        mTapHandler.SuccessfulTap += OnTap;
+
+        RealmID realm = CalletorSingleton<RealmManager>.Get.CurrentRealm;
+        InitialiseBook(Resources.Load<StoryBookData>(StoryBookData.cResourcePath + realm), realm);
+    }
+
+    private void OnTap(object o, Vector2 position)
+    {
+        // Only once fully zoomed in, so the tap that zoomed in does not zoom back.
+        if (mCameraZoomModifier == 1 && mCameraZoomProgress >= 1f)
+        {
+            ResetCamera();
+        }
     }
 
     // Update is called once per frame
@@ -136,6 +159,7 @@ public class StoryBookManager : CalletorSingleton<StoryBookManager>
         // Removes the handler added in Start; re-enabling does not re-subscribe, because that only
         // happens in Start.
         mSwipeHandler.SuccessfulSwipe -= OnSwipe;
+        mTapHandler.SuccessfulTap -= OnTap;
     }
 
     public void InitialiseBook(StoryBookData storyBookData, RealmID realmId)
@@ -183,6 +207,15 @@ public class StoryBookManager : CalletorSingleton<StoryBookManager>
     {
         StoryBookAudio.PlayPageFlipEndClip();
         mTimeTilNextAnim = _DelayAfterPageTurnBeforeNextAnim;
+        IsSwiping = false;
+
+        // Landing on the last unlocked spread shows what follows it: the continue page while
+        // chapters stay locked, the story's end after its last page.
+        int lastStorySpread = StoryBookData.Pages.Count / 2 + 1;
+        if (_Book.CurrentPaper == lastStorySpread || (_Book.EndFlippingPaper < lastStorySpread && _Book.CurrentPaper == _Book.EndFlippingPaper - 1))
+        {
+            ShowContinuePage();
+        }
     }
 
     private void UpdateInteractivity()
@@ -456,9 +489,9 @@ public class StoryBookManager : CalletorSingleton<StoryBookManager>
     private int NumberOfPagesLastChapter()
     {
         int totalStoryBookPageCount = StoryBookData.Pages.Count;
-        int numberOfChaptersCount = totalStoryBookPageCount / 10;
-        // Returns papers in the last chapter, which is zero when the page count is an exact
-        // multiple of ten.
+        int numberOfChaptersCount = GetChapters() - 1;
+        // Returns papers in the last chapter after the full ones before it: 5 for 20 pages, 2 for
+        // 24.
         return (totalStoryBookPageCount - (numberOfChaptersCount * 10)) / 2;
     }
 

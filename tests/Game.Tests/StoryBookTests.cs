@@ -1,0 +1,146 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Xunit;
+
+public class StoryBookTests : GameTest
+{
+    readonly StoryBookScene mScene;
+
+    public StoryBookTests()
+    {
+        mScene = new StoryBookScene();
+    }
+
+    BookPro Book => mScene.Book;
+
+    void OpenBook(RealmID realm, int chaptersUnlocked)
+    {
+        Player.RunFrames(3);
+        UserSaveDataManager.Get.UserSaveData.StoryBookProgress.ChaptersUnlocked[realm] = chaptersUnlocked;
+        RealmManager.Get.CurrentRealm = realm;
+        GameContextManager.Get.ChangeContext(GameContextId.Storybook);
+        Player.RunFrames(3);
+    }
+
+    static string PageText(GameObject page) => page.GetComponentInChildren<Text>(true).text;
+
+    static string PageArt(GameObject page) => page.transform.GetChild(0).GetComponent<Image>().sprite.name;
+
+    [Fact]
+    public void TheRealmsBookIsBuiltAndTurnsFromItsContentsWithinTheUnlockedChapters()
+    {
+        OpenBook(RealmID.Belle, 1);
+        Assert.Equal(13, Book.Pages.Count);
+        Assert.Equal(1, Book.CurrentPaper);
+        Assert.StartsWith("Once upon a time", PageText(Book.Pages[1].Back));
+        Assert.Equal("Page01", PageArt(Book.Pages[2].Front));
+
+        Gesture.Click(mScene.Chapters[0]);
+        Player.RunFrames(40);
+        Assert.Equal(2, Book.CurrentPaper);
+
+        for (int i = 0; i < 6; i++)
+        {
+            Gesture.Swipe(new Vector2(900, 500), new Vector2(300, 500));
+            Player.RunFrames(40);
+        }
+        // The chapter ends on paper 6; the next spread offers to continue and nothing lies beyond.
+        Assert.Equal(7, Book.CurrentPaper);
+        Assert.True(mScene.ContinueText.activeSelf);
+        Assert.Equal("Belle_EndPage", PageArt(Book.Pages[7].Front));
+
+        mScene.Manager.OnClickReturnToRealmSelect();
+        Player.RunFrames(40);
+        Assert.Equal(1, Book.CurrentPaper);
+        Assert.Equal(GameContextId.Storybook, GameContextManager.Get.CurrentContextId);
+
+        mScene.Manager.OnClickReturnToRealmSelect();
+        Player.RunFrame();
+        Assert.Equal(GameContextId.RealmSelect, GameContextManager.Get.CurrentContextId);
+    }
+
+    [Fact]
+    public void AFullyUnlockedBookReachesItsLastPageAndItsEnd()
+    {
+        OpenBook(RealmID.Belle, 2);
+        Gesture.Click(mScene.Chapters[1]);
+        Player.RunFrames(40);
+        Assert.Equal(7, Book.CurrentPaper);
+
+        for (int i = 0; i < 5; i++)
+        {
+            Gesture.Swipe(new Vector2(900, 500), new Vector2(300, 500));
+            Player.RunFrames(40);
+        }
+        Assert.Equal(11, Book.CurrentPaper);
+        Assert.StartsWith("And everyone", PageText(Book.Pages[11].Front));
+        Assert.True(mScene.EndText.activeSelf);
+    }
+
+    [Fact]
+    public void AHotspotTapZoomsToItAfterATurnAndTheNextTapZoomsBack()
+    {
+        OpenBook(RealmID.Belle, 1);
+        Gesture.Swipe(new Vector2(900, 500), new Vector2(300, 500));
+        Player.RunFrames(40);
+        Assert.Equal(2, Book.CurrentPaper);
+
+        Gesture.Click(mScene.RightHotSpot);
+        Player.RunFrames(70);
+        Assert.Equal(45f, mScene.Camera.fieldOfView, 3);
+        Assert.Equal(new Vector3(3f, -1f, -10f), mScene.Camera.transform.position);
+        Assert.False(mScene.LeftHotSpot.activeSelf);
+
+        // Zoomed in, the book does not turn.
+        Gesture.Swipe(new Vector2(900, 500), new Vector2(300, 500));
+        Player.RunFrames(40);
+        Assert.Equal(2, Book.CurrentPaper);
+
+        Gesture.Tap(new Vector2(500, 500));
+        Player.RunFrames(70);
+        Assert.Equal(60f, mScene.Camera.fieldOfView, 3);
+        Assert.Equal(new Vector3(0f, 0f, -10f), mScene.Camera.transform.position);
+        Assert.True(mScene.RightHotSpot.activeSelf);
+    }
+
+    [Fact]
+    public void WhileTheBookmarkIsOpenTheBookNeitherTurnsNorZoomsAndBackClosesIt()
+    {
+        OpenBook(RealmID.Belle, 1);
+        Gesture.Click(mScene.Chapters[0]);
+        Player.RunFrames(40);
+
+        Gesture.Click(mScene.BookMark.gameObject);
+        Assert.Equal(StoryBookBookmarkButton.BookmarkState.Open, mScene.BookMark.State);
+        Gesture.Swipe(new Vector2(900, 500), new Vector2(300, 500));
+        Gesture.Click(mScene.RightHotSpot);
+        Player.RunFrames(40);
+        Assert.Equal(2, Book.CurrentPaper);
+        Assert.Equal(60f, mScene.Camera.fieldOfView, 3);
+
+        mScene.Manager.OnClickReturnToRealmSelect();
+        Player.RunFrames(40);
+        Assert.Equal(StoryBookBookmarkButton.BookmarkState.Closed, mScene.BookMark.State);
+        Assert.Equal(1, Book.CurrentPaper);
+    }
+}
+
+// The host's input: taps on UI through the event system, swipes and taps through the pointer.
+static class Gesture
+{
+    public static void Click(GameObject target) =>
+        ExecuteEvents.Execute(target, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
+
+    public static void Swipe(Vector2 from, Vector2 to)
+    {
+        Input.mousePosition = from;
+        Input.SetMouseButton(0, true);
+        Player.RunFrame();
+        Input.mousePosition = to;
+        Input.SetMouseButton(0, false);
+        Player.RunFrame();
+    }
+
+    public static void Tap(Vector2 at) => Swipe(at, at);
+}
