@@ -68,7 +68,7 @@ public class RealmSelectManager : CalletorSingleton<RealmSelectManager>
 
     RealmSelectPage mCurrentPage;
 
-    public bool Test { [SerializeField] get; set; }
+    [field: SerializeField] public bool Test { get; set; }
     #endregion
 
     public bool AnimatePreview = true;
@@ -268,6 +268,8 @@ public class RealmSelectManager : CalletorSingleton<RealmSelectManager>
     /// </summary>
     void OnFlip()
     {
+        IsSwiping = false;
+
         if (_Book.CurrentPaper == 3)
         {
             EventsManager.Get.StoryBookEventsManager.AnalyticsStoryBookComingSoonAccessed(StoryBookEventsManager.ComingSoonRealm.Frozen);
