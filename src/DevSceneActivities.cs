@@ -28,9 +28,8 @@ public class DevSceneActivities : MonoBehaviour
     public void OnClickSubmit()
     {
         int realmDropdownValue = _RealmDropdown.value;
-        // Index 2 is assumed to be where Cinderella was, so it is shifted up by one; any later
-        // index is not shifted.
-        if (realmDropdownValue == 2)
+        // Every index from Cinderella's place on is shifted up by one to skip the removed realm.
+        if (realmDropdownValue >= (int)RealmID.Cinderella)
         {
             realmDropdownValue++;
         }
