@@ -1,0 +1,22 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class GalleryLibraryTests : GameTest
+{
+    [Fact]
+    public void LibraryStoryButtonOpensTheStorybook()
+    {
+        var library = new LibraryScene();
+        Player.RunFrames(3);
+        GameContextManager.Get.ChangeContext(GameContextId.Library);
+        Player.RunFrame();
+
+        SceneParts.Tap(library.Story);
+        Player.RunFrame();
+
+        Assert.Equal(GameContextId.Storybook, GameContextManager.Get.CurrentContextId);
+        Assert.True(SceneManager.GetSceneByName("StoryBook").isLoaded);
+        Assert.False(SceneManager.GetSceneByName("Library").isLoaded);
+    }
+}
