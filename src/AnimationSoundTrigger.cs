@@ -60,7 +60,7 @@ public class AnimationSoundTrigger : MonoBehaviour
 
     private void OnTriggerExit(Collider other)
     {
-        if (other.tag != "NPC") 
+        if (other.tag != "Player") 
             return;
         
         StopFootsteps();

@@ -60,7 +60,8 @@ public class FootstepHandler : MonoBehaviour
         
         // Castle must have an entry in _FootstepData, or the indexer in InitialiseNewFootstepLists
         // throws.
-        CurrentFootstepType = GameSFX.Footstep.Castle;
+        mCurrentFootstepType = GameSFX.Footstep.Castle;
+        InitialiseNewFootstepLists();
     }
 
 

@@ -58,7 +58,7 @@ public class NpcFootstepHandler : MonoBehaviour
 
     private void OnTriggerExit(Collider other)
     {
-        if (other.tag != "NPC") 
+        if (other.tag != "Player") 
             return;
         
         StopFootsteps();
