@@ -76,6 +76,12 @@ public class ActivityTriggerPoint : MonoBehaviour
             {
                 CalletorSingleton<CalletorPopUpHandler>.Get.GetTitleSpecificPopUps<CyteraSpecificPopups>().PlayMinigamePopUp.SetUpChangeRealm();
             }
+
+            // Belle's path onboarding ends at the point its path leads to.
+            if (CalletorSingleton<ActivityHandler>.Get && CalletorSingleton<ActivityHandler>.Get.mTargetTransform == transform)
+            {
+                CalletorSingleton<OnBoardingManager>.Get.GetOnBoarding(GameContextId.Realm).OnFinishOnBoarding();
+            }
         }
     }
 

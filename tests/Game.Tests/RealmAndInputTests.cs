@@ -21,8 +21,9 @@ public class RealmAndInputTests : GameTest
         var untagged = new GameObject("Untagged");
         untagged.transform.SetParent(loader, false);
 
+        // The boot scene starts on the hub, which tags nothing.
         Player.RunFrame();
-        Assert.True(belle.activeSelf);
+        Assert.False(belle.activeSelf);
         Assert.False(frozen.activeSelf);
 
         RealmManager.Get.CurrentRealm = RealmID.Frozen;
