@@ -138,6 +138,7 @@ public class FrontEndHandler : MonoBehaviour
             TurnOnHudButtons(false);
             CalletorPopUpHandler.Get.GetTitleSpecificPopUps<CyteraSpecificPopups>().AnnouncementPopUp.Show();
             UserSaveDataManager.Get.UserSaveData.IsAnnouncementPopUpShown = true;
+            UserSaveDataManager.Get.SavePlayerData();
         }
         else if (!UserSaveDataManager.Get.UserSaveData.IsUserFinishHubOnBoarding)
         {
