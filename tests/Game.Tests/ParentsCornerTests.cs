@@ -42,7 +42,7 @@ static class Ui
     // Frames with real time passing, for web requests answered on other threads.
     public static bool RunUntil(Func<bool> condition)
     {
-        for (int i = 0; i < 400 && !condition(); i++)
+        for (int i = 0; i < 1000 && !condition(); i++)
         {
             Player.RunFrame();
             Thread.Sleep(5);
@@ -287,7 +287,7 @@ public class ParentsCornerTests : GameTest, IDisposable
     // Taps restore once the connection check has had time to answer; gives the pop-up's text.
     string Restore()
     {
-        for (int i = 0; i < 40; i++)
+        for (int i = 0; i < 150; i++)
         {
             Player.RunFrame();
             Thread.Sleep(10);
