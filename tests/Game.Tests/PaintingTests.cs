@@ -172,6 +172,23 @@ public class PaintingTests : GameTest
         Player.RunFrame();
     }
 
+    [Fact]
+    public void LeavingTheGameFromAPictureUnloadsItAndTheNextVisitStartsAtTheLevelSelect()
+    {
+        OpenPicture(1);
+        GameContextManager.Get.GoToPreviousContext();
+        Player.RunFrame();
+        Assert.False(Loaded("PaintingGame"));
+        Assert.False(PaintingGameManager.Get);
+
+        GameContextManager.Get.ChangeContext(GameContextId.Minigame);
+        Player.RunFrames(2);
+        Assert.True(Loaded("PaintingGameLevelSelect"));
+        Tap(Control(PaintingGameLevelSelectManager.Get, "Exit"));
+        Player.RunFrame();
+        Assert.False(Loaded("PaintingGameLevelSelect"));
+    }
+
     static Touch Finger(float x, TouchPhase phase, float dx) =>
         new Touch { position = new Vector2(x, 540f), phase = phase, deltaPosition = new Vector2(dx, 0f) };
 }
