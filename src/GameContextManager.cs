@@ -60,6 +60,7 @@ public class GameContextManager : CalletorSingleton<GameContextManager>
             case GameContextId.FrontEnd: return new FrontEndContext();
             case GameContextId.Hub: return new HubContext();
             case GameContextId.Realm: return new RealmContext();
+            case GameContextId.Minigame: return new MinigameContext();
             case GameContextId.DevScene: return new DevSceneContext();
             case GameContextId.Gallery: return new GalleryContext();
             case GameContextId.Library: return new LibraryContext();
