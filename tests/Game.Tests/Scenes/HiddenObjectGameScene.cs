@@ -2,7 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 // The host's part of the HiddenObjectGame scene: the loader with its choice panel (words or
-// pictures), the controller with the clue roots and clue prefabs, the game root and a back button.
+// pictures), the controller with the clue roots and clue prefabs, the game root, and the back (to
+// the choice) and exit buttons.
 public class HiddenObjectGameScene
 {
     public HiddenObjectController Controller;
