@@ -121,6 +121,8 @@ namespace UnityEngine
                     Finish(co);
                     return;
                 }
+                // The routine may have stopped itself (its object was deactivated or destroyed).
+                if (co.Finished) return;
                 if (!more)
                 {
                     co.Stack.Pop();

@@ -1,10 +1,78 @@
 using System.Collections.Generic;
 using System.Linq;
+using Firebase.Analytics;
 using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 public class GestureGameTests : GameTest
 {
+    [Fact]
+    public void TracingThePatternInOrderLaunchesTheFireworkAndTheNextRoundBringsAnotherPattern()
+    {
+        GestureGameScene scene = GestureGameScene.Register();
+        Player.RunFrames(3);
+        FirebaseAnalytics.Events.Clear();
+        ActivityManager.Get.SetHubMinigame(ActivityID.GestureGame);
+        new MinigameContext().OnEnterContext();
+        Player.RunFrames(3);
+        GestureGameManager game = scene.Manager;
+
+        // The round shows the pattern piece by piece, then waits for the player to trace it.
+        Assert.Equal(GestureGameState.WatchingPattern, game.CurrentState);
+        List<GestureGamePatternGenerator.PatternPiece> pieces = game.CurrentPattern.PatternPieces;
+        for (int i = 0; i < 1000 && game.CurrentState == GestureGameState.WatchingPattern; i++) Player.RunFrame();
+        Assert.Equal(GestureGameState.AttemptingPattern, game.CurrentState);
+        Assert.Equal(pieces.Count + (game.CurrentPattern.IsLooping ? 1 : 0), scene.Line.positionCount);
+
+        // Pieces hit in order are coloured; leaving the line or skipping ahead does not advance.
+        Input.mousePosition = GestureGameScene.ScreenPoint(pieces[0].Position);
+        Input.SetMouseButton(0, true);
+        Player.RunFrame();
+        for (int i = 0; i < 3; i++) Trace(pieces[i].Position);
+        float traced = TracedDistance(scene.Line);
+        Assert.Equal(pieces[2].RelativeDistanceAlongLine, traced);
+        Trace(new Vector3(pieces[2].Position.x, pieces[2].Position.y + 300, 0));
+        Trace(pieces[8].Position);
+        Assert.Equal(traced, TracedDistance(scene.Line));
+        Assert.False(scene.FireworkButton.interactable);
+
+        for (int i = 3; i < pieces.Count; i++) Trace(pieces[i].Position);
+        Input.SetMouseButton(0, false);
+        Assert.True(scene.FireworkButton.interactable);
+        Assert.True(scene.FireworkParticle.activeSelf);
+        Player.RunFrames(10);
+        Assert.True(scene.FireworkButton.transform.localScale.x > 1f);
+
+        // The firework launches; when its show ends the next round draws another pattern.
+        Vector3 firstStart = pieces[0].Position;
+        ExecuteEvents.Execute(scene.FireworkButton.gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
+        Assert.Equal(GestureGameState.PatternSuccess, game.CurrentState);
+        Assert.Contains(FirebaseAnalytics.Events, e => e.Name.EndsWith("_Gesture_completed"));
+        Assert.Equal(0, scene.Line.positionCount);
+        Assert.Equal(Vector3.one, scene.FireworkButton.transform.localScale);
+        for (int i = 0; i < 2000 && game.CurrentState == GestureGameState.PatternSuccess; i++) Player.RunFrame();
+        Assert.Equal(GestureGameState.WatchingPattern, game.CurrentState);
+        Assert.NotEqual(firstStart, game.CurrentPattern.PatternPieces[0].Position);
+
+        new MinigameContext().OnExitContext();
+        Player.RunFrame();
+    }
+
+    static void Trace(Vector3 canvasPoint)
+    {
+        Input.mousePosition = GestureGameScene.ScreenPoint(canvasPoint);
+        Player.RunFrame();
+    }
+
+    // How far along the line the traced colour reaches (0 when nothing is traced).
+    static float TracedDistance(LineRenderer line)
+    {
+        GradientColorKey[] keys = line.colorGradient.colorKeys;
+        return keys.Length > 2 ? keys[1].time : 0f;
+    }
+
     [Fact]
     public void OpenLineRunsEndToEndInPiecesARadiusApartAroundARoundedCorner()
     {

@@ -11,7 +11,7 @@ public class StickersGameTests : GameTest
         StickersGameScene scene = StickersGameScene.Register();
         Player.RunFrames(3);
         ActivityManager.Get.SetHubMinigame(ActivityID.StickersGame);
-        SceneManager.LoadScene("StickersGame", LoadSceneMode.Additive);
+        new MinigameContext().OnEnterContext();
         Player.RunFrames(2);
         GameObject tiara = scene.Stickers["Tiara"], rose = scene.Stickers["Rose"];
         AudioSource release = ReleaseSound();
@@ -46,7 +46,8 @@ public class StickersGameTests : GameTest
     {
         StickersGameScene scene = StickersGameScene.Register();
         Player.RunFrames(3);
-        SceneManager.LoadScene("StickersGame", LoadSceneMode.Additive);
+        ActivityManager.Get.SetHubMinigame(ActivityID.StickersGame);
+        new MinigameContext().OnEnterContext();
         Player.RunFrames(2);
         GameObject tiara = scene.Stickers["Tiara"];
 
