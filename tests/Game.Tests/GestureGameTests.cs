@@ -1,9 +1,7 @@
 using System.Collections.Generic;
-using System.Linq;
 using Firebase.Analytics;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 public class GestureGameTests : GameTest
