@@ -3,6 +3,7 @@ using UnityEngine;
 public class ActivityManager : MonoBehaviour
 {
     private static ActivityManager sInstance;
+    private const int cPagesPerChapter = 5;
 
     [SerializeField] private Vector3 _RelativePositionAfterActivity;
     [SerializeField] private Vector3 _RotationAfterActivity;
@@ -105,6 +106,49 @@ public class ActivityManager : MonoBehaviour
     {
 
         ShouldAwardStoryPage = true;
+    }
+
+    /// <summary>
+    /// Back in a realm after one of its minigames, its story gains a page, shown by the progress
+    /// pop-up; the chapter's last page unlocks the chapter, after which the book is offered. A
+    /// realm with no story, or whose chapters are all unlocked, gains nothing.
+    /// </summary>
+    public void AwardStoryPage(RealmID realm)
+    {
+        if (!ShouldAwardStoryPage)
+        {
+            return;
+        }
+        ShouldAwardStoryPage = false;
+
+        DictionarySerializable<RealmID, System.Collections.Generic.List<string>> chapters = StoryBookContentsDataHandler.Load();
+        StoryBookProgress progress = CalletorSingleton<UserSaveDataManager>.Get.UserSaveData.StoryBookProgress;
+        if (chapters == null || !chapters.ContainsKey(realm) || progress.ChaptersUnlocked[realm] >= chapters[realm].Count)
+        {
+            return;
+        }
+
+        progress.PagesUnlocked[realm]++;
+        CyteraSpecificPopups popups = CalletorSingleton<CalletorPopUpHandler>.Get.GetTitleSpecificPopUps<CyteraSpecificPopups>();
+        popups.StoryBookProgressPopup.Show();
+
+        if (progress.PagesUnlocked[realm] < cPagesPerChapter)
+        {
+            popups.StoryBookProgressPopup.Initialise();
+        }
+        else
+        {
+            // The pop-up reads the chapter being finished, so it is counted as unlocked after.
+            popups.StoryBookProgressPopup.Initialise(() =>
+            {
+                popups.UnlockPagePopup.Show();
+                popups.UnlockPagePopup.UpdateText(cPagesPerChapter);
+            });
+            progress.ChaptersUnlocked[realm]++;
+            progress.PagesUnlocked[realm] = 0;
+        }
+
+        CalletorSingleton<UserSaveDataManager>.Get.SavePlayerData();
     }
 
     public void SetHubMinigame(ActivityID minigame)

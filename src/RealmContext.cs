@@ -24,6 +24,7 @@ public class RealmContext : IGameContext
         
         ChangeMusic(realmID);
         CalletorSingleton<CalletorPopUpHandler>.Get.HideAllPopups();
+        ActivityManager.Get.AwardStoryPage(realmID);
         CalletorSingleton<CalletorSceneManager>.Get.LoadScene(GetSceneName(), true, true);
     }
 

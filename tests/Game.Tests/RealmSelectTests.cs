@@ -1,0 +1,136 @@
+using System;
+using System.IO;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class RealmSelectTests : GameTest
+{
+    readonly RealmSelectScene mScene;
+
+    public RealmSelectTests()
+    {
+        mScene = new RealmSelectScene();
+        Player.RunFrames(3);
+    }
+
+    BookPro Book => mScene.Book;
+
+    void Open(RealmID? target = null)
+    {
+        if (target.HasValue) RealmManager.Get.RealmSelectTargetPage = target.Value;
+        GameContextManager.Get.ChangeContext(GameContextId.RealmSelect);
+        // The page-corner hint runs at once; the book takes input once it has fallen back.
+        Player.RunFrames(60);
+    }
+
+    static void Turn(Action input)
+    {
+        input();
+        Player.RunFrames(40);
+    }
+
+    static void SwipeLeft() => Gesture.Swipe(new Vector2(900, 500), new Vector2(300, 500));
+
+    static void SwipeRight() => Gesture.Swipe(new Vector2(300, 500), new Vector2(900, 500));
+
+    static void AssertButtons(RealmSelectPage page, bool tryShown, bool buyShown, bool playShown, bool readShown)
+    {
+        Assert.Equal(new[] { tryShown, buyShown, playShown, readShown },
+            new[] { page.TryButton.activeSelf, page.BuyButton.activeSelf, page.PlayButton.activeSelf, page.ReadButton.activeSelf });
+    }
+
+    [Fact]
+    public void TheBookOpensOnTheTargetPageAndTurnsWithinItsRealmPages()
+    {
+        Open(RealmID.Belle);
+        Assert.Equal(2, Book.CurrentPaper);
+        Assert.False(mScene.Previous.activeSelf);
+
+        Turn(SwipeRight);
+        Assert.Equal(2, Book.CurrentPaper);
+        Turn(() => Gesture.Click(mScene.Next));
+        Turn(SwipeLeft);
+        Turn(SwipeLeft);
+        Turn(SwipeLeft);
+        Assert.Equal(5, Book.CurrentPaper);
+        Assert.False(mScene.Next.activeSelf);
+        Turn(() => Gesture.Click(mScene.Previous));
+        Assert.Equal(4, Book.CurrentPaper);
+
+        // After a turn the idle page-corner hint comes back.
+        bool hinted = false;
+        for (int i = 0; i < 400 && !hinted; i++)
+        {
+            Player.RunFrame();
+            hinted = Book.isDraggingPage;
+        }
+        Assert.True(hinted);
+    }
+
+    [Fact]
+    public void WithNoTargetTheBookOpensOnFrozen()
+    {
+        Open();
+        Assert.Equal(3, Book.CurrentPaper);
+    }
+
+    [Fact]
+    public void EachPageShowsItsButtonsByPurchaseAndRemoteConfigAndTryPlaysTheRealm()
+    {
+        Directory.CreateDirectory(DataPath);
+        string file = Path.Combine(DataPath, "remote-config.json");
+        File.WriteAllText(file, "{ \"" + CalletorAnalyticsRemoteConfigValues.FreeRealm + "\": \"Frozen\" }");
+        Environment.SetEnvironmentVariable("FIREBASE_REMOTE_CONFIG_FILE", file);
+        try
+        {
+            Open(RealmID.Belle);
+            AssertButtons(mScene.Pages[RealmID.Belle], false, true, false, false);
+            Turn(SwipeLeft);
+            AssertButtons(mScene.Pages[RealmID.Frozen], true, true, false, false);
+            Turn(SwipeLeft);
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("FIREBASE_REMOTE_CONFIG_FILE", null);
+        }
+
+        // Bought, with no chapter of its story unlocked: Read is there but greyed.
+        RealmSelectPage incredibles = mScene.Pages[RealmID.Incredibles];
+        AssertButtons(incredibles, false, false, true, true);
+        Gesture.Click(incredibles.ReadButton);
+        Player.RunFrame();
+        Assert.Equal(GameContextId.RealmSelect, GameContextManager.Get.CurrentContextId);
+
+        Turn(SwipeRight);
+        Gesture.Click(mScene.Pages[RealmID.Frozen].TryButton);
+        Player.RunFrame();
+        Assert.Equal(GameContextId.Realm, GameContextManager.Get.CurrentContextId);
+        Assert.Equal(RealmID.Frozen, RealmManager.Get.CurrentRealm);
+    }
+
+    [Fact]
+    public void ReturnGoesToTheHubOrBackToTheRealm()
+    {
+        GameContextManager.Get.ChangeContext(GameContextId.Hub);
+        Player.RunFrame();
+        Open();
+        Gesture.Click(mScene.ReturnToRealm);
+        Player.RunFrame();
+        Assert.Equal(GameContextId.Hub, GameContextManager.Get.CurrentContextId);
+
+        RealmManager.Get.CurrentRealm = RealmID.Belle;
+        GameContextManager.Get.ChangeContext(GameContextId.Realm);
+        Player.RunFrame();
+        Open();
+        Gesture.Click(mScene.ReturnToRealm);
+        Player.RunFrame();
+        Assert.Equal(GameContextId.Realm, GameContextManager.Get.CurrentContextId);
+        Assert.Equal(RealmID.Belle, RealmManager.Get.CurrentRealm);
+
+        Open();
+        Gesture.Click(mScene.ReturnToHub);
+        Player.RunFrame();
+        Assert.Equal(GameContextId.Hub, GameContextManager.Get.CurrentContextId);
+    }
+}
