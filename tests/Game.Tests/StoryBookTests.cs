@@ -126,7 +126,8 @@ public class StoryBookTests : GameTest
     }
 }
 
-// The host's input: taps on UI through the event system, swipes and taps through the pointer.
+// The host's input: taps on UI through the event system, swipes and taps through the pointer;
+// the objects of a pop-up by path.
 static class Gesture
 {
     public static void Click(GameObject target) =>
@@ -143,4 +144,17 @@ static class Gesture
     }
 
     public static void Tap(Vector2 at) => Swipe(at, at);
+
+    // The object at a path of names below the root.
+    public static GameObject Child(Component root, string path)
+    {
+        Transform found = root.transform;
+        foreach (string name in path.Split('/'))
+        {
+            Transform parent = found;
+            foreach (Transform child in parent) if (child.name == name) { found = child; break; }
+            Assert.NotSame(parent, found);
+        }
+        return found.gameObject;
+    }
 }
