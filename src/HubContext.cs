@@ -8,6 +8,7 @@ public class HubContext : IGameContext
     {
         CalletorSingleton<CalletorPopUpHandler>.Get.HideAllPopups();
         CalletorSingleton<RealmManager>.Get.CurrentRealm = RealmID.Hub;
+        ActivityManager.Get.AwardStoryPage(RealmID.Hub);
 
         // Analytics are optional on entry; the hub still loads without an EventsManager.
         if (CalletorSingleton<EventsManager>.Get != null)
