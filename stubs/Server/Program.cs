@@ -1,5 +1,5 @@
 // Stand-in for the game's web services: one small local HTTP server for the services the game
-// calls (the parents' mail service, see MailService). `dotnet run --project stubs/Server [port]`
+// calls (the parents' mail service, see MailService; the asset server, see AssetBundleService). `dotnet run --project stubs/Server [port]`
 // serves on 127.0.0.1 (default port 8080); tests start it in-process with Server.Start() on a free
 // port. The game reaches it through UNITY_WWW_HOSTS (see the README). The router below sends each
 // path to its service; any other path gets 404.
@@ -24,10 +24,14 @@ namespace LocalServer
     {
         // The mail service's stage ("dev" or "prod") and method, as the game's WebMethod posts them.
         static readonly Regex cMailPath = new Regex("^/(dev|prod)/parent-email-service/TelvoVel/(subscribe|send)$");
+        // An activity bundle, as RealmSpecificActivityHandler asks for it: activity and realm in lower case.
+        static readonly Regex cAssetPath = new Regex("^/dev-public/activities/([a-z0-9]+)/([a-z0-9]+)$");
 
         readonly HttpListener mListener = new HttpListener();
 
         public MailService Mail { get; } = new MailService();
+
+        public AssetBundleService Assets { get; } = new AssetBundleService();
 
         public string BaseUrl { get; }
 
@@ -118,6 +122,13 @@ namespace LocalServer
                 return mail.Groups[2].Value == "subscribe" ? Mail.Subscribe(body) : Mail.Send(body);
             }
 
+            Match asset = cAssetPath.Match(path);
+            if (asset.Success)
+            {
+                if (method != "GET") return Reply.Json(405, "{\"message\":\"GET only\"}");
+                return Assets.Get(asset.Groups[1].Value, asset.Groups[2].Value);
+            }
+
             return Reply.Json(404, "{\"message\":\"Not found\"}");
         }
 
@@ -127,7 +138,8 @@ namespace LocalServer
         {
             using Server server = Start(args.Length > 0 ? int.Parse(args[0]) : 8080);
             Console.WriteLine("Serving on " + server.BaseUrl);
-            Console.WriteLine("Game setting: UNITY_WWW_HOSTS=parent-email.example=" + server.BaseUrl);
+            Console.WriteLine("Game setting: UNITY_WWW_HOSTS=parent-email.example=" + server.BaseUrl + ";assets.example=" + server.BaseUrl);
+            Console.WriteLine("Bundles from " + server.Assets.Folder);
             Thread.Sleep(Timeout.Infinite);
         }
     }
