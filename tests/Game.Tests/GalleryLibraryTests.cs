@@ -5,6 +5,23 @@ using Xunit;
 public class GalleryLibraryTests : GameTest
 {
     [Fact]
+    public void GalleryColoringButtonStartsTheColoringActivity()
+    {
+        var gallery = new GalleryScene();
+        Player.RunFrames(3);
+        GameContextManager.Get.ChangeContext(GameContextId.Gallery);
+        Player.RunFrame();
+
+        SceneParts.Tap(gallery.Coloring);
+        Player.RunFrame();
+
+        Assert.Equal(ActivityID.ColoringGame, ActivityManager.Get.CurrentMiniGame);
+        Assert.Equal(GameContextId.Minigame, GameContextManager.Get.CurrentContextId);
+        Assert.Equal("ColoringGame", SceneManager.GetActiveScene().name);
+        Assert.False(SceneManager.GetSceneByName("Gallery").isLoaded);
+    }
+
+    [Fact]
     public void LibraryStoryButtonOpensTheStorybook()
     {
         var library = new LibraryScene();

@@ -1,7 +1,10 @@
 using System;
+using System.Linq;
 using Firebase.Analytics;
 using UnityEngine;
+using UnityEngine.Purchasing;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using UnityEngine.Video;
 using Xunit;
 
@@ -43,5 +46,32 @@ public class TVTests : GameTest
         Assert.Equal(GameContextId.Hub, GameContextManager.Get.CurrentContextId);
         Assert.False(SceneManager.GetSceneByName("TV").isLoaded);
         Assert.Contains(new LoggedEvent(CalletorFireBaseEventIds.HubTVTime, "Seconds", 2L), FirebaseAnalytics.Events);
+    }
+
+    [Fact]
+    public void BuyButtonShowsUntilBelleIsBoughtThroughTheParentsGate()
+    {
+        var tv = new TVScene();
+        Player.RunFrames(3);
+        GameContextManager.Get.ChangeContext(GameContextId.JukeBox);
+        Player.RunFrames(2);
+        Assert.True(tv.Buy.gameObject.activeSelf);
+        TestStore.Approve(MarketPlaceManager.Get.GetRealmId(RealmID.Belle));
+
+        SceneParts.Tap(tv.Buy);
+        Assert.True(tv.Buy.gameObject.activeSelf);
+        AgeVerification gate = AgeVerification.Get;
+        Assert.True(gate.IsOpen);
+
+        // The challenge's digits are written out in words; a grown-up taps them on the pad.
+        foreach (string word in gate.GetComponentsInChildren<Text>(true).Single(t => t.name == "Challenge").text.Split(", "))
+        {
+            int digit = Enumerable.Range(0, 10).Single(d => LocalizationManager.Get.RequestText("PC_Pinpad_Digit_" + d) == word);
+            SceneParts.Tap(gate.GetComponentsInChildren<Button>(true).Single(b => b.name == "Digit" + digit));
+        }
+
+        Assert.True(UserSaveDataManager.Get.UserSaveData.PurchaseHistory.RealmPurchased[RealmID.Belle]);
+        Assert.False(tv.Buy.gameObject.activeSelf);
+        Assert.False(gate.IsOpen);
     }
 }

@@ -4,13 +4,13 @@ using UnityEngine.UI;
 using UnityEngine.Video;
 
 // The "TV" scene's objects, built when it loads: the video player with two local clips and one
-// online video, the no-internet pop-up (hidden), and the next and back buttons.
+// online video, the no-internet pop-up (hidden), the next and back buttons, and the buy button.
 public class TVScene
 {
     public VideoPlayer Video;
     public List<VideoClip> Clips;
     public GameObject NoInternetPopup;
-    public Button Next, Back;
+    public Button Next, Back, Buy;
 
     public TVScene()
     {
@@ -30,6 +30,9 @@ public class TVScene
             BootScene.SetField(tv, "_NoInternetPopup", NoInternetPopup);
             Next = SceneParts.Button(root, "Next", tv.OnClickNext);
             Back = SceneParts.Button(root, "Back", root.AddComponent<HubActivityUI>().OnClickBack);
+            TVButtonHandler buttons = root.AddComponent<TVButtonHandler>();
+            Buy = SceneParts.Button(root, "Buy", buttons.OnClickBuy);
+            BootScene.SetField(buttons, "_BuyButton", Buy.gameObject);
             root.SetActive(true);
         });
     }
