@@ -65,11 +65,14 @@ public class ActivityBundleTests : GameTest, IDisposable
     }
 
     [Fact]
-    public void BundleTheServerLacksCallsTheFailureAndKeepsNothing()
+    public void MissingOrEmptyBundleCallsTheFailure()
     {
         RealmManager.Get.CurrentRealm = RealmID.Frozen;
-
         Assert.Null(Load());
         Assert.False(File.Exists(Path.Combine(DataPath, "AssetBundles", "activities", "coloringgame", "frozen")));
+
+        File.WriteAllText(Path.Combine(Served, "coloringgame", "dumbo"), "{ \"assets\": {} }");
+        RealmManager.Get.CurrentRealm = RealmID.Dumbo;
+        Assert.Null(Load());
     }
 }
