@@ -13,7 +13,7 @@ public class GestureGameTests : GameTest
         Player.RunFrames(3);
         FirebaseAnalytics.Events.Clear();
         ActivityManager.Get.SetHubMinigame(ActivityID.GestureGame);
-        new MinigameContext().OnEnterContext();
+        GameContextManager.Get.ChangeContext(GameContextId.Minigame);
         Player.RunFrames(3);
         GestureGameManager game = scene.Manager;
 
@@ -54,7 +54,7 @@ public class GestureGameTests : GameTest
         Assert.Equal(GestureGameState.WatchingPattern, game.CurrentState);
         Assert.NotEqual(firstStart, game.CurrentPattern.PatternPieces[0].Position);
 
-        new MinigameContext().OnExitContext();
+        GameContextManager.Get.GoToPreviousContext();
         Player.RunFrame();
     }
 

@@ -10,7 +10,7 @@ public class StickersGameTests : GameTest
         StickersGameScene scene = StickersGameScene.Register();
         Player.RunFrames(3);
         ActivityManager.Get.SetHubMinigame(ActivityID.StickersGame);
-        new MinigameContext().OnEnterContext();
+        GameContextManager.Get.ChangeContext(GameContextId.Minigame);
         Player.RunFrames(2);
         GameObject tiara = scene.Stickers["Tiara"], rose = scene.Stickers["Rose"];
         AudioSource release = ReleaseSound();
@@ -46,7 +46,7 @@ public class StickersGameTests : GameTest
         StickersGameScene scene = StickersGameScene.Register();
         Player.RunFrames(3);
         ActivityManager.Get.SetHubMinigame(ActivityID.StickersGame);
-        new MinigameContext().OnEnterContext();
+        GameContextManager.Get.ChangeContext(GameContextId.Minigame);
         Player.RunFrames(2);
         GameObject tiara = scene.Stickers["Tiara"];
 
