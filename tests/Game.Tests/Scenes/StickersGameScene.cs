@@ -33,8 +33,8 @@ public class StickersGameScene
         Board.SetParent(canvas.transform, false);
         Board.position = new Vector3(960, 540, 0);
 
-        var sticker = new[] { ("Tiara", 800f), ("Rose", 500f) };
-        foreach ((string id, float y) in sticker)
+        var stickers = new[] { ("Tiara", 800f), ("Rose", 500f) };
+        foreach ((string id, float y) in stickers)
         {
             var go = new GameObject(id);
             go.SetActive(false);
