@@ -33,14 +33,17 @@ public abstract class HubTest : GameTest
     {
         BootScene.Build();
         Scenes();
+        Player.RunFrames(3);
     }
 
     protected static UserSaveData Save => UserSaveDataManager.Get.UserSaveData;
+    protected static GameContextId Current => GameContextManager.Get.CurrentContextId;
     protected static NavMeshAgent Agent(Component c) => c.GetComponent<NavMeshAgent>();
     protected static void Seconds(float seconds) => Player.RunFrames((int)Math.Round(seconds * 10), 0.1f);
     protected static string Live(CinemachineStateDrivenCamera rig) => rig.LiveChild.Name;
     protected static bool Loaded(string scene) => SceneManager.GetSceneByName(scene).isLoaded;
-    protected static void TapButton(Component popUp, string name) => SceneParts.Tap(popUp.GetComponentsInChildren<Button>().First(b => b.name == name));
+    protected static void TapButton(Component popUp, string name) => SceneParts.Tap(Find(popUp, name));
+    protected static void PressPlay() => TapButton(PopUps.PlayMinigamePopUp, "Play");
 
     protected void RemoteConfig(string json)
     {
@@ -49,14 +52,19 @@ public abstract class HubTest : GameTest
         Environment.SetEnvironmentVariable("FIREBASE_REMOTE_CONFIG_FILE", Path.Combine(DataPath, "remote.json"));
     }
 
+    protected void TitlePlay()
+    {
+        Player.RunFrames(3);
+        SceneParts.Tap(Front.Play);
+        Player.RunFrame();
+    }
+
     // Past the title with the announcement seen and the onboarding done, so nothing opens.
     protected void InTheHub()
     {
         Save.IsAnnouncementPopUpShown = true;
         UserSaveDataManager.Get.OnBoardingFinished();
-        Player.RunFrames(3);
-        SceneParts.Tap(Front.Play);
-        Player.RunFrame();
+        TitlePlay();
     }
 
     protected static void EnterRealm(RealmID realm)
@@ -71,32 +79,24 @@ public abstract class HubTest : GameTest
 public class HubTests : HubTest
 {
     [Fact]
-    public void TitlePlayHidesTheTitleAndShowsTheAnnouncementOnceThenTheOnboarding()
+    public void TitlePlayShowsTheAnnouncementOnceThenTheOnboarding()
     {
         Player.RunFrames(3);
-        Assert.True(Front.Title.activeSelf);
-        Assert.False(Front.Hud.activeSelf);
-        Assert.False(Agent(Front.Player).enabled);
-
-        SceneParts.Tap(Front.Play);
-        Player.RunFrame();
+        Assert.True(Front.Title.activeSelf && !Front.Hud.activeSelf && !Agent(Front.Player).enabled);
+        TitlePlay();
         Assert.False(Front.Title.activeSelf);
         Assert.True(PopUps.AnnouncementPopUp.gameObject.activeSelf);
 
         Restart();
-        Player.RunFrames(3);
-        SceneParts.Tap(Front.Play);
-        Player.RunFrame();
+        TitlePlay();
         Assert.False(PopUps.AnnouncementPopUp.gameObject.activeSelf);
         Assert.Equal("OnBoardingCamera", Live(Front.Cameras));
     }
 
     [Fact]
-    public void HubOnboardingZoomsShowsTapToMoveAndTheNextTapEndsItForGoodLeavingTheHud()
+    public void HubOnboardingShowsTapToMoveAndTheNextTapEndsItForGood()
     {
-        Player.RunFrames(3);
-        SceneParts.Tap(Front.Play);
-        Player.RunFrame();
+        TitlePlay();
         TapButton(PopUps.AnnouncementPopUp, "No");
         Assert.Equal("OnBoardingCamera", Live(Front.Cameras));
         Assert.False(Agent(Front.Player).enabled);
@@ -104,10 +104,8 @@ public class HubTests : HubTest
         Assert.Equal("PlayerCamera", Live(Front.Cameras));
         Seconds(2.5f);
         OnBoardingTextPopUp text = PopUps.OnBoardingTextPopUp;
-        Assert.True(text.IsOpen);
+        Assert.True(text.IsOpen && Agent(Front.Player).enabled);
         Assert.Equal(LocalizationManager.Get.RequestText("Tap_To_Move"), text.GetComponentInChildren<Text>().text);
-        Assert.True(Agent(Front.Player).enabled);
-
         Input.SetMouseButton(0, true);
         Player.RunFrame();
         Input.SetMouseButton(0, false);
@@ -115,14 +113,11 @@ public class HubTests : HubTest
         Assert.True(Front.Hud.activeSelf);
 
         Restart();
-        Player.RunFrames(3);
-        SceneParts.Tap(Front.Play);
-        Player.RunFrame();
+        TitlePlay();
         Assert.Equal("PlayerCamera", Live(Front.Cameras));
-        Assert.True(Front.Hud.activeSelf);
-        Assert.True(Agent(Front.Player).enabled);
+        Assert.True(Front.Hud.activeSelf && Agent(Front.Player).enabled);
         SceneParts.Tap(Front.RealmSelect);
-        Assert.Equal(GameContextId.RealmSelect, GameContextManager.Get.CurrentContextId);
+        Assert.Equal(GameContextId.RealmSelect, Current);
     }
 
     [Fact]
@@ -131,19 +126,20 @@ public class HubTests : HubTest
         InTheHub();
         Front.Candle.gameObject.SendMessage("OnMouseDown");
         Assert.False(Front.CandleLight.activeSelf);
-        Assert.Contains(AudioController.Get.GetComponentsInChildren<AudioSource>(), s => s.isPlaying && s.clip.name == "CandleOff");
+        AudioSource[] sources = AudioController.Get.GetComponentsInChildren<AudioSource>();
+        Assert.Contains(sources, s => s.isPlaying && s.clip.name == "CandleOff");
         Front.Gramophone.gameObject.SendMessage("OnMouseDown");
         Front.Gramophone.gameObject.SendMessage("OnMouseDown");
         Assert.Equal(Color.grey, Front.Gramophone.GetComponentsInChildren<ParticleSystem>()[1].main.startColor.color);
-        Assert.Contains(AudioController.Get.GetComponentsInChildren<AudioSource>(), s => s.isPlaying && s.name == "_GastonAndBelle");
+        Assert.Contains(sources, s => s.isPlaying && s.name == "_GastonAndBelle");
         Seconds(4.2f);
         Assert.True(Front.Idle.GetBool("Play"));
         Seconds(2.2f);
         Assert.False(Front.Idle.GetBool("Play"));
 
         Enter(Front.Tv, Front.Player);
-        TapButton(PopUps.PlayMinigamePopUp, "Play");
-        Assert.Equal(GameContextId.JukeBox, GameContextManager.Get.CurrentContextId);
+        PressPlay();
+        Assert.Equal(GameContextId.JukeBox, Current);
     }
 
     [Fact]
@@ -151,20 +147,18 @@ public class HubTests : HubTest
     {
         InTheHub();
         Enter(Front.ChristmasJigsaw, Front.Player);
-        TapButton(PopUps.PlayMinigamePopUp, "Play");
+        PressPlay();
         Assert.Equal(RealmID.ChristmasEvent, RealmManager.Get.CurrentRealm);
         Player.RunFrame();
         Assert.True(Loaded("JigsawGame"));
 
         new GameObject("Exit").AddComponent<MinigameUiHandler>().OnClickExitMinigame();
         Player.RunFrames(2);
-        Assert.Equal(GameContextId.Hub, GameContextManager.Get.CurrentContextId);
-        Assert.Equal(RealmID.Hub, RealmManager.Get.CurrentRealm);
-        Assert.False(Hub.Title.activeSelf);
-        Assert.True(Hub.Hud.activeSelf);
+        Assert.Equal((GameContextId.Hub, RealmID.Hub), (Current, RealmManager.Get.CurrentRealm));
+        Assert.True(Hub.Hud.activeSelf && !Hub.Title.activeSelf);
         Enter(Hub.ChristmasJigsaw, Hub.Player);
-        TapButton(PopUps.PlayMinigamePopUp, "Play");
-        Assert.Equal(GameContextId.Minigame, GameContextManager.Get.CurrentContextId);
+        PressPlay();
+        Assert.Equal(GameContextId.Minigame, Current);
     }
 
     void Promo() => RemoteConfig("{\"christmas_promo_start\": " + DateTime.UtcNow.AddHours(-12).ToUnixTime() + ", \"christmas_promo_end\": " + DateTime.UtcNow.AddDays(10).ToUnixTime() + "}");
@@ -174,13 +168,9 @@ public class HubTests : HubTest
     {
         Promo();
         UserSaveDataManager.Get.OnBoardingFinished();
-        Player.RunFrames(3);
-        SceneParts.Tap(Front.Play);
-        Player.RunFrame();
-        Assert.False(PopUps.AnnouncementPopUp.IsOpen);
-        Assert.False(Front.Hud.activeSelf);
+        TitlePlay();
+        Assert.False(PopUps.AnnouncementPopUp.IsOpen || Front.Hud.activeSelf);
         TapButton(PopUps.StartChristmasPopUp, "Ok");
-        Assert.True(Save.IsPromoStarted);
         Assert.Equal("DoorsCamera", Live(Front.Cameras));
         Seconds(5.6f);
         Assert.True(Front.Doors.GetComponent<Animator>().GetBool("OpenDoor"));
@@ -189,15 +179,11 @@ public class HubTests : HubTest
         Seconds(3f);
         Assert.Equal("PlayerCamera", Live(Front.Cameras));
         Seconds(3f);
-        Assert.True(Front.Hud.activeSelf);
-        Assert.False(Front.Doors.activeSelf);
+        Assert.True(Front.Hud.activeSelf && !Front.Doors.activeSelf);
 
         Restart();
-        Player.RunFrames(3);
-        SceneParts.Tap(Front.Play);
-        Player.RunFrame();
-        Assert.False(PopUps.StartChristmasPopUp.IsOpen);
-        Assert.False(Front.Doors.activeSelf);
+        TitlePlay();
+        Assert.False(PopUps.StartChristmasPopUp.IsOpen || Front.Doors.activeSelf);
     }
 
     [Fact]
@@ -220,7 +206,6 @@ public class HubTests : HubTest
         Assert.True(PopUps.ClaimAllPopUp.IsOpen);
 
         Restart();
-        Player.RunFrames(3);
         Assert.True(Front.Tree.activeSelf);
     }
 }

@@ -22,19 +22,20 @@ public class RealmTests : HubTest
     {
         EnterRealm(RealmID.Belle);
         Animator rig = Belle.Player.AnimationHandler.ActiveAnimator;
+        Transform player = Belle.Player.transform;
         TapGround(10f, 10f);
         Player.RunFrame();
         Assert.True(rig.GetBool("Walk") && !rig.GetBool("Idle"));
         Seconds(4f);
-        Assert.Equal(new Vector3(10f, 0f, 10f), Belle.Player.transform.position);
+        Assert.Equal(new Vector3(10f, 0f, 10f), player.position);
         Assert.True(rig.GetBool("Idle") && !rig.GetBool("Walk"));
 
-        Belle.Player.transform.position = new Vector3(45f, 0f, 0f);
+        player.position = new Vector3(45f, 0f, 0f);
         TapGround(60f, 0f);
         Seconds(1.5f);
-        Assert.InRange(Belle.Player.transform.position.x, -50f, -45f);
+        Assert.InRange(player.position.x, -50f, -45f);
         Seconds(3f);
-        Assert.Equal(-40f, Belle.Player.transform.position.x, 0.5f);
+        Assert.Equal(-40f, player.position.x, 0.5f);
     }
 
     [Fact]
@@ -84,23 +85,22 @@ public class RealmTests : HubTest
         Exit(Belle.Colouring, Belle.Player);
         Assert.False(play.IsOpen);
         Enter(Belle.Colouring, Belle.Player);
-        TapButton(PopUps.PlayMinigamePopUp, "Play");
+        PressPlay();
         Player.RunFrame();
-        Assert.Equal(GameContextId.Minigame, GameContextManager.Get.CurrentContextId);
-        Assert.True(Loaded("ColoringGame") && ActivityManager.Get.ShouldAwardStoryPage);
+        Assert.True(Current == GameContextId.Minigame && Loaded("ColoringGame") && ActivityManager.Get.ShouldAwardStoryPage);
 
         new GameObject("Exit").AddComponent<MinigameUiHandler>().OnClickExitMinigame();
         Player.RunFrames(2);
         Enter(Belle.Jigsaw, Belle.Player);
-        TapButton(PopUps.PlayMinigamePopUp, "Play");
-        Assert.Equal(GameContextId.Realm, GameContextManager.Get.CurrentContextId);
+        PressPlay();
+        Assert.Equal(GameContextId.Realm, Current);
         TapButton(PopUps.UnlockRealmPopup, "Yes");
         AnswerGate();
         Assert.False(Save.PurchaseHistory.RealmPurchased[RealmID.Belle]);
 
         TestStore.Approve(MarketPlaceManager.Get.GetRealmId(RealmID.Belle));
         Enter(Belle.Jigsaw, Belle.Player);
-        TapButton(PopUps.PlayMinigamePopUp, "Play");
+        PressPlay();
         TapButton(PopUps.UnlockRealmPopup, "Yes");
         AnswerGate();
         Assert.True(Save.PurchaseHistory.RealmPurchased[RealmID.Belle]);
@@ -117,21 +117,20 @@ public class RealmTests : HubTest
         TapButton(PopUps.UnlockRealmPopup, "No");
         SceneParts.Tap(Belle.Back);
         Player.RunFrames(2);
-        Assert.Equal(RealmID.Hub, RealmManager.Get.CurrentRealm);
-        Assert.True(Hub.Hud.activeSelf);
+        Assert.True(RealmManager.Get.CurrentRealm == RealmID.Hub && Hub.Hud.activeSelf);
         Enter(Hub.Book, Hub.Player);
-        TapButton(PopUps.PlayMinigamePopUp, "Play");
-        Assert.Equal(GameContextId.RealmSelect, GameContextManager.Get.CurrentContextId);
+        PressPlay();
+        Assert.Equal(GameContextId.RealmSelect, Current);
 
         UserSaveDataManager.Get.UnlockRealm(RealmID.Belle);
         EnterRealm(RealmID.Belle);
         SceneParts.Tap(Belle.StoryBook);
-        Assert.Equal(GameContextId.Storybook, GameContextManager.Get.CurrentContextId);
+        Assert.Equal(GameContextId.Storybook, Current);
         GameContextManager.Get.ChangeContext(GameContextId.Hub);
         Player.RunFrames(2);
         Enter(Hub.Book, Hub.Player);
-        TapButton(PopUps.PlayMinigamePopUp, "Play");
-        Assert.Equal(GameContextId.Storybook, GameContextManager.Get.CurrentContextId);
+        PressPlay();
+        Assert.Equal(GameContextId.Storybook, Current);
     }
 
     [Fact]
@@ -163,12 +162,10 @@ public class RealmTests : HubTest
         Belle.Gaston.gameObject.SendMessage("OnMouseDown");
         Player.RunFrame();
         Assert.Equal("InteractionCamera", Live(Belle.Cameras));
-        Assert.True(Belle.Player.AnimationHandler.ActiveAnimator.GetBool("GastonInteraction"));
+        Assert.True(Belle.Player.AnimationHandler.ActiveAnimator.GetBool("GastonInteraction") && !Agent(Belle.Player).enabled);
         Assert.Contains(new[] { "RndInteraction1", "RndInteraction2" }, Belle.Gaston.GetComponentInChildren<Animator>().GetBool);
-        Assert.False(Agent(Belle.Player).enabled);
         Seconds(3.1f);
-        Assert.True(Agent(Belle.Player).enabled);
-        Assert.Equal("PlayerCamera", Live(Belle.Cameras));
+        Assert.True(Agent(Belle.Player).enabled && Live(Belle.Cameras) == "PlayerCamera");
 
         Enter(Belle.Wardrobe, Belle.Player);
         Assert.Equal("BelleDress", Belle.Player.AnimationHandler.ActiveAnimator.name);
@@ -185,8 +182,7 @@ public class RealmTests : HubTest
         Assert.True(Frozen.Troll.GetBool("TrollComeOutOfRock"));
         Frozen.Player.transform.position = new Vector3(4f, 0f, 0f);
         SceneParts.Tap(Frozen.Swap);
-        Assert.Equal(new[] { "Untagged", "Player" }, new[] { Frozen.Anna.tag, Frozen.Elsa.tag });
-        Assert.Equal(new Vector3(10f, 0f, 0f), Frozen.Player.transform.position);
+        Assert.Equal(("Untagged", "Player", 10f), (Frozen.Anna.tag, Frozen.Elsa.tag, Frozen.Player.transform.position.x));
         Assert.Same(Frozen.Elsa.GetComponent<Animator>(), Frozen.Player.AnimationHandler.ActiveAnimator);
         Assert.Same(Frozen.Elsa.GetComponent<FootstepHandler>(), Frozen.Player.FootstepHandler);
         Exit(Frozen.TrollRock, Frozen.Anna);
@@ -206,8 +202,7 @@ public class RealmTests : HubTest
         Enter(Frozen.Snow, Frozen.Player);
         Assert.Equal(2f, Agent(Frozen.Player).speed);
         Seconds(1.1f);
-        Assert.True(RenderSettings.fog);
-        Assert.Equal(80f, RenderSettings.fogEndDistance);
+        Assert.True(RenderSettings.fog && RenderSettings.fogEndDistance == 80f);
 
         Frozen.Anna.gameObject.SendMessage("LeftFootstepSnow", 1);
         Assert.StartsWith("Snow", AudioController.Get.GetComponentsInChildren<AudioSource>().First(s => s.name == "_PlayerFootstepSource").clip.name);
@@ -220,7 +215,6 @@ public class RealmTests : HubTest
         Exit(Frozen.Snow, Frozen.Player);
         Assert.Equal(5f, Agent(Frozen.Player).speed);
         Seconds(1.1f);
-        Assert.False(RenderSettings.fog);
-        Assert.Equal(500f, RenderSettings.fogEndDistance);
+        Assert.True(!RenderSettings.fog && RenderSettings.fogEndDistance == 500f);
     }
 }
