@@ -26,6 +26,8 @@ public class RealmTests : HubTest
         TapGround(10f, 10f);
         Player.RunFrame();
         Assert.True(rig.GetBool("Walk") && !rig.GetBool("Idle"));
+        rig.gameObject.SendMessage("FootstepEvent", 1);
+        Assert.StartsWith("Castle", Source("_PlayerFootstepSource").clip.name);
         Seconds(4f);
         Assert.Equal(new Vector3(10f, 0f, 10f), player.position);
         Assert.True(rig.GetBool("Idle") && !rig.GetBool("Walk"));
@@ -155,6 +157,24 @@ public class RealmTests : HubTest
         Assert.True(Belle.Door.gameObject.activeSelf);
     }
 
+    static AudioSource Source(string name) => AudioController.Get.GetComponentsInChildren<AudioSource>().First(s => s.name == name || s.clip?.name == name);
+
+    [Fact]
+    public void NpcSoundsPlayWhileThePlayerIsNearAndStopWhenItLeaves()
+    {
+        EnterRealm(RealmID.Belle);
+        Seconds(0.2f);
+        Enter(Belle.Gaston, Belle.Player);
+        Belle.Gaston.gameObject.SendMessage("FootstepEvent", 1);
+        Belle.Gaston.gameObject.SendMessage("NewEvent", 0);
+        Assert.True(Source("_NpcFootstepSource").isPlaying && Source("GastonLaugh").isPlaying);
+        Exit(Belle.Gaston, Belle.Player);
+        Seconds(0.5f);
+        Belle.Gaston.gameObject.SendMessage("FootstepEvent", 1);
+        Belle.Gaston.gameObject.SendMessage("NewEvent", 0);
+        Assert.False(Source("_NpcFootstepSource").isPlaying || Source("GastonLaugh").isPlaying);
+    }
+
     [Fact]
     public void TappedNpcNearThePlayerInteractsWithItThenGivesControlBackAndTheWardrobeSwapsTheRig()
     {
@@ -205,7 +225,7 @@ public class RealmTests : HubTest
         Assert.True(RenderSettings.fog && RenderSettings.fogEndDistance == 80f);
 
         Frozen.Anna.gameObject.SendMessage("LeftFootstepSnow", 1);
-        Assert.StartsWith("Snow", AudioController.Get.GetComponentsInChildren<AudioSource>().First(s => s.name == "_PlayerFootstepSource").clip.name);
+        Assert.StartsWith("Snow", Source("_PlayerFootstepSource").clip.name);
         SnowFootprint footprint = Object.FindObjectOfType<SnowFootprint>();
         Seconds(2.5f);
         Assert.Equal(0.5f, footprint.GetComponent<MeshRenderer>().material.color.a, 0.05f);

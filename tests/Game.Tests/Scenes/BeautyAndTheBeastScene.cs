@@ -7,7 +7,7 @@ using static HubScene;
 // Belle's realm as the "BeautyAndTheBeast" scene holds it, built when it loads: the player with
 // two rigs, the realm cameras (top past z 20, bottom past z -20), the world wrap (100 wide), the
 // realm HUD, the activity points (colouring, jigsaw) and their path, the crowd's square with a
-// building door, Gaston and the wardrobe that swaps the rig.
+// building door, Gaston (sounds heard near him) and the wardrobe that swaps the rig.
 public class BeautyAndTheBeastScene
 {
     public PlayerGlobals Player;
@@ -51,6 +51,9 @@ public class BeautyAndTheBeastScene
         Door.tag = "BuildingDoor";
         Gaston = Part<NpcInteractionAnimationHandler>(root, "Gaston", 6f, 0f);
         Part<Animator>(Gaston.gameObject, "Body").parameters = Parameters("Walk", "RndInteraction1", "RndInteraction2");
+        Gaston.gameObject.AddComponent<SphereCollider>().radius = 5f;
+        Set(Gaston.gameObject.AddComponent<NpcFootstepHandler>(), ("_FootstepSounds", new List<AudioClip> { Clip("GastonStep") }));
+        Set(Gaston.gameObject.AddComponent<AnimationSoundTrigger>(), ("_SoundClips", new List<AudioClip> { Clip("GastonLaugh") }));
         Wardrobe = Part<NpcRigSwapTrigger>(root, "Wardrobe", -6f, 0f);
         Set(Wardrobe, ("_AudioClip", Clip("Wardrobe")));
     }
