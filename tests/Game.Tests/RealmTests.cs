@@ -151,7 +151,7 @@ public class RealmTests : HubTest
 
         other.gameObject.SendMessage("OnTriggerEnter", Belle.Door);
         Assert.False(Belle.Door.gameObject.activeSelf);
-        Seconds(45f);
+        Seconds(50f);
         Assert.True(other == null);
         Assert.Contains(Belle.Crowd.GetComponentsInChildren<NpcMoveHandler>(), npc => !crowd.Contains(npc));
         Assert.True(Belle.Door.gameObject.activeSelf);

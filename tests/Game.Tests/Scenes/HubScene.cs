@@ -4,10 +4,10 @@ using UnityEngine;
 using UnityEngine.AI;
 using UnityEngine.UI;
 
-// The hub world as the "Hub" scene holds it (the "FrontEnd" scene holds the same), built when it
-// loads: the player, the hub cameras, the title and HUD, the Christmas room (doors, reward objects,
-// claim point, an activity point into the event realm), the TV and storybook points, the candle,
-// the gramophone and an idle animation. Its player, camera rig and parts serve the realm scenes.
+// The hub world of the "Hub" scene (the "FrontEnd" scene holds the same), built when it loads:
+// player, cameras, title, HUD, the Christmas room (doors, rewards, claim point, an activity point
+// into the event realm), TV and storybook points, candle, gramophone, an idle animation. Its
+// player, camera rig and parts serve the realm scenes too.
 public class HubScene
 {
     public PlayerGlobals Player;
@@ -68,8 +68,7 @@ public class HubScene
         return reward.gameObject;
     }
 
-    // The player (tagged, with collider, agent, handlers, a trail and one rig with animator and
-    // footsteps per name, the first active) on the ground (layer 9).
+    // The player (one rig per name, the first active) on the ground (layer 9).
     public static PlayerGlobals BuildPlayer(GameObject root, params string[] rigs)
     {
         BoxCollider ground = Part<BoxCollider>(root, "Ground");
@@ -94,7 +93,6 @@ public class HubScene
         return player.AddComponent<PlayerGlobals>();
     }
 
-    // Four castle and four snow steps, the feet and the footprint prefab.
     public static void Footsteps(FootstepHandler footsteps)
     {
         var data = new List<FootstepData>();
@@ -105,15 +103,14 @@ public class HubScene
         Set(footsteps, ("_FootstepData", data), ("_LeftFoot", footsteps.transform), ("_RightFoot", footsteps.transform), ("_FootPrint", Resources.Load<GameObject>("Frozen/SnowFootprint")));
     }
 
-    // The main camera looking down from above the origin, and the state-driven camera: an
-    // animator bool and a virtual camera per state, the player camera following the player.
+    // The main camera looking down on the origin; the state-driven camera: a bool and a virtual
+    // camera per state.
     public static CinemachineStateDrivenCamera CameraRig(GameObject root, Component player, params string[] states)
     {
         Camera main = Part<Camera>(root, "Main Camera");
         main.tag = "MainCamera";
         main.transform.position = new Vector3(0f, 30f, 0f);
         main.transform.rotation = Quaternion.Euler(90f, 0f, 0f);
-        main.gameObject.AddComponent<CinemachineBrain>();
         CinemachineStateDrivenCamera rig = Part<CinemachineStateDrivenCamera>(root, "Cameras");
         rig.m_AnimatedTarget = rig.gameObject.AddComponent<Animator>();
         rig.m_AnimatedTarget.parameters = Parameters(states);
