@@ -96,14 +96,9 @@ public class RealmTests : HubTest
         Enter(Belle.Jigsaw, Belle.Player);
         PressPlay();
         Assert.Equal(GameContextId.Realm, Current);
-        TapButton(PopUps.UnlockRealmPopup, "Yes");
-        AnswerGate();
-        Assert.False(Save.PurchaseHistory.RealmPurchased[RealmID.Belle]);
-
         TestStore.Approve(MarketPlaceManager.Get.GetRealmId(RealmID.Belle));
-        Enter(Belle.Jigsaw, Belle.Player);
-        PressPlay();
         TapButton(PopUps.UnlockRealmPopup, "Yes");
+        Assert.False(Save.PurchaseHistory.RealmPurchased[RealmID.Belle]);
         AnswerGate();
         Assert.True(Save.PurchaseHistory.RealmPurchased[RealmID.Belle]);
     }

@@ -34,7 +34,7 @@ public class HubScene
         HubEventAreaManager room = Part<HubEventAreaManager>(root, "ChristmasRoom");
         Tree = Reward(room, "ChristmasTree");
         Doors = Part<Animator>(room.gameObject, "Doors").gameObject;
-        Set(room, ("_ChristmasFloorCollider", Part<BoxCollider>(room.gameObject, "Floor").gameObject), ("_Objects", new List<GameObject> { Tree, Reward(room, "ChristmasPresents") }));
+        Set(room, ("_ChristmasFloorCollider", Part<BoxCollider>(room.gameObject, "Floor").gameObject), ("_Objects", new List<GameObject> { Tree }));
         Claim = Part<ClaimManager>(room.gameObject, "ClaimPoint");
         ChristmasJigsaw = Part<ActivityTriggerPoint>(room.gameObject, "JigsawPoint");
         Set(ChristmasJigsaw, ("_ActivityType", ActivityID.JigsawGame), ("_ChangeRealm", ChristmasJigsaw.gameObject.AddComponent<TriggerChangeRealm>()));
