@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using UnityEngine.Purchasing;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -107,6 +109,37 @@ public class RealmSelectTests : GameTest
         Player.RunFrame();
         Assert.Equal(GameContextId.Realm, GameContextManager.Get.CurrentContextId);
         Assert.Equal(RealmID.Frozen, RealmManager.Get.CurrentRealm);
+    }
+
+    [Fact]
+    public void BuyGoesThroughTheParentsGateAndOnlyAnApprovedPurchaseUnlocksThePage()
+    {
+        Open(RealmID.Belle);
+        RealmSelectPage belle = mScene.Pages[RealmID.Belle];
+        Gesture.Click(belle.BuyButton);
+        AnswerParentsGate();
+        Assert.False(UserSaveDataManager.Get.UserSaveData.PurchaseHistory.RealmPurchased[RealmID.Belle]);
+        AssertButtons(belle, false, true, false, false);
+
+        TestStore.Approve(MarketPlaceManager.Get.GetRealmId(RealmID.Belle));
+        Gesture.Click(belle.BuyButton);
+        AnswerParentsGate();
+        Assert.True(UserSaveDataManager.Get.UserSaveData.PurchaseHistory.RealmPurchased[RealmID.Belle]);
+        AssertButtons(belle, false, false, true, true);
+    }
+
+    // Taps the digits the gate's challenge spells out.
+    static void AnswerParentsGate()
+    {
+        AgeVerification gate = AgeVerification.Get;
+        Assert.True(gate.IsOpen);
+        foreach (string word in Gesture.Child(gate, "Challenge").GetComponent<Text>().text.Split(", "))
+        {
+            int digit = Enumerable.Range(0, 10).First(d => LocalizationManager.Get.RequestText("PC_Pinpad_Digit_" + d) == word);
+            Gesture.Click(Gesture.Child(gate, "PinPad/Digit" + digit));
+        }
+        Player.RunFrame();
+        Assert.False(gate.IsOpen);
     }
 
     [Fact]
