@@ -32,15 +32,9 @@ public class RealmSelectTests : GameTest
         Player.RunFrames(40);
     }
 
-    static void SwipeLeft() => Gesture.Swipe(new Vector2(900, 500), new Vector2(300, 500));
-
-    static void SwipeRight() => Gesture.Swipe(new Vector2(300, 500), new Vector2(900, 500));
-
-    static void AssertButtons(RealmSelectPage page, bool tryShown, bool buyShown, bool playShown, bool readShown)
-    {
-        Assert.Equal(new[] { tryShown, buyShown, playShown, readShown },
-            new[] { page.TryButton.activeSelf, page.BuyButton.activeSelf, page.PlayButton.activeSelf, page.ReadButton.activeSelf });
-    }
+    // Which of Try, Buy, Play and Read the page shows.
+    static void AssertButtons(RealmSelectPage page, params bool[] shown) =>
+        Assert.Equal(shown, new[] { page.TryButton, page.BuyButton, page.PlayButton, page.ReadButton }.Select(b => b.activeSelf));
 
     [Fact]
     public void TheBookOpensOnTheTargetPageAndTurnsWithinItsRealmPages()
@@ -49,12 +43,12 @@ public class RealmSelectTests : GameTest
         Assert.Equal(2, Book.CurrentPaper);
         Assert.False(mScene.Previous.activeSelf);
 
-        Turn(SwipeRight);
+        Turn(Gesture.SwipeRight);
         Assert.Equal(2, Book.CurrentPaper);
         Turn(() => Gesture.Click(mScene.Next));
-        Turn(SwipeLeft);
-        Turn(SwipeLeft);
-        Turn(SwipeLeft);
+        Turn(Gesture.SwipeLeft);
+        Turn(Gesture.SwipeLeft);
+        Turn(Gesture.SwipeLeft);
         Assert.Equal(5, Book.CurrentPaper);
         Assert.False(mScene.Next.activeSelf);
         Turn(() => Gesture.Click(mScene.Previous));
@@ -71,13 +65,6 @@ public class RealmSelectTests : GameTest
     }
 
     [Fact]
-    public void WithNoTargetTheBookOpensOnFrozen()
-    {
-        Open();
-        Assert.Equal(3, Book.CurrentPaper);
-    }
-
-    [Fact]
     public void EachPageShowsItsButtonsByPurchaseAndRemoteConfigAndTryPlaysTheRealm()
     {
         Directory.CreateDirectory(DataPath);
@@ -88,9 +75,9 @@ public class RealmSelectTests : GameTest
         {
             Open(RealmID.Belle);
             AssertButtons(mScene.Pages[RealmID.Belle], false, true, false, false);
-            Turn(SwipeLeft);
+            Turn(Gesture.SwipeLeft);
             AssertButtons(mScene.Pages[RealmID.Frozen], true, true, false, false);
-            Turn(SwipeLeft);
+            Turn(Gesture.SwipeLeft);
         }
         finally
         {
@@ -104,7 +91,7 @@ public class RealmSelectTests : GameTest
         Player.RunFrame();
         Assert.Equal(GameContextId.RealmSelect, GameContextManager.Get.CurrentContextId);
 
-        Turn(SwipeRight);
+        Turn(Gesture.SwipeRight);
         Gesture.Click(mScene.Pages[RealmID.Frozen].TryButton);
         Player.RunFrame();
         Assert.Equal(GameContextId.Realm, GameContextManager.Get.CurrentContextId);
@@ -143,11 +130,12 @@ public class RealmSelectTests : GameTest
     }
 
     [Fact]
-    public void ReturnGoesToTheHubOrBackToTheRealm()
+    public void WithNoTargetItOpensOnFrozenAndReturnGoesToTheHubOrBackToTheRealm()
     {
         GameContextManager.Get.ChangeContext(GameContextId.Hub);
         Player.RunFrame();
         Open();
+        Assert.Equal(3, Book.CurrentPaper);
         Gesture.Click(mScene.ReturnToRealm);
         Player.RunFrame();
         Assert.Equal(GameContextId.Hub, GameContextManager.Get.CurrentContextId);

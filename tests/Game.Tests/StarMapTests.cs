@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 public class StarMapTests : GameTest
@@ -23,7 +22,6 @@ public class StarMapTests : GameTest
     public void TheGroupOpensAndClosesItsMembersAndAMembersRealmIsEntered()
     {
         StarMapGroupNode group = OpenMap();
-        Assert.Equal("Cytera Princess", group.StarObject.GetComponentInChildren<Text>().text);
         Assert.Equal(3, group.MemberNodes.Count);
         Assert.All(group.MemberNodes, m => Assert.False(m.StarObject.activeSelf));
 

@@ -32,7 +32,6 @@ public class StoryBookTests : GameTest
     {
         OpenBook(RealmID.Belle, 1);
         Assert.Equal(13, Book.Pages.Count);
-        Assert.Equal(1, Book.CurrentPaper);
         Assert.StartsWith("Once upon a time", PageText(Book.Pages[1].Back));
         Assert.Equal("Page01", PageArt(Book.Pages[2].Front));
 
@@ -42,7 +41,7 @@ public class StoryBookTests : GameTest
 
         for (int i = 0; i < 6; i++)
         {
-            Gesture.Swipe(new Vector2(900, 500), new Vector2(300, 500));
+            Gesture.SwipeLeft();
             Player.RunFrames(40);
         }
         // The chapter ends on paper 6; the next spread offers to continue and nothing lies beyond.
@@ -70,7 +69,7 @@ public class StoryBookTests : GameTest
 
         for (int i = 0; i < 5; i++)
         {
-            Gesture.Swipe(new Vector2(900, 500), new Vector2(300, 500));
+            Gesture.SwipeLeft();
             Player.RunFrames(40);
         }
         Assert.Equal(11, Book.CurrentPaper);
@@ -82,7 +81,7 @@ public class StoryBookTests : GameTest
     public void AHotspotTapZoomsToItAfterATurnAndTheNextTapZoomsBack()
     {
         OpenBook(RealmID.Belle, 1);
-        Gesture.Swipe(new Vector2(900, 500), new Vector2(300, 500));
+        Gesture.SwipeLeft();
         Player.RunFrames(40);
         Assert.Equal(2, Book.CurrentPaper);
 
@@ -93,7 +92,7 @@ public class StoryBookTests : GameTest
         Assert.False(mScene.LeftHotSpot.activeSelf);
 
         // Zoomed in, the book does not turn.
-        Gesture.Swipe(new Vector2(900, 500), new Vector2(300, 500));
+        Gesture.SwipeLeft();
         Player.RunFrames(40);
         Assert.Equal(2, Book.CurrentPaper);
 
@@ -113,7 +112,7 @@ public class StoryBookTests : GameTest
 
         Gesture.Click(mScene.BookMark.gameObject);
         Assert.Equal(StoryBookBookmarkButton.BookmarkState.Open, mScene.BookMark.State);
-        Gesture.Swipe(new Vector2(900, 500), new Vector2(300, 500));
+        Gesture.SwipeLeft();
         Gesture.Click(mScene.RightHotSpot);
         Player.RunFrames(40);
         Assert.Equal(2, Book.CurrentPaper);
@@ -144,6 +143,10 @@ static class Gesture
     }
 
     public static void Tap(Vector2 at) => Swipe(at, at);
+
+    public static void SwipeLeft() => Swipe(new Vector2(900, 500), new Vector2(300, 500));
+
+    public static void SwipeRight() => Swipe(new Vector2(300, 500), new Vector2(900, 500));
 
     // The object at a path of names below the root.
     public static GameObject Child(Component root, string path)

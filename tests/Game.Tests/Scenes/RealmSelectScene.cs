@@ -3,10 +3,8 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
-// The host's part of the "RealmSelect" scene: built when it loads, as the scene holds it. The book
-// has a realm page on each of papers 2 to 5 (Belle, Frozen, Incredibles, WreckItRalph, the order the
-// manager's analytics name) with its Try, Buy, Play and Read buttons; the arrows and the return
-// buttons call the manager.
+// The host's part of the "RealmSelect" scene, built when it loads: a realm page with its buttons on
+// each of papers 2 to 5 (in the order the manager's analytics name), the arrows and return buttons.
 public class RealmSelectScene
 {
     public static readonly RealmID[] cRealms = { RealmID.Belle, RealmID.Frozen, RealmID.Incredibles, RealmID.WreckItRalph };

@@ -48,11 +48,9 @@ public class StoryBookScene
         Camera.transform.position = new Vector3(0f, 0f, -10f);
         Camera.fieldOfView = 60f;
 
-        LeftHotSpot = Ui(root, "LeftHotSpot");
-        LeftHotSpot.AddComponent<Button>();
+        LeftHotSpot = Ui(root, "LeftHotSpot", typeof(Button));
         LeftHotSpot.transform.position = new Vector3(-3f, 1f, 0f);
-        RightHotSpot = Ui(root, "RightHotSpot");
-        RightHotSpot.AddComponent<Button>();
+        RightHotSpot = Ui(root, "RightHotSpot", typeof(Button));
         RightHotSpot.transform.position = new Vector3(3f, -1f, 0f);
 
         GameObject bookmark = Ui(root, "Bookmark");
@@ -64,11 +62,9 @@ public class StoryBookScene
         EndText = Ui(root, "EndText");
         EndText.SetActive(false);
 
-        GameObject text = Ui(templates, "StoryBookText");
-        text.AddComponent<Text>();
+        GameObject text = Ui(templates, "StoryBookText", typeof(Text));
 
-        GameObject manager = new GameObject("StoryBookManager");
-        manager.transform.SetParent(root.transform, false);
+        GameObject manager = Ui(root, "StoryBookManager");
         Manager = manager.AddComponent<StoryBookManager>();
         Manager.StoryBookAudio = manager.AddComponent<StoryBookAudio>();
         Manager.BookMark = BookMark;
@@ -86,8 +82,8 @@ public class StoryBookScene
         // The contents page's chapter buttons open the first spread of their chapter.
         foreach (int paper in new[] { 2, 7 })
         {
-            GameObject chapter = Ui(contents, "Chapter" + Chapters.Count);
-            chapter.AddComponent<Button>().onClick.AddListener(() => Manager.SkipToPage(paper));
+            GameObject chapter = Ui(contents, "Chapter" + Chapters.Count, typeof(Button));
+            chapter.GetComponent<Button>().onClick.AddListener(() => Manager.SkipToPage(paper));
             Chapters.Add(chapter);
         }
         Book.OnFlip.AddListener(Manager.OnPageFlipped);
@@ -95,18 +91,13 @@ public class StoryBookScene
         root.SetActive(true);
     }
 
-    static GameObject Ui(GameObject parent, string name)
+    static GameObject Ui(GameObject parent, string name, System.Type component = null)
     {
         var go = new GameObject(name);
         go.transform.SetParent(parent.transform, false);
-        go.AddComponent<RectTransform>();
+        go.AddComponent(component ?? typeof(RectTransform));
         return go;
     }
 
-    static GameObject Page(GameObject parent, string name)
-    {
-        GameObject page = Ui(parent, name);
-        page.AddComponent<Image>();
-        return page;
-    }
+    static GameObject Page(GameObject parent, string name) => Ui(parent, name, typeof(Image));
 }
