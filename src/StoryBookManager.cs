@@ -112,6 +112,7 @@ public class StoryBookManager : CalletorSingleton<StoryBookManager>
 
         RealmID realm = CalletorSingleton<RealmManager>.Get.CurrentRealm;
         InitialiseBook(Resources.Load<StoryBookData>(StoryBookData.cResourcePath + realm), realm);
+        ShowContinuePageOnLastSpread();
     }
 
     private void OnTap(object o, Vector2 position)
@@ -208,9 +209,15 @@ public class StoryBookManager : CalletorSingleton<StoryBookManager>
         StoryBookAudio.PlayPageFlipEndClip();
         mTimeTilNextAnim = _DelayAfterPageTurnBeforeNextAnim;
         IsSwiping = false;
+        ShowContinuePageOnLastSpread();
+    }
 
-        // Landing on the last unlocked spread shows what follows it: the continue page while
-        // chapters stay locked, the story's end after its last page.
+    /// <summary>
+    /// On the last unlocked spread, shows what follows it: the continue page while chapters stay
+    /// locked (with none unlocked, that is the contents), the story's end after its last page.
+    /// </summary>
+    private void ShowContinuePageOnLastSpread()
+    {
         int lastStorySpread = StoryBookData.Pages.Count / 2 + 1;
         if (_Book.CurrentPaper == lastStorySpread || (_Book.EndFlippingPaper < lastStorySpread && _Book.CurrentPaper == _Book.EndFlippingPaper - 1))
         {

@@ -106,9 +106,11 @@ public class StoryBookTests : GameTest
     [Fact]
     public void WhileTheBookmarkIsOpenTheBookNeitherTurnsNorZoomsAndBackClosesIt()
     {
-        OpenBook(RealmID.Belle, 1);
+        // With no chapter unlocked, the spread after the contents offers to continue.
+        OpenBook(RealmID.Belle, 0);
         Gesture.Click(mScene.Chapters[0]);
         Player.RunFrames(40);
+        Assert.Equal("Belle_EndPage", PageArt(Book.Pages[2].Front));
 
         Gesture.Click(mScene.BookMark.gameObject);
         Assert.Equal(StoryBookBookmarkButton.BookmarkState.Open, mScene.BookMark.State);
