@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using UnityEngine.Purchasing;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -30,15 +32,9 @@ public class RealmSelectTests : GameTest
         Player.RunFrames(40);
     }
 
-    static void SwipeLeft() => Gesture.Swipe(new Vector2(900, 500), new Vector2(300, 500));
-
-    static void SwipeRight() => Gesture.Swipe(new Vector2(300, 500), new Vector2(900, 500));
-
-    static void AssertButtons(RealmSelectPage page, bool tryShown, bool buyShown, bool playShown, bool readShown)
-    {
-        Assert.Equal(new[] { tryShown, buyShown, playShown, readShown },
-            new[] { page.TryButton.activeSelf, page.BuyButton.activeSelf, page.PlayButton.activeSelf, page.ReadButton.activeSelf });
-    }
+    // Which of Try, Buy, Play and Read the page shows.
+    static void AssertButtons(RealmSelectPage page, params bool[] shown) =>
+        Assert.Equal(shown, new[] { page.TryButton, page.BuyButton, page.PlayButton, page.ReadButton }.Select(b => b.activeSelf));
 
     [Fact]
     public void TheBookOpensOnTheTargetPageAndTurnsWithinItsRealmPages()
@@ -47,12 +43,12 @@ public class RealmSelectTests : GameTest
         Assert.Equal(2, Book.CurrentPaper);
         Assert.False(mScene.Previous.activeSelf);
 
-        Turn(SwipeRight);
+        Turn(Gesture.SwipeRight);
         Assert.Equal(2, Book.CurrentPaper);
         Turn(() => Gesture.Click(mScene.Next));
-        Turn(SwipeLeft);
-        Turn(SwipeLeft);
-        Turn(SwipeLeft);
+        Turn(Gesture.SwipeLeft);
+        Turn(Gesture.SwipeLeft);
+        Turn(Gesture.SwipeLeft);
         Assert.Equal(5, Book.CurrentPaper);
         Assert.False(mScene.Next.activeSelf);
         Turn(() => Gesture.Click(mScene.Previous));
@@ -69,13 +65,6 @@ public class RealmSelectTests : GameTest
     }
 
     [Fact]
-    public void WithNoTargetTheBookOpensOnFrozen()
-    {
-        Open();
-        Assert.Equal(3, Book.CurrentPaper);
-    }
-
-    [Fact]
     public void EachPageShowsItsButtonsByPurchaseAndRemoteConfigAndTryPlaysTheRealm()
     {
         Directory.CreateDirectory(DataPath);
@@ -86,9 +75,9 @@ public class RealmSelectTests : GameTest
         {
             Open(RealmID.Belle);
             AssertButtons(mScene.Pages[RealmID.Belle], false, true, false, false);
-            Turn(SwipeLeft);
+            Turn(Gesture.SwipeLeft);
             AssertButtons(mScene.Pages[RealmID.Frozen], true, true, false, false);
-            Turn(SwipeLeft);
+            Turn(Gesture.SwipeLeft);
         }
         finally
         {
@@ -102,7 +91,7 @@ public class RealmSelectTests : GameTest
         Player.RunFrame();
         Assert.Equal(GameContextId.RealmSelect, GameContextManager.Get.CurrentContextId);
 
-        Turn(SwipeRight);
+        Turn(Gesture.SwipeRight);
         Gesture.Click(mScene.Pages[RealmID.Frozen].TryButton);
         Player.RunFrame();
         Assert.Equal(GameContextId.Realm, GameContextManager.Get.CurrentContextId);
@@ -110,11 +99,43 @@ public class RealmSelectTests : GameTest
     }
 
     [Fact]
-    public void ReturnGoesToTheHubOrBackToTheRealm()
+    public void BuyGoesThroughTheParentsGateAndOnlyAnApprovedPurchaseUnlocksThePage()
+    {
+        Open(RealmID.Belle);
+        RealmSelectPage belle = mScene.Pages[RealmID.Belle];
+        Gesture.Click(belle.BuyButton);
+        AnswerParentsGate();
+        Assert.False(UserSaveDataManager.Get.UserSaveData.PurchaseHistory.RealmPurchased[RealmID.Belle]);
+        AssertButtons(belle, false, true, false, false);
+
+        TestStore.Approve(MarketPlaceManager.Get.GetRealmId(RealmID.Belle));
+        Gesture.Click(belle.BuyButton);
+        AnswerParentsGate();
+        Assert.True(UserSaveDataManager.Get.UserSaveData.PurchaseHistory.RealmPurchased[RealmID.Belle]);
+        AssertButtons(belle, false, false, true, true);
+    }
+
+    // Taps the digits the gate's challenge spells out.
+    static void AnswerParentsGate()
+    {
+        AgeVerification gate = AgeVerification.Get;
+        Assert.True(gate.IsOpen);
+        foreach (string word in Gesture.Child(gate, "Challenge").GetComponent<Text>().text.Split(", "))
+        {
+            int digit = Enumerable.Range(0, 10).First(d => LocalizationManager.Get.RequestText("PC_Pinpad_Digit_" + d) == word);
+            Gesture.Click(Gesture.Child(gate, "PinPad/Digit" + digit));
+        }
+        Player.RunFrame();
+        Assert.False(gate.IsOpen);
+    }
+
+    [Fact]
+    public void WithNoTargetItOpensOnFrozenAndReturnGoesToTheHubOrBackToTheRealm()
     {
         GameContextManager.Get.ChangeContext(GameContextId.Hub);
         Player.RunFrame();
         Open();
+        Assert.Equal(3, Book.CurrentPaper);
         Gesture.Click(mScene.ReturnToRealm);
         Player.RunFrame();
         Assert.Equal(GameContextId.Hub, GameContextManager.Get.CurrentContextId);
