@@ -110,6 +110,11 @@ public class StoryBookManager : CalletorSingleton<StoryBookManager>
         mTapHandler = CalletorSingleton<CalletorInputManager>.Get.GetCalletorInputController<CalletorInputGestureTap>() as CalletorInputGestureTap;
         mTapHandler.SuccessfulTap += OnTap;
 
+        // The hub's book point opens Belle's book, the one whose purchase it checks.
+        if (CalletorSingleton<RealmManager>.Get.CurrentRealm == RealmID.Hub)
+        {
+            CalletorSingleton<RealmManager>.Get.CurrentRealm = RealmID.Belle;
+        }
         RealmID realm = CalletorSingleton<RealmManager>.Get.CurrentRealm;
         InitialiseBook(Resources.Load<StoryBookData>(StoryBookData.cResourcePath + realm), realm);
         ShowContinuePageOnLastSpread();

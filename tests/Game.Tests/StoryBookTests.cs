@@ -60,6 +60,14 @@ public class StoryBookTests : GameTest
     }
 
     [Fact]
+    public void TheHubsBookPointOpensBellesBook()
+    {
+        OpenBook(RealmID.Hub, 1);
+        Assert.Equal(RealmID.Belle, RealmManager.Get.CurrentRealm);
+        Assert.StartsWith("Once upon a time", PageText(Book.Pages[1].Back));
+    }
+
+    [Fact]
     public void AFullyUnlockedBookReachesItsLastPageAndItsEnd()
     {
         OpenBook(RealmID.Belle, 2);
