@@ -92,11 +92,14 @@ public class AnnouncementPopUp : AnimatedCalletorPopup
 
     public void StartOnBoarding()
     {
-        // First visit starts hub onboarding; otherwise the player can move again.
+        // First visit starts hub onboarding; otherwise the player can move again and the HUD returns.
         if (!CalletorSingleton<UserSaveDataManager>.Get.UserSaveData.IsUserFinishHubOnBoarding)
             CalletorSingleton<OnBoardingManager>.Get.StartHubOnBoarding();
         else
+        {
             CalletorSingleton<PlayerGlobals>.Get.MoveHandler.EnableMovement();
+            CalletorSingleton<CinemachineHubManager>.Get.HubFrontEndHandler.TurnOnHudButtons(true);
+        }
     }
 
     #endregion

@@ -234,7 +234,8 @@ public class MatchingPairsController : CalletorSingleton<MatchingPairsController
         // The empty slots are created after dealing and act as the layout positions that
         // PlayCardsAnim fills.
         GetInitialTransforms();
-        StartCoroutine(PlayCardsAnim());
+        StopCoroutine("PlayCardsAnim");
+        StartCoroutine("PlayCardsAnim");
     }
 
     private int GetRandomDifficulty()

@@ -184,6 +184,11 @@ public class HubTests : HubTest
         Restart();
         TitlePlay();
         Assert.False(PopUps.StartChristmasPopUp.IsOpen || Front.Doors.activeSelf);
+        // The announcement comes next; its No brings the HUD back.
+        Seconds(1.1f);
+        Assert.True(PopUps.AnnouncementPopUp.IsOpen && !Front.Hud.activeSelf);
+        TapButton(PopUps.AnnouncementPopUp, "No");
+        Assert.True(Front.Hud.activeSelf && Agent(Front.Player).enabled);
     }
 
     [Fact]

@@ -31,6 +31,9 @@ public class MatchingPairsTests : GameTest
     public void EasyGridDealsPairsKeepsMatchesUpAndTheLastPairCompletes()
     {
         MinigameParts.Play(ActivityID.MatchingPairsGame, DataPath);
+        // The slider moves to Easy while a Hard grid is being dealt.
+        mScene.Difficulty.value = 2;
+        Player.RunFrames(90);
         mScene.Difficulty.value = 0;
 
         MatchingPairsCardHandler[] cards = DealtCards();

@@ -150,7 +150,11 @@ public class PaintingTests : GameTest
     [Fact]
     public void TwoFingersMoveAndZoomThePictureWithoutPainting()
     {
+        // The Christmas room's colouring: its palette fills every colour button.
+        RealmManager.Get.CurrentRealm = RealmID.ChristmasEvent;
         OpenPicture(0);
+        Tap("Colour7");
+        Assert.Equal(Control(PaintingGameManager.Get, "Colour7").GetComponent<Image>().color, PaintingGameManager.Get.ColorHandler.ActiveColor);
         Transform picture = PaintingGameManager.Get.OverlayImage.transform.parent;
         Input.touches = new[] { Finger(800f, TouchPhase.Began, 0f), Finger(1100f, TouchPhase.Began, 0f) };
         Player.RunFrame();
