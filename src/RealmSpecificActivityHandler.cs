@@ -17,7 +17,10 @@ public class RealmSpecificActivityHandler : MonoBehaviour
 
 	protected void OnDestroy()
 	{
-		
+		if (LoadedAssetBundle != null)
+		{
+			LoadedAssetBundle.Unload(true);
+		}
 	}
 
 	private void Start()
@@ -81,7 +84,7 @@ public class RealmSpecificActivityHandler : MonoBehaviour
         {
             Debug.Log(savePath + " doesnt exist, downloading ");
             string assetLocation = "https://assets.example/dev-public/" + path;
-            var www = new WWW(assetLocation);
+            using var www = new WWW(assetLocation);
             yield return www;
             if (!string.IsNullOrEmpty(www.error))
             {
@@ -105,6 +108,13 @@ public class RealmSpecificActivityHandler : MonoBehaviour
 
         LoadedAssetBundle = AssetBundle.LoadFromFile(savePath);
         yield return LoadedAssetBundle;
+        if (LoadedAssetBundle == null)
+        {
+            // A truncated or corrupt kept file is removed, so the next load downloads it again.
+            File.Delete(savePath);
+            onFail.Invoke();
+            yield break;
+        }
 
         GameObject[] activityPrefabs = LoadedAssetBundle.LoadAllAssets<GameObject>();
         if (activityPrefabs == null || activityPrefabs.Length == 0)

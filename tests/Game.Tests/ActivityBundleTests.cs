@@ -65,6 +65,16 @@ public class ActivityBundleTests : GameTest, IDisposable
     }
 
     [Fact]
+    public void CorruptKeptBundleFailsOnceThenIsDownloadedAgain()
+    {
+        RealmManager.Get.CurrentRealm = RealmID.Belle;
+        Directory.CreateDirectory(Path.GetDirectoryName(Kept));
+        File.WriteAllText(Kept, "{ \"assets\": {");
+        Assert.Null(Load());
+        Assert.Equal("Picture", Assert.Single(Load()).name);
+    }
+
+    [Fact]
     public void MissingOrEmptyBundleCallsTheFailure()
     {
         RealmManager.Get.CurrentRealm = RealmID.Frozen;
