@@ -122,6 +122,7 @@ public class CharacterAnimationHandler : MonoBehaviour
         mNeededRotation.x = 0;
         mNeededRotation.z = 0;
 
+        mCurrentInteractionAnim = interactionAnim;
         mActiveAnimator.SetBool(interactionAnim, true);
     }
 
@@ -131,6 +132,10 @@ public class CharacterAnimationHandler : MonoBehaviour
         mShouldRotate = false;
         mNavMeshAgent.isStopped = false;
         mIsInteracting = false;
+        if (mCurrentInteractionAnim != null)
+        {
+            mActiveAnimator.SetBool(mCurrentInteractionAnim, false);
+        }
     }
 
     /// <summary>

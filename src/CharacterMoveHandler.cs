@@ -20,6 +20,7 @@ public class CharacterMoveHandler : MonoBehaviour
     bool OverrideInput;
 
     float mNormalSpeed;
+    float mNormalAcceleration;
 
     public Vector3 CurrentDestination
     {
@@ -46,6 +47,7 @@ public class CharacterMoveHandler : MonoBehaviour
     void Start()
     {
         mNormalSpeed = _NavMeshAgent.speed;
+        mNormalAcceleration = _NavMeshAgent.acceleration;
     }
 
     internal void EnableMovement()
@@ -120,13 +122,12 @@ public class CharacterMoveHandler : MonoBehaviour
 
     IEnumerator AccelerationBoost(float t)
     {
-        var temp = _NavMeshAgent.acceleration;
         // Max acceleration lets the agent reach full speed at once; animation updates are paused
-        // meanwhile and both are restored after t seconds.
+        // meanwhile and both are restored after t seconds, to the acceleration kept at Start.
         _NavMeshAgent.acceleration = float.MaxValue;
         PlayerGlobals.Get.AnimationHandler.Pause = true;
         yield return new WaitForSeconds(t);
-        _NavMeshAgent.acceleration = temp;
+        _NavMeshAgent.acceleration = mNormalAcceleration;
         PlayerGlobals.Get.AnimationHandler.Pause = false;
     }
 

@@ -38,9 +38,9 @@ public class CinemachineRealmManager : CalletorSingleton<CinemachineRealmManager
     {
         if(mCurrentState == CameraState.Player)
         {
-            // Entry passes when x is above the left value or below the right value, unlike the
-            // exit tests below.
-            if (_PlayerTransform.position.x > _LeftXPosition || _PlayerTransform.position.x < _RightXPosition)
+            // Entry passes when x is between the left and right values, as the exit tests below
+            // expect.
+            if (_PlayerTransform.position.x > _LeftXPosition && _PlayerTransform.position.x < _RightXPosition)
             {
                 if (_PlayerTransform.position.z > _TopZPosition)
                 {

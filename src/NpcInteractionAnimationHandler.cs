@@ -218,8 +218,7 @@ public class NpcInteractionAnimationHandler : MonoBehaviour
 
     /// <summary>
     /// Uses the specific interaction of the listed NPC whose name contains the active player
-    /// animator's name. With no match it falls back to Random, which calls SetNpcAnimationState
-    /// again, so the animation and the end coroutine run twice.
+    /// animator's name. With no match it falls back to one of the NPC's random variants.
     /// </summary>
     private void SetSpecificNpcAnimation()
     {
@@ -234,18 +233,23 @@ public class NpcInteractionAnimationHandler : MonoBehaviour
             }
         }
 
-        SetNpcAnimationState(NpcAnimState.Random);
+        mNpcInteractionName = SetRandomCharacterAnimation(GetInteractionVariants());
     }
     #endregion
 
     /// <summary>
-    /// After 3 seconds the player leaves the interaction, the NPC stops turning, taps are accepted
-    /// again and the camera goes back to the player.
+    /// After 3 seconds the player and the NPC leave the interaction, the NPC stops turning, taps
+    /// are accepted again and the camera goes back to the player.
     /// </summary>
     IEnumerator EndInteraction()
     {
         yield return new WaitForSeconds(cInteractionTime);
         CalletorSingleton<PlayerGlobals>.Get.AnimationHandler.EndNpcInteraction();
+        mAnimator.SetBool(mNpcInteractionName, false);
+        if (_OptionalSecondaryNpcAnimator)
+        {
+            _OptionalSecondaryNpcAnimator.SetBool(mNpcInteractionName, false);
+        }
 
         mShouldRotate = false;
         mShouldWait = false;

@@ -38,6 +38,13 @@ public class RealmTests : HubTest
         Assert.InRange(player.position.x, -50f, -45f);
         Seconds(3f);
         Assert.Equal(-40f, player.position.x, 0.5f);
+
+        // A second boost before the first ends still gives the normal acceleration back.
+        Belle.Player.MoveHandler.AccelerationBoost();
+        Player.RunFrame();
+        Belle.Player.MoveHandler.AccelerationBoost();
+        Seconds(1f);
+        Assert.Equal(8f, Agent(Belle.Player).acceleration);
     }
 
     [Fact]
@@ -181,6 +188,8 @@ public class RealmTests : HubTest
         Assert.Contains(new[] { "RndInteraction1", "RndInteraction2" }, Belle.Gaston.GetComponentInChildren<Animator>().GetBool);
         Seconds(3.1f);
         Assert.True(Agent(Belle.Player).enabled && Live(Belle.Cameras) == "PlayerCamera");
+        Assert.False(Belle.Player.AnimationHandler.ActiveAnimator.GetBool("GastonInteraction"));
+        Assert.DoesNotContain(new[] { "RndInteraction1", "RndInteraction2" }, Belle.Gaston.GetComponentInChildren<Animator>().GetBool);
 
         Enter(Belle.Wardrobe, Belle.Player);
         Assert.Equal("BelleDress", Belle.Player.AnimationHandler.ActiveAnimator.name);
