@@ -33,11 +33,12 @@ public class ActivityTextPopUp : GenericCalletorPopup
             mTimer += Time.deltaTime;
         }
 
-        // This stays true after hiding starts, so each later frame starts another hide animation
-        // until the popup is hidden.
+        // The count starts again once hiding starts, so later frames start no other hide
+        // animation before the popup is hidden.
         if (mTimer > _MinimumPopupTime && mPopUpDismissed)
         {
             HideText();
+            mTimer = 0.0f;
         }
     }
 

@@ -33,12 +33,12 @@ public class NpcAnimationTriggerPoint : MonoBehaviour
             anim.SetTrigger(cJumpTrigger);
         }
 
-        StartCoroutine(WaitForParticles());
+        StartCoroutine("WaitForParticles");
     }
 
     /// <summary>
-    /// The particles appear _Delay seconds after entering. Leaving hides them, but a pending
-    /// coroutine can still turn them on afterwards.
+    /// The particles appear _Delay seconds after entering. Leaving hides them and stops a pending
+    /// coroutine.
     /// </summary>
     IEnumerator WaitForParticles()
     {
@@ -54,6 +54,7 @@ public class NpcAnimationTriggerPoint : MonoBehaviour
             anim.SetTrigger(cHideTrigger);
         }
 
+        StopCoroutine("WaitForParticles");
         _Particles.SetActive(false);
     }
     #endregion

@@ -80,7 +80,8 @@ public class NpcMoveHandler : MonoBehaviour
         if (mIsWalking)
         {
             // Coming within 20 units of the player doubles speed once and sends the NPC back
-            // toward its path start; mIsColliding prevents doubling again until it arrives.
+            // toward its path start, or on to its building; mIsColliding prevents doubling again
+            // until it arrives.
             if (!mWait && Vector3.Distance(transform.position, mPlayer.transform.position) < 20.0f && !mIsColliding)
             {
                 mNavMeshAgent.speed = mNavMeshAgent.speed * 2f;
@@ -185,7 +186,7 @@ public class NpcMoveHandler : MonoBehaviour
 
     private void Move()
     {
-        if(mIsColliding)
+        if(mIsColliding && !mIsBuilding)
         {
             // Go in the oposite position
             mNavMeshAgent.ResetPath();

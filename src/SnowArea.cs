@@ -45,15 +45,17 @@ public class SnowArea : MonoBehaviour
     {
         Debug.Log("Enter ");
 
-        mAnimHandler = other.GetComponent<CharacterAnimationHandler>();
-        if(mAnimHandler)
+        CharacterAnimationHandler animHandler = other.GetComponent<CharacterAnimationHandler>();
+        if(animHandler)
         {
+            mAnimHandler = animHandler;
             mAnimHandler.StartSpecialWalkAnim(cAnimationName);
         }
 
-        mMoveHandler = other.GetComponent<CharacterMoveHandler>();
-        if(mMoveHandler)
+        CharacterMoveHandler moveHandler = other.GetComponent<CharacterMoveHandler>();
+        if(moveHandler)
         {
+            mMoveHandler = moveHandler;
             mMoveHandler.SetSpecialWalkSpeed(MoveSpeed);
         }
         RenderSettings.fog = true;
@@ -65,7 +67,7 @@ public class SnowArea : MonoBehaviour
     {
         Debug.Log("Exit");
 
-        // The handlers from the last entry are used; a second collider entering overwrites them.
+        // The handlers from the last entry that had them are used.
         if(mAnimHandler)
         {
             mAnimHandler.EndSpecialWalkAnim(cAnimationName);

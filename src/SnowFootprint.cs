@@ -35,4 +35,9 @@ public class SnowFootprint : MonoBehaviour
         }
 
     }
+
+    private void OnDestroy()
+    {
+        Destroy(mMaterial);
+    }
 }

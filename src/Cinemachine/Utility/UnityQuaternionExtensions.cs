@@ -86,7 +86,7 @@ namespace Cinemachine.Utility
                 if (fwd.AlmostZero())
                 {
                     // We are squarely aligned with the vup axis, and our Up is pointing away from us
-                    if (Vector3.Dot(fwd, up) > 0)
+                    if (Vector3.Dot(Vector3.forward, up) > 0)
                         fwd = (Vector3.down).ProjectOntoPlane(up);
                     else
                         fwd = (Vector3.up).ProjectOntoPlane(up);
