@@ -17,8 +17,8 @@ public class BaseResponseParser {
 
 	/// <summary>
 	/// Each value is read after its name and skips three more characters before reading up to the
-	/// next double quote. For "id":"42", the value read is 42. Add throws if the same name is
-	/// listed twice.
+	/// next double quote. For "id":"42", the value read is 42. A name the response lacks is
+	/// skipped. Add throws if the same name is listed twice.
 	/// </summary>
 	public void setValues(string response)
     {
@@ -27,6 +27,10 @@ public class BaseResponseParser {
         {
             //Get the starting index of the tokenname in the response.  Add on the length so we get past the token name and the ".
             int startPos = response.IndexOf(key);
+            if (startPos == -1)
+            {
+                continue;
+            }
             startPos += key.Length + 3;
             //Get the ending index of the value within the response, now get the length and grab the substring.  
             int endPos = response.IndexOf('\"', startPos);

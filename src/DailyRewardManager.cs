@@ -68,7 +68,8 @@ public class DailyRewardManager : CalletorSingleton<DailyRewardManager>
 
         GetRemoteConfigEpochTime();
 
-        mDailyRewardData = DailyRewardDataHandler.Load();
+        // With no schedule file the handler gives null, and an empty schedule hands out nothing.
+        mDailyRewardData = DailyRewardDataHandler.Load() ?? new Dictionary<string, DailyReward>();
 
         Load();
 

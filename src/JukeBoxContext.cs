@@ -22,9 +22,12 @@ public class JukeBoxContext : IGameContext
 
     public void OnExitContext()
     {
-        // Unlike entry, exit assumes an EventsManager exists and reports time since the start set
+        // Like entry, exit tolerates a missing EventsManager; it reports time since the start set
         // on entry.
-        CalletorSingleton<EventsManager>.Get.HubEventsManager.AnalyticsTimePerSesion(HubEventsManager.Context.TV);
+        if (CalletorSingleton<EventsManager>.Get != null)
+        {
+            CalletorSingleton<EventsManager>.Get.HubEventsManager.AnalyticsTimePerSesion(HubEventsManager.Context.TV);
+        }
 
         CalletorSingleton<CalletorSceneManager>.Get.UnloadAdditiveScene("TV");
     }

@@ -37,13 +37,14 @@ public class ParentsCornerGameLengths : ParentsCornerSectionBase
 		// refresh.
 		CalletorSingleton<ParentsCornerManager>.Get.IsGameTimeUp();
 
-		// With NotSet, no case matches and no toggle is turned on.
+		// With NotSet, no case matches and no toggle is turned on. Showing the saved preset runs no
+		// toggle handler, so the timer keeps its start.
 		switch (CalletorSingleton<UserSaveDataManager>.Get.UserSaveData.ParentGameLength)
 		{
-			case ParentsCornerSettings.GameLengthPreset.Short:mToggle01.isOn = true; break;
-			case ParentsCornerSettings.GameLengthPreset.Normal:mToggle02.isOn = true; break;
-			case ParentsCornerSettings.GameLengthPreset.Long:mToggle03.isOn = true; break;
-			case ParentsCornerSettings.GameLengthPreset.UnlimitedTime:mToggle04.isOn = true; break;
+			case ParentsCornerSettings.GameLengthPreset.Short:mToggle01.SetValue(true); break;
+			case ParentsCornerSettings.GameLengthPreset.Normal:mToggle02.SetValue(true); break;
+			case ParentsCornerSettings.GameLengthPreset.Long:mToggle03.SetValue(true); break;
+			case ParentsCornerSettings.GameLengthPreset.UnlimitedTime:mToggle04.SetValue(true); break;
 		}
 	}
 

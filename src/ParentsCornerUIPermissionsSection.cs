@@ -40,12 +40,14 @@ public class ParentsCornerUIPermissionsSection : ParentsCornerSectionBase
     }
 
     /// <summary>
-    /// Records the grant in PlayerPrefs so GetPhotoPermissions can read it later.
+    /// Records the grant in PlayerPrefs so GetPhotoPermissions can read it later, and shows it on
+    /// the toggle.
     /// </summary>
     private void OnAllow()
     {
         PlayerPrefs.SetInt(PHOTO_PERMISSIONS, 1);
         PlayerPrefs.Save();
+        CheckPhotoPermissions();
     }
 
     private void OnDeny()

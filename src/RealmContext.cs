@@ -69,7 +69,7 @@ public class RealmContext : IGameContext
 
                 case RealmID.Belle:
                     CalletorSingleton<AudioController>.Get.GetTitleSpecificAudioHandler<CyteraSpecificAudio>().PlayMusic(GameAudio.Music.BeautyAndTheBeast);
-                    CalletorSingleton<EventsManager>.Get.HubEventsManager.SetStartTime(HubEventsManager.Context.Belle);
+                    CalletorSingleton<EventsManager>.Get?.HubEventsManager.SetStartTime(HubEventsManager.Context.Belle);
                     break;
 
                 case RealmID.Cinderella:
@@ -77,7 +77,7 @@ public class RealmContext : IGameContext
 
                 case RealmID.Frozen:
                     CalletorSingleton<AudioController>.Get.GetTitleSpecificAudioHandler<CyteraSpecificAudio>().PlayMusic(GameAudio.Music.SummerDay);
-                    CalletorSingleton<EventsManager>.Get.HubEventsManager.SetStartTime(HubEventsManager.Context.Frozen);
+                    CalletorSingleton<EventsManager>.Get?.HubEventsManager.SetStartTime(HubEventsManager.Context.Frozen);
                     break;
 
                 default:

@@ -22,8 +22,11 @@ public class RealmSelectContext : IGameContext
 
     public void OnExitContext()
     {
-        // Exit reads the timer started on entry and requires an EventsManager.
-        CalletorSingleton<EventsManager>.Get.StoryBookEventsManager.AnalyticsRealmSelectTime();
+        // Exit reads the timer started on entry and, like entry, tolerates a missing EventsManager.
+        if (CalletorSingleton<EventsManager>.Get != null)
+        {
+            CalletorSingleton<EventsManager>.Get.StoryBookEventsManager.AnalyticsRealmSelectTime();
+        }
         CalletorSingleton<CalletorSceneManager>.Get.UnloadAdditiveScene(CalletorSingleton<CalletorSceneManager>.Get.RealmSelect);
     }
 

@@ -116,6 +116,7 @@ public class RealmSelectHandler : CalletorSingleton<RealmSelectHandler>
         StartCoroutine(HidePage(mPageIndex - 2));
         mPageIndex--;
         StopCoroutine("ShowPage");
+        StartCoroutine("ShowPage", 0.8f);
         UpdateButtons();
     }
 

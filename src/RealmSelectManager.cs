@@ -75,6 +75,7 @@ public class RealmSelectManager : CalletorSingleton<RealmSelectManager>
 
     void Start()
     {
+        mTimeTilNextAnim = _InitialTimeBeforePageAnim;
         SubscribeToSwipeEvents();
         Initialise();
     }
@@ -104,6 +105,16 @@ public class RealmSelectManager : CalletorSingleton<RealmSelectManager>
         // Initialise).
         _PreviousButton.SetActive(_Book.CurrentPaper >= 3);
         _NextButton.SetActive(_Book.CurrentPaper <= 4);
+    }
+
+    void OnEnable()
+    {
+        // Start subscribes the first time; after that this adds back what OnDisable removed.
+        if (mSwipeHandler != null)
+        {
+            mSwipeHandler.SuccessfulSwipe += OnSwipe;
+            _Book.OnFlip.AddListener(OnFlip);
+        }
     }
 
     void OnDisable()
@@ -210,6 +221,9 @@ public class RealmSelectManager : CalletorSingleton<RealmSelectManager>
 
     void SubscribeToSwipeEvents()
     {
+        // Flips are heard even with no input manager to swipe with.
+        _Book.OnFlip.AddListener(OnFlip);
+
         if (!CalletorInputManager.Get)
         {
             return;
@@ -219,8 +233,6 @@ public class RealmSelectManager : CalletorSingleton<RealmSelectManager>
 
         mSwipeHandler = calletorInput as CalletorGestureSwipe;
         mSwipeHandler.SuccessfulSwipe += OnSwipe;
-
-        _Book.OnFlip.AddListener(OnFlip);
     }
 
     void OnSwipe(object o, SwipeGestureEventArgs e)

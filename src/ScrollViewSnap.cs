@@ -64,6 +64,17 @@ public class ScrollViewSnap : CalletorSingleton<ScrollViewSnap>
         }
     }
 
+    /// <summary>
+    /// Start subscribes the first time; after that this adds back what OnDisable removed.
+    /// </summary>
+    void OnEnable()
+    {
+        if (mSwipeHandler != null)
+        {
+            mSwipeHandler.SuccessfulSwipe += OnSwipe;
+        }
+    }
+
     void OnDisable()
     {
         mSwipeHandler.SuccessfulSwipe -= OnSwipe;

@@ -29,7 +29,7 @@ public class StarMapAnimation
 
     public void UpdateAnim()
     {
-        if (mCurrentTransitionTime <= mTransitionLength)
+        if (mStarMapNode != null && mCurrentTransitionTime <= mTransitionLength)
         {
             float t = Ease.Out(mCurrentTransitionTime / mTransitionLength, eEaseType.Exponential);
             mStarMapNode.localPosition = Vector3.Lerp(mStartPos, mEndPos, t);
@@ -37,8 +37,10 @@ public class StarMapAnimation
         }
         else
         {
+            // A node destroyed meanwhile (e.g. its scene unloaded) ends the animation at once.
             if (mStarMapNode == null)
             {
+                AnimComplete = true;
                 return;
             }
             

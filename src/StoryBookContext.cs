@@ -22,8 +22,11 @@ public class StoryBookContext : IGameContext
 
     public void OnExitContext()
     {
-        // Exit needs an EventsManager even though entry tolerates its absence.
-        CalletorSingleton<EventsManager>.Get.StoryBookEventsManager.AnalyticsTimeOnStoryBook();
+        // Like entry, exit tolerates a missing EventsManager.
+        if (CalletorSingleton<EventsManager>.Get != null)
+        {
+            CalletorSingleton<EventsManager>.Get.StoryBookEventsManager.AnalyticsTimeOnStoryBook();
+        }
         CalletorSingleton<CalletorSceneManager>.Get.UnloadAdditiveScene("StoryBook");
     }
 

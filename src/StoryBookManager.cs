@@ -160,10 +160,19 @@ public class StoryBookManager : CalletorSingleton<StoryBookManager>
         _Camera.fieldOfView = Mathf.Lerp(mCameraDefaultFOV, mCameraTargetFOV, _CameraEaseCurve.Evaluate(mCameraZoomProgress));
     }
 
+    private void OnEnable()
+    {
+        // Start subscribes the first time; after that this adds back what OnDisable removed.
+        if (mSwipeHandler != null)
+        {
+            mSwipeHandler.SuccessfulSwipe += OnSwipe;
+            mTapHandler.SuccessfulTap += OnTap;
+        }
+    }
+
     private void OnDisable()
     {
-        // Removes the handler added in Start; re-enabling does not re-subscribe, because that only
-        // happens in Start.
+        // Removes the handlers added in Start; OnEnable adds them back when re-enabled.
         mSwipeHandler.SuccessfulSwipe -= OnSwipe;
         mTapHandler.SuccessfulTap -= OnTap;
     }

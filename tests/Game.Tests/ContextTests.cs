@@ -45,6 +45,21 @@ public class ContextTests : GameTest
     }
 
     [Fact]
+    public void StoryBookRealmSelectAndTVAreLeftWithoutAnEventsManager()
+    {
+        Player.RunFrames(3);
+        Object.DestroyImmediate(EventsManager.Get.gameObject);
+        foreach (var (context, scene) in new[] { (GameContextId.Storybook, "StoryBook"), (GameContextId.RealmSelect, "RealmSelect"), (GameContextId.JukeBox, "TV") })
+        {
+            GameContextManager.Get.ChangeContext(context);
+            Player.RunFrame();
+            GameContextManager.Get.ChangeContext(GameContextId.Hub);
+            Player.RunFrame();
+            Assert.False(Loaded(scene));
+        }
+    }
+
+    [Fact]
     public void ViewContextsShowTheirViewWhileCurrent()
     {
         Player.RunFrames(3);

@@ -195,6 +195,23 @@ public class ParentsCornerTests : GameTest, IDisposable
     }
 
     [Fact]
+    public void OpeningTheCornerAgainKeepsTheChosenLengthsStartTime()
+    {
+        EnterCornerFromTitle();
+        SceneParts.Tap(mCorner.GameLengths[0]);
+        UserSaveData save = UserSaveDataManager.Get.UserSaveData;
+        DateTime chosen = save.ParentGameStartTime = DateTime.Now.AddMinutes(-5);
+        SceneParts.Tap(mCorner.Back);
+        Player.RunFrames(3);
+
+        GameContextManager.Get.ChangeContext(GameContextId.ParentCorner);
+        Player.RunFrames(2);
+        Assert.True(mCorner.GameLengths[0].isOn);
+        Assert.False(mCorner.GameLengths[3].isOn);
+        Assert.Equal(chosen, save.ParentGameStartTime);
+    }
+
+    [Fact]
     public void EmailSignUpChecksTheAddressAndRegistersItWithTheMailService()
     {
         EnterCornerFromTitle();
@@ -234,6 +251,10 @@ public class ParentsCornerTests : GameTest, IDisposable
         Assert.Equal(WebError.Http, error.Error);
         Assert.StartsWith("400", error.Message);
         Assert.Empty(mServer.Mail.Sent);
+
+        // A reply that succeeds over HTTP but carries the service's error is read as one.
+        WebResponse reply = JsonUtility.FromJson<SendEmailResponse>("{\"ErrorId\":3,\"ErrorMessage\":\"Refused\"}");
+        Assert.Equal((3, "Refused"), (reply.ErrorId, reply.ErrorMessage));
     }
 
     [Fact]

@@ -59,6 +59,23 @@ public class RealmAndInputTests : GameTest
     }
 
     [Fact]
+    public void TheSoundtrackScrollViewTakesSwipesAfterItIsEnabledAgain()
+    {
+        GameObject view = MinigameParts.Child(null, "ScrollView", false);
+        RectTransform content = MinigameParts.Child<RectTransform>(view, "Content");
+        for (int i = 0; i < 2; i++) MinigameParts.Child<SoundTrackHandler>(content.gameObject, "Track" + i);
+        view.AddComponent<UnityEngine.UI.ScrollRect>().content = content;
+        ScrollViewSnap snap = view.AddComponent<ScrollViewSnap>();
+        view.SetActive(true);
+        Player.RunFrame();
+
+        view.SetActive(false);
+        view.SetActive(true);
+        Gesture.SwipeLeft();
+        Assert.Equal(1, snap.ActiveElement);
+    }
+
+    [Fact]
     public void TwoTouchesRaisePinchStartProgressAndEnd()
     {
         var events = new List<(string name, PinchEventArgs args)>();

@@ -22,7 +22,7 @@ public class RealmSelectTests : GameTest
     {
         if (target.HasValue) RealmManager.Get.RealmSelectTargetPage = target.Value;
         GameContextManager.Get.ChangeContext(GameContextId.RealmSelect);
-        // The page-corner hint runs at once; the book takes input once it has fallen back.
+        // A second of frames: the book settles on its page before the page-corner hint's first delay.
         Player.RunFrames(60);
     }
 
@@ -62,6 +62,29 @@ public class RealmSelectTests : GameTest
             hinted = Book.isDraggingPage;
         }
         Assert.True(hinted);
+    }
+
+    [Fact]
+    public void ThePageTextFadesBackInAfterPreviousAsAfterNext()
+    {
+        GameObject page = MinigameParts.Child(MinigameParts.Child(null, "Templates", false), "Page");
+        page.AddComponent<Animator>();
+        BootScene.SetField(page.AddComponent<StoryBookPageAnimator>(), "_AnimTime", 1f);
+        page.AddComponent<SkinnedMeshRenderer>().materials = new[] { new Material(), new Material() };
+        Image pageUi = MinigameParts.Child<Image>(null, "PageUI");
+        MinigameParts.Child<Text>(pageUi.gameObject, "Text");
+        var handler = MinigameParts.Child<RealmSelectHandler>(null, "RealmSelectHandler");
+        var fields = new[] { ("_PagePrefab", (object)page), ("_PageRoot", handler.transform), ("_PageUI", pageUi.gameObject),
+            ("_PreviousButton", MinigameParts.Child<Button>(null, "Previous")), ("_NextButton", MinigameParts.Child<Button>(null, "Next")) };
+        foreach (var (name, value) in fields) BootScene.SetField(handler, name, value);
+        Player.RunFrame();
+
+        handler.NextPage();
+        Player.RunFrames(240);
+        Assert.True(pageUi.color.a >= 1f);
+        handler.PreviousPage();
+        Player.RunFrames(240);
+        Assert.True(pageUi.color.a >= 1f);
     }
 
     [Fact]

@@ -96,6 +96,11 @@ public class SaveTests : GameTest
             Assert.Null(DailyRewardDataHandler.Load());
             Assert.True(File.Exists(file));
             Assert.Empty(DailyRewardDataHandler.Load());
+
+            // With no file, the reward manager starts with nothing to hand out.
+            File.Delete(file);
+            DailyRewardManager.Get.Initialise();
+            Assert.True(DailyRewardManager.Get.PlayerHasAllRewards());
         }
         finally
         {

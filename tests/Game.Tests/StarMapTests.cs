@@ -49,6 +49,13 @@ public class StarMapTests : GameTest
         Player.RunFrame();
         Assert.Equal(GameContextId.Realm, GameContextManager.Get.CurrentContextId);
         Assert.Equal(RealmID.Belle, RealmManager.Get.CurrentRealm);
+
+        // The stars still moving when the map unloaded are dropped once it runs again.
+        var anims = (System.Collections.IList)typeof(StarMapAnimator).GetField("mAnims", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+        Assert.NotEmpty(anims);
+        GameContextManager.Get.ChangeContext(GameContextId.StarMap);
+        Player.RunFrames(40);
+        Assert.Empty(anims);
     }
 
     [Fact]

@@ -89,6 +89,9 @@ public class StoryBookTests : GameTest
     public void AHotspotTapZoomsToItAfterATurnAndTheNextTapZoomsBack()
     {
         OpenBook(RealmID.Belle, 1);
+        // Disabled and enabled again, the manager still takes swipes and taps.
+        mScene.Manager.gameObject.SetActive(false);
+        mScene.Manager.gameObject.SetActive(true);
         Gesture.SwipeLeft();
         Player.RunFrames(40);
         Assert.Equal(2, Book.CurrentPaper);

@@ -1,5 +1,6 @@
 // Stand-in for the engine's UI Toggle (UnityEngine.UI): keeps isOn, raises onValueChanged when it
-// changes; a click while active and interactable flips it (see ToggleGroup).
+// changes (SetIsOnWithoutNotify does not); a click while active and interactable flips it (see
+// ToggleGroup).
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
@@ -25,7 +26,11 @@ namespace UnityEngine.UI
             }
         }
 
-        public void SetIsOnWithoutNotify(bool value) => m_IsOn = value;
+        public void SetIsOnWithoutNotify(bool value)
+        {
+            m_IsOn = value;
+            if (value && m_Group != null) m_Group.TurnOthersOffWithoutNotify(this);
+        }
 
         public virtual void OnPointerClick(PointerEventData eventData)
         {

@@ -1,6 +1,6 @@
 // Stand-in for the engine's UI ToggleGroup (UnityEngine.UI): of the toggles whose `group` is this
-// one, turning one on turns the others off; with allowSwitchOff false a click on the toggle that is
-// on leaves it on.
+// one, turning one on turns the others off (without their events when it was set without them);
+// with allowSwitchOff false a click on the toggle that is on leaves it on.
 using System.Collections.Generic;
 using UnityEngine.EventSystems;
 
@@ -24,6 +24,14 @@ namespace UnityEngine.UI
                     if (other != toggle) other.isOn = false;
                 }
             });
+        }
+
+        internal void TurnOthersOffWithoutNotify(Toggle toggle)
+        {
+            foreach (Toggle other in mToggles)
+            {
+                if (other != toggle) other.SetIsOnWithoutNotify(false);
+            }
         }
     }
 
