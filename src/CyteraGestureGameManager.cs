@@ -535,18 +535,17 @@ public class CyteraGestureGameManager : MonoBehaviour
         if (_GestureGameManager.CurrentPattern.IsLooping)
         {
             float timer = 0;
-            float distance = Vector2.Distance(points[points.Length - 1], points[0]);
+            // The closing leg returns to the first piece, points[1], timed like the other legs.
+            float distance = Vector2.Distance(points[points.Length - 1], points[1]);
 
             total += distance;
-            // The closing leg is timed with _LineAnimTime while the other legs use
-            // _OnboardingAnimTime.
-            float animTime = (distance / totalDistance) * _LineAnimTime;
+            float animTime = (distance / totalDistance) * _OnboardingAnimTime;
 
             while (timer < animTime)
             {
                 timer += Time.deltaTime;
 
-                _OnboardingHand.transform.position = new Vector3(Mathf.Lerp(points[points.Length - 1].x, points[0].x, timer / animTime), Mathf.Lerp(points[points.Length - 1].y, points[0].y, timer / animTime), _OnboardingHand.transform.position.z);
+                _OnboardingHand.transform.position = new Vector3(Mathf.Lerp(points[points.Length - 1].x, points[1].x, timer / animTime), Mathf.Lerp(points[points.Length - 1].y, points[1].y, timer / animTime), _OnboardingHand.transform.position.z);
 
                 yield return null;
             }

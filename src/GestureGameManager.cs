@@ -187,6 +187,11 @@ public class GestureGameManager : MonoBehaviour
     /// </summary>
     public void Exit()
     {
+        // A pattern left during its fireworks no longer waits for their click.
+        mIsWaitingToClick = false;
+        _FireworkButton.interactable = false;
+        _FireworkParticle.SetActive(false);
+        _FireworkButtonPulse.enabled = false;
         SetState(GestureGameState.Initialised);
     }
 

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Firebase.Analytics;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 public class GestureGameTests : GameTest
@@ -54,6 +55,49 @@ public class GestureGameTests : GameTest
         Assert.Equal(GestureGameState.WatchingPattern, game.CurrentState);
         Assert.NotEqual(firstStart, game.CurrentPattern.PatternPieces[0].Position);
 
+        GameContextManager.Get.GoToPreviousContext();
+        Player.RunFrame();
+    }
+
+    [Fact]
+    public void OnboardingHandClosesALoopOnItsFirstPieceAndAPatternLeftDuringTheFireworksGivesWayToANewOne()
+    {
+        GestureGameScene scene = GestureGameScene.Register();
+        SceneManager.sceneLoaded += (loaded, mode) =>
+        {
+            if (loaded.name != ActivityID.GestureGame.ToString()) return;
+            BootScene.SetField(scene.Manager, "_UseDebugPattern", true);
+            BootScene.SetField(scene.Manager, "_DebugPattern", "Star");
+        };
+        Player.RunFrames(3);
+        ActivityManager.Get.SetHubMinigame(ActivityID.GestureGame);
+        GameContextManager.Get.ChangeContext(GameContextId.Minigame);
+        Player.RunFrames(3);
+        GestureGameManager game = scene.Manager;
+        for (int i = 0; i < 1000 && game.CurrentState != GestureGameState.AttemptingPattern; i++) Player.RunFrame();
+
+        // The hand fades out where the loop closes: on the first piece, just below the line.
+        for (int i = 0; i < 1000 && scene.Hand.color.a < 1f; i++) Player.RunFrame();
+        Vector3 first = game.CurrentPattern.PatternPieces[0].Position;
+        Assert.Equal(new Vector2(first.x, first.y - 50f), (Vector2)scene.Hand.transform.position);
+
+        // Left during its fireworks, the pattern gives way to a new one that is traced as usual
+        // (the camera stays where the fireworks took it).
+        for (int pass = 0; pass < 2; pass++)
+        {
+            for (int i = 0; i < 1000 && game.CurrentState != GestureGameState.AttemptingPattern; i++) Player.RunFrame();
+            Player.RunFrames(60);
+            Vector3 camera = scene.View.transform.position;
+            List<GestureGamePatternGenerator.PatternPiece> pieces = game.CurrentPattern.PatternPieces;
+            Input.mousePosition = GestureGameScene.ScreenPoint(pieces[0].Position - camera);
+            Input.SetMouseButton(0, true);
+            Player.RunFrame();
+            foreach (var piece in pieces) Trace(piece.Position - camera);
+            Input.SetMouseButton(0, false);
+            Assert.True(scene.FireworkButton.interactable);
+            game.Exit();
+            Assert.False(scene.FireworkButton.interactable || scene.FireworkParticle.activeSelf);
+        }
         GameContextManager.Get.GoToPreviousContext();
         Player.RunFrame();
     }

@@ -14,6 +14,8 @@ public class GestureGameScene
     public Button FireworkButton;
     public GameObject FireworkParticle;
     public PulseEffect FireworkButtonPulse;
+    public Image Hand;
+    public Camera View;
 
     public static GestureGameScene Register()
     {
@@ -32,7 +34,7 @@ public class GestureGameScene
         var root = new GameObject("GestureGame");
         root.SetActive(false);
 
-        Camera camera = Child(root, "Main Camera").AddComponent<Camera>();
+        Camera camera = View = Child(root, "Main Camera").AddComponent<Camera>();
         camera.fieldOfView = 90f;
 
         var canvas = Child(root, "PatternCanvas").AddComponent<RectTransform>();
@@ -83,7 +85,7 @@ public class GestureGameScene
         BootScene.SetField(cytera, "_PatternParticles", Child(rocket, "PatternParticles"));
         BootScene.SetField(cytera, "_FireworkParticleSystem", Child(root, "Firework").AddComponent<ParticleSystem>());
         GameObject hand = Child(root, "OnboardingHand");
-        hand.AddComponent<Image>();
+        Hand = hand.AddComponent<Image>();
         hand.SetActive(false);
         BootScene.SetField(cytera, "_OnboardingHand", hand);
 
