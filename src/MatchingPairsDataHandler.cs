@@ -22,7 +22,7 @@ public static class MatchingPairsDataHandler
         if (data == null)
         {
             Debug.Log("File doesnt exist, creating...");
-            SerializationResources.WriteFileToXML(new DictionarySerializable<RealmID, string>(),
+            SerializationResources.WriteFileToXML(new DictionarySerializable<RealmID, List<string>>(),
                                                   SavePath,
                                                   typeof(MatchingPairsDataHandler));
             return null;
