@@ -32,10 +32,13 @@ public class StickersGamePinchScale : MonoBehaviour {
     private Vector3 mMaxScale;
     private Vector3 mMinScale;
     private float mPrevPos = 0;
+    // Stickers started and not yet destroyed; multi-touch stays on while any of them remains.
+    private static int sPinchScales;
 
     protected void Start()
     {
         Input.multiTouchEnabled = true;
+        sPinchScales++;
         IsInScrollBar = true;
         // Limits come from the scale at Start, so a sticker already scaled then gets limits
         // relative to that size.
@@ -49,8 +52,9 @@ public class StickersGamePinchScale : MonoBehaviour {
     {
         if(mPinchHandler != null)
             UnSubscribeToEvents();
-        // Multi-touch is switched off globally here, even if other objects still rely on it.
-        Input.multiTouchEnabled = false;
+        // Multi-touch is switched off globally once the last sticker is gone.
+        if (--sPinchScales == 0)
+            Input.multiTouchEnabled = false;
     }
     
     private void Update()

@@ -38,6 +38,11 @@ public class StickersGameTests : GameTest
         Touches();
         Assert.Equal(2.45f, rose.transform.localScale.x, 3);
         Assert.Equal(Vector3.one, tiara.transform.localScale);
+
+        // Removing the tiara leaves multi-touch on for the rose.
+        Object.Destroy(tiara);
+        Player.RunFrame();
+        Assert.True(Input.multiTouchEnabled);
     }
 
     [Fact]
