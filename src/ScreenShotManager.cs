@@ -94,6 +94,7 @@ public class ScreenShotManager : CalletorSingleton<ScreenShotManager>
 		GameObject.Destroy(rt);
 		
 		SaveScreenShot(screenShotParameters.FileName, screenShot2D);
+		GameObject.Destroy(screenShot2D);
 	}
 	
 	private void SaveScreenShot(string fileName, Texture2D texture2D)

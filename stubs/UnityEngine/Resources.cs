@@ -15,7 +15,14 @@ namespace UnityEngine
         static readonly Dictionary<string, Object> sLoaded = new Dictionary<string, Object>();
         static readonly string[] cTextExtensions = { ".xml", ".txt", ".json" };
 
-        internal static void Reset() => sLoaded.Clear();
+        internal static void Reset()
+        {
+            sLoaded.Clear();
+            Texture.sMade.Clear();
+        }
+
+        // The objects of a type in memory and not destroyed; the stand-in keeps track of textures only.
+        public static T[] FindObjectsOfTypeAll<T>() where T : Object => Texture.sMade.Where(t => t).OfType<T>().ToArray();
 
         public static Object Load(string path) => Load(path, typeof(Object));
 

@@ -18,9 +18,11 @@ public class ScreenShotTests : GameTest
         Camera camera = new GameObject("Camera").AddComponent<Camera>();
         string name = shots.GetFileName(new DateTime(2026, 12, 14, 9, 5, 7));
         Assert.Equal("Cytera_20261214_090507.jpg", name);
+        int textures = Resources.FindObjectsOfTypeAll<Texture>().Length;
         shots.TakeScreenShot(new ScreenShotParameters(name, camera));
         Assert.False(File.Exists(Path.Combine(Folder, name)));
         Player.RunFrame();
+        Assert.Equal(textures, Resources.FindObjectsOfTypeAll<Texture>().Length);
 
         Assert.Equal(Path.Combine("CyteraScreenShots", name), shots.GetFilePath());
         byte[] file = File.ReadAllBytes(Path.Combine(Folder, name));

@@ -1,5 +1,6 @@
 // Stand-in for the engine's textures and sprites (UnityEngine Texture, Texture2D, RenderTexture, Sprite): pixels kept in memory, bottom row first; JPG/PNG coding handed on to StbImageWriteSharp and StbImageSharp.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 
@@ -9,6 +10,11 @@ namespace UnityEngine
 
     public partial class Texture
     {
+        // Every texture made since the last Player.Reset, for Resources.FindObjectsOfTypeAll.
+        internal static readonly List<Texture> sMade = new List<Texture>();
+
+        protected Texture() { sMade.Add(this); }
+
         [SerializeField] internal int m_Width;
         [SerializeField] internal int m_Height;
 
