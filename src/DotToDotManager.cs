@@ -70,13 +70,13 @@ public class DotToDotManager : MonoBehaviour
         if (!mEndPopupShown)
         {
             EndGamePopup();
-            // mEndPopupShown is set only inside EndGamePopup, so without a popup handler this
-            // block repeats every frame.
+            // Set here as well, so that without a popup handler this block still runs only once.
+            mEndPopupShown = true;
             mIsPlaying = false;
-            EventsManager.Get.MinigamesEventsManager.AnalyticsTimeToCompleteActivity(ActivityID.DotToDotGame, mTimeToComplete, RealmManager.Get.CurrentRealm);
-            EventsManager.Get.MinigamesEventsManager.AnalyticsTotalCompletedGames(ActivityID.DotToDotGame, RealmManager.Get.CurrentRealm, mImageID);
-            // Reads RealmManager.Get directly, unlike SetUpImage, which allows for it being
-            // missing.
+            // Without a realm manager the picture is the Hub's, as in SetUpImage.
+            RealmID realm = RealmManager.Get ? RealmManager.Get.CurrentRealm : RealmID.Hub;
+            EventsManager.Get.MinigamesEventsManager.AnalyticsTimeToCompleteActivity(ActivityID.DotToDotGame, mTimeToComplete, realm);
+            EventsManager.Get.MinigamesEventsManager.AnalyticsTotalCompletedGames(ActivityID.DotToDotGame, realm, mImageID);
             DotToDotUIManager.Get.CompletedGames++;
         }
     }

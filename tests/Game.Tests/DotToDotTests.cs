@@ -88,6 +88,19 @@ public class DotToDotTests : GameTest
     }
 
     [Fact]
+    public void APictureFinishedWithNoRealmManagerCountsForTheHub()
+    {
+        DotHandler[] dots = OpenPicture(0);
+        Object.DestroyImmediate(RealmManager.Get.gameObject);
+        Input.SetMouseButton(0, true);
+        foreach (DotHandler dot in dots) MoveTo(dot);
+        Input.SetMouseButton(0, false);
+        Player.RunFrame();
+        Assert.Contains(new LoggedEvent("Hub_dotToDot_completed", "Total", 1L), FirebaseAnalytics.Events);
+        Assert.Equal(1, DotToDotUIManager.Get.CompletedGames);
+    }
+
+    [Fact]
     public void ReleasingLeavesTheJoinedDotsAndTheNextDotInOrderPicksTheLineUp()
     {
         DotHandler[] dots = OpenPicture(1);
