@@ -79,6 +79,7 @@ public class PaintingGameLineHandler : MonoBehaviour
         {
             if (mDrawing == true)
             {
+                mDrawing = false;
                 LineEnd();
             }
         }
@@ -88,6 +89,8 @@ public class PaintingGameLineHandler : MonoBehaviour
     {
         foreach (Transform child in LinesRoot)
         {
+            // Each line has its own material, made when SetLineColor set its colour.
+            Destroy(child.GetComponent<LineRenderer>().material);
             Destroy(child.gameObject);
         }
     }
@@ -98,6 +101,7 @@ public class PaintingGameLineHandler : MonoBehaviour
         {
             // Child order is draw order because each line is instantiated as the last child, so
             // this removes the newest stroke.
+            Destroy(LinesRoot.GetChild(LinesRoot.childCount-1).GetComponent<LineRenderer>().material);
             Destroy(LinesRoot.GetChild(LinesRoot.childCount-1).gameObject);
         }
     }

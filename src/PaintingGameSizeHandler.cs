@@ -177,6 +177,6 @@ public class PaintingGameSizeHandler : MonoBehaviour
 
     private void SetActiveLineTypeGroup()
     {
-        _LineSizeIconGroup.SetActive(!_LineSizeIconGroup.activeInHierarchy);
+        _LineTypeIconGroup.SetActive(!_LineTypeIconGroup.activeInHierarchy);
     }
 }

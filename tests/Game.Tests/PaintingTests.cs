@@ -124,6 +124,9 @@ public class PaintingTests : GameTest
 
         Tap("Undo");
         Assert.Equal(2, Lines().Length);
+        // The pointer then leaving the picture ends no stroke again.
+        Input.mousePosition = new Vector2(100f, 100f);
+        Player.RunFrame();
         Assert.Equal(PaintingGameSizeHandler.LineType.Eraser, Lines()[1].GetComponent<PaintingGameSavedLine>().LineType);
 
         DeleteConfirmationPopUp confirm = CalletorPopUpHandler.Get.GetTitleSpecificPopUps<CyteraSpecificPopups>().DeleteConfirmation;
