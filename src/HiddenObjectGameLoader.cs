@@ -22,7 +22,7 @@ public class HiddenObjectGameLoader : MonoBehaviour
         mPicturesGames++;
         if (EventsManager.Get)
         {
-            EventsManager.Get.MinigamesEventsManager.AnalyticsHOGamesStartedOrCompleted(mClueType, mPicturesGames, false, RealmManager.Get.CurrentRealm);
+            EventsManager.Get.MinigamesEventsManager.AnalyticsHOGamesStartedOrCompleted(mClueType, mPicturesGames, false, RealmManager.Get ? RealmManager.Get.CurrentRealm : _DebugRealm);
         }
     }
 
@@ -33,14 +33,13 @@ public class HiddenObjectGameLoader : MonoBehaviour
         mWordsGames++;
         if (EventsManager.Get)
         {
-            EventsManager.Get.MinigamesEventsManager.AnalyticsHOGamesStartedOrCompleted(mClueType, mWordsGames, false, RealmManager.Get.CurrentRealm);
+            EventsManager.Get.MinigamesEventsManager.AnalyticsHOGamesStartedOrCompleted(mClueType, mWordsGames, false, RealmManager.Get ? RealmManager.Get.CurrentRealm : _DebugRealm);
         }
     }
 
     private void Initialise()
     {
-        // Without a realm manager the debug realm picks the prefab, but the analytics call still
-        // reads RealmManager.Get.
+        // Without a realm manager the debug realm picks the prefab, as it does for the analytics.
         RealmID realmID = RealmManager.Get ? RealmManager.Get.CurrentRealm : _DebugRealm;
         // Prefab resource names are "HiddenObjectGame_" followed by the realm name.
         string prefabResource = cPrefabPrefix + realmID.ToString();

@@ -21,7 +21,7 @@ public class HiddenObjectLoader : MonoBehaviour {
         mPicturesGames++;
         if (EventsManager.Get)
         {
-            EventsManager.Get.MinigamesEventsManager.AnalyticsHOGamesStartedOrCompleted(mClueType, mPicturesGames, false, RealmManager.Get.CurrentRealm);
+            EventsManager.Get.MinigamesEventsManager.AnalyticsHOGamesStartedOrCompleted(mClueType, mPicturesGames, false, RealmManager.Get ? RealmManager.Get.CurrentRealm : _DebugRealm);
         }
     }
 
@@ -32,13 +32,13 @@ public class HiddenObjectLoader : MonoBehaviour {
         mWordsGames++;
         if (EventsManager.Get)
         {
-            EventsManager.Get.MinigamesEventsManager.AnalyticsHOGamesStartedOrCompleted(mClueType, mWordsGames, false, RealmManager.Get.CurrentRealm);
+            EventsManager.Get.MinigamesEventsManager.AnalyticsHOGamesStartedOrCompleted(mClueType, mWordsGames, false, RealmManager.Get ? RealmManager.Get.CurrentRealm : _DebugRealm);
         }
     }
 
     private void Initialise()
     {
-        // The debug realm applies only to prefab selection when no realm manager exists.
+        // The debug realm applies when no realm manager exists, to the prefab and the analytics.
         RealmID realmID = RealmManager.Get ? RealmManager.Get.CurrentRealm : _DebugRealm;
         string prefabResource = cPrefabPrefix + realmID.ToString();
         GameObject gamePrefab = (GameObject)Resources.Load(prefabResource);

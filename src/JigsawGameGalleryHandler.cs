@@ -94,7 +94,7 @@ public class JigsawGameGalleryHandler : CalletorSingleton<JigsawGameGalleryHandl
 
                 if (CalletorSingleton<EventsManager>.Get)
                 {
-                    CalletorSingleton<EventsManager>.Get.MinigamesEventsManager.AnalyticsJigsawGamesStartedOrCompleted(MinigamesEventsManager.JigsawSize.FourPieces, totalPlays, false, CalletorSingleton<RealmManager>.Get.CurrentRealm, mainTexture.name);
+                    CalletorSingleton<EventsManager>.Get.MinigamesEventsManager.AnalyticsJigsawGamesStartedOrCompleted(MinigamesEventsManager.JigsawSize.FourPieces, totalPlays, false, mCurrentRealm, mainTexture.name);
                 }
                 
                 break;
@@ -106,7 +106,7 @@ public class JigsawGameGalleryHandler : CalletorSingleton<JigsawGameGalleryHandl
 
                 if (CalletorSingleton<EventsManager>.Get)
                 {
-                    CalletorSingleton<EventsManager>.Get.MinigamesEventsManager.AnalyticsJigsawGamesStartedOrCompleted(MinigamesEventsManager.JigsawSize.SixPieces, totalPlays, false, CalletorSingleton<RealmManager>.Get.CurrentRealm, mainTexture.name);
+                    CalletorSingleton<EventsManager>.Get.MinigamesEventsManager.AnalyticsJigsawGamesStartedOrCompleted(MinigamesEventsManager.JigsawSize.SixPieces, totalPlays, false, mCurrentRealm, mainTexture.name);
                 }
 
                 break;
@@ -118,7 +118,7 @@ public class JigsawGameGalleryHandler : CalletorSingleton<JigsawGameGalleryHandl
 
                 if (CalletorSingleton<EventsManager>.Get)
                 {
-                    CalletorSingleton<EventsManager>.Get.MinigamesEventsManager.AnalyticsJigsawGamesStartedOrCompleted(MinigamesEventsManager.JigsawSize.EightPieces, totalPlays, false, CalletorSingleton<RealmManager>.Get.CurrentRealm, mainTexture.name);
+                    CalletorSingleton<EventsManager>.Get.MinigamesEventsManager.AnalyticsJigsawGamesStartedOrCompleted(MinigamesEventsManager.JigsawSize.EightPieces, totalPlays, false, mCurrentRealm, mainTexture.name);
                 }
 
                 break;
@@ -130,7 +130,7 @@ public class JigsawGameGalleryHandler : CalletorSingleton<JigsawGameGalleryHandl
 
                 if (CalletorSingleton<EventsManager>.Get)
                 {
-                    CalletorSingleton<EventsManager>.Get.MinigamesEventsManager.AnalyticsJigsawGamesStartedOrCompleted(MinigamesEventsManager.JigsawSize.TwentyPieces, totalPlays, false, CalletorSingleton<RealmManager>.Get.CurrentRealm, mainTexture.name);
+                    CalletorSingleton<EventsManager>.Get.MinigamesEventsManager.AnalyticsJigsawGamesStartedOrCompleted(MinigamesEventsManager.JigsawSize.TwentyPieces, totalPlays, false, mCurrentRealm, mainTexture.name);
                 }
 
                 break;

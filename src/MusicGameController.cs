@@ -65,8 +65,11 @@ public class MusicGameController : CalletorSingleton<MusicGameController>
         mIsPlaying = false;
         // Play time is reported once, when the game is disabled, together with a
         // completed-activity event for the current realm.
-        CalletorSingleton<EventsManager>.Get.MinigamesEventsManager.AnalyticsActivitySessionTime(ActivityID.MusicGame, mTimePlaying, CalletorSingleton<RealmManager>.Get.CurrentRealm);
-        CalletorSingleton<EventsManager>.Get.RealmsEventsManager.AnalyticsRealmCompletedActivities(CalletorSingleton<RealmManager>.Get.CurrentRealm);
+        if (CalletorSingleton<EventsManager>.Get && CalletorSingleton<RealmManager>.Get)
+        {
+            CalletorSingleton<EventsManager>.Get.MinigamesEventsManager.AnalyticsActivitySessionTime(ActivityID.MusicGame, mTimePlaying, CalletorSingleton<RealmManager>.Get.CurrentRealm);
+            CalletorSingleton<EventsManager>.Get.RealmsEventsManager.AnalyticsRealmCompletedActivities(CalletorSingleton<RealmManager>.Get.CurrentRealm);
+        }
     }
 
     void Update()
