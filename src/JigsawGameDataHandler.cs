@@ -23,7 +23,7 @@ public static class JigsawGameDataHandler
     /// </summary>
     public static DictionarySerializable<RealmID, List<ActivityPicture>> Load()
     {
-        DictionarySerializable<RealmID, List<ActivityPicture>> data = (DictionarySerializable<RealmID, List<ActivityPicture>>)SerializationResources.ReadFileFromXML<DictionarySerializable<RealmID, List<ActivityPicture>>>(LoadPath);
+        DictionarySerializable<RealmID, List<ActivityPicture>> data = SerializationResources.ReadFileFromXML<DictionarySerializable<RealmID, List<ActivityPicture>>>(LoadPath);
         if (data == null)
         {
             Debug.Log("File doesnt exist, creating...");
@@ -33,7 +33,7 @@ public static class JigsawGameDataHandler
         else
         {
             // The file is read a second time, and the second result is the one returned.
-            data = (DictionarySerializable<RealmID, List<ActivityPicture>>)SerializationResources.ReadFileFromXML<DictionarySerializable<RealmID, List<ActivityPicture>>>(LoadPath);
+            data = SerializationResources.ReadFileFromXML<DictionarySerializable<RealmID, List<ActivityPicture>>>(LoadPath);
             return data;
         }
     }
