@@ -34,9 +34,9 @@ public static class DressingUpSnapPointHandler
         DressingUpSticker test = new DressingUpSticker();
         test.StickerID = "Temp";
         test.SnapPoint = Vector3.zero;
-        List<DressingUpSticker> tempSticker = new List<DressingUpSticker>();
-        tempSticker.Add(test);
-        mSnapPoints.Add("Temp",tempSticker);
+        List<DressingUpSticker> tempStickers = new List<DressingUpSticker>();
+        tempStickers.Add(test);
+        mSnapPoints.Add("Temp",tempStickers);
 
         SaveSnapPointsData();
     }
@@ -46,9 +46,9 @@ public static class DressingUpSnapPointHandler
     /// </summary>
     public static DictionarySerializable<string, List<DressingUpSticker>> Load()
     {
-        DictionarySerializable<string, List<DressingUpSticker>> tempIcon = SerializationResources.ReadFileFromXML<DictionarySerializable<string, List<DressingUpSticker>>>(LoadPath);
+        DictionarySerializable<string, List<DressingUpSticker>> snapPoints = SerializationResources.ReadFileFromXML<DictionarySerializable<string, List<DressingUpSticker>>>(LoadPath);
 
-        if (tempIcon == null)
+        if (snapPoints == null)
         {
             Debug.Log("File doesnt exist, creating...");
             SerializationResources.WriteFileToXML(new DictionarySerializable<string, List<DressingUpSticker>>(), 
@@ -59,8 +59,8 @@ public static class DressingUpSnapPointHandler
         {
             // Reads the file a second time; the first read result was already non-null at this
             // point.
-            tempIcon = SerializationResources.ReadFileFromXML<DictionarySerializable<string, List<DressingUpSticker>>>(LoadPath);
-            return tempIcon;
+            snapPoints = SerializationResources.ReadFileFromXML<DictionarySerializable<string, List<DressingUpSticker>>>(LoadPath);
+            return snapPoints;
         }
     }
 }

@@ -22,7 +22,7 @@ public class MusicGameLoader : MonoBehaviour
         RealmID currentRealm = CalletorSingleton<RealmManager>.Get ? CalletorSingleton<RealmManager>.Get.CurrentRealm : _DebugRealm;
         string prefabName = cPrefabPrefix + currentRealm;
 
-        GameObject makeup = (GameObject)Resources.Load(prefabName);
-        Instantiate(makeup, transform);
+        GameObject prefab = (GameObject)Resources.Load(prefabName);
+        Instantiate(prefab, transform);
     }
 }
