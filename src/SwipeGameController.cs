@@ -112,14 +112,13 @@ public class SwipeGameController : MonoBehaviour
         mScore++;
         _Score.text = mScore.ToString();
 
-        // This local variable hides the mTimer field, so the popup animation leaves the game
-        // countdown untouched.
-        float mTimer = 0;
+        // A timer of its own, so the popup animation leaves the game countdown untouched.
+        float popupTimer = 0;
 
-        while (mTimer < Data.ScorePopupTime)
+        while (popupTimer < Data.ScorePopupTime)
         {
-            mTimer += Time.deltaTime;
-            _ScorePopup.SetAlpha(Data.ScorePopupAnimationAlpha.Evaluate(mTimer / Data.ScorePopupTime));
+            popupTimer += Time.deltaTime;
+            _ScorePopup.SetAlpha(Data.ScorePopupAnimationAlpha.Evaluate(popupTimer / Data.ScorePopupTime));
             yield return null;
         }
     }

@@ -51,14 +51,14 @@ public class SwipeGameObjectHandler : MonoBehaviour
 
     private IEnumerator MoveObject(float endPos, bool isCorrectObject)
     {
-        float mTimer = 0;
+        float timer = 0;
 
 
-        while (mTimer < _Data.ObjectSwipeAnimTime)
+        while (timer < _Data.ObjectSwipeAnimTime)
         {
-            mTimer += Time.deltaTime;
+            timer += Time.deltaTime;
 
-            float xPos = endPos * _Data.ObjectSwipeAnimCurve.Evaluate(mTimer / _Data.ObjectSwipeAnimTime);
+            float xPos = endPos * _Data.ObjectSwipeAnimCurve.Evaluate(timer / _Data.ObjectSwipeAnimTime);
             mActiveObject.transform.localPosition = new Vector3(xPos, mActiveObject.transform.localPosition.y);
 
             yield return null;
