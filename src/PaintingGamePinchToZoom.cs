@@ -10,7 +10,7 @@ public class PaintingGamePinchToZoom : MonoBehaviour
     private CalletorGesturePinch mPinchHandler;
     private Vector2 mFingerOnePosition;
     private Vector2 mFingerTwoPosition;
-    private float mPrevPos;
+    private float mPrevDistance;
     private bool mIsPinching;
 
     protected void Start()
@@ -87,19 +87,19 @@ public class PaintingGamePinchToZoom : MonoBehaviour
     private void UpdatePinch()
     {
         // Distance between the two fingers in screen pixels.
-        float pos = (mFingerOnePosition - mFingerTwoPosition).magnitude;
+        float distance = (mFingerOnePosition - mFingerTwoPosition).magnitude;
 
         // A zero distance or an unchanged distance leaves the slider alone, so a pinch held still
         // does not rewrite it every frame.
-        if (pos != 0 && mPrevPos != pos)
+        if (distance != 0 && mPrevDistance != distance)
         {
             // 1200 px maps to 1, and t is doubled. For example, 300 px gives 0.25, so t is 0.5,
             // halfway from minValue/2 to maxValue. 600 px or more reaches maxValue because
             // Mathf.Lerp clamps t.
-            float sliderValue = Mathf.Clamp01((pos / 1200f));
+            float sliderValue = Mathf.Clamp01((distance / 1200f));
             _ZoomSlider.value = Mathf.Lerp(_ZoomSlider.minValue / 2, _ZoomSlider.maxValue, sliderValue * 2);
         }
 
-        mPrevPos = pos;
+        mPrevDistance = distance;
     }
 }

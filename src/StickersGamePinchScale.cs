@@ -31,7 +31,7 @@ public class StickersGamePinchScale : MonoBehaviour {
     private Vector2 mFingerTwoDeltaPosition;
     private Vector3 mMaxScale;
     private Vector3 mMinScale;
-    private float mPrevPos = 0;
+    private float mPrevDistance = 0;
     // Stickers started and not yet destroyed; multi-touch stays on while any of them remains.
     private static int sPinchScales;
 
@@ -128,17 +128,17 @@ public class StickersGamePinchScale : MonoBehaviour {
  
     private void UpdatePinch()
     {
-        float currentPos = (mFingerOnePosition - mFingerTwoPosition).magnitude;
+        float currentDistance = (mFingerOnePosition - mFingerTwoPosition).magnitude;
         // Zero distance or an unchanged distance leaves the scale alone.
-        if(currentPos != 0 && mPrevPos != currentPos)
+        if(currentDistance != 0 && mPrevDistance != currentDistance)
         {
             // Absolute finger distance maps to scale: 600 units gives t = 0.5, halfway between min
             // and max; 1200 or more gives max.
-            var t = Mathf.Clamp01(currentPos / 1200);
+            var t = Mathf.Clamp01(currentDistance / 1200);
             _StickerTransform.localScale = Vector3.Lerp(mMinScale, mMaxScale, t);
         }
 
-        mPrevPos = currentPos;
+        mPrevDistance = currentDistance;
         SnapButtons();
     }
     
