@@ -128,8 +128,7 @@ public class PaintingGameLineHandler : MonoBehaviour
     private void LineDraw()
     {
         currentLine.positionCount++;
-        Vector3 p = Input.mousePosition;
-        currentLine.SetPosition(currentLine.positionCount - 1, p);
+        currentLine.SetPosition(currentLine.positionCount - 1, Input.mousePosition);
     }
 
     private void LineEnd()

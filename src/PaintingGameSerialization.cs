@@ -94,11 +94,11 @@ public class PaintingGameSerialization : MonoBehaviour
         // Old files keyed stroke lists by realm.
         var savedMap = Serialization.ReadFileFromXML<DictionarySerializable<RealmID, List<PaintingGameSavedLineData>>>(path);
 
-        string path2 = "UserSaveData/" + PaintingGameSaveDataFolder + newFileName + FilenamePostfix;
+        string newPath = "UserSaveData/" + PaintingGameSaveDataFolder + newFileName + FilenamePostfix;
         // Save Hub data to new file.
         if (savedMap.ContainsKey(RealmID.Hub))
         {            
-            Serialization.WriteFileToXML(savedMap[RealmID.Hub], path2, this.GetType());
+            Serialization.WriteFileToXML(savedMap[RealmID.Hub], newPath, this.GetType());
         }
 
         // The old file is deleted even when it has no Hub entry, so each old file is migrated only

@@ -40,7 +40,7 @@ public class PaintingGameSizeHandler : MonoBehaviour
     private Dictionary<LineType, Image> mLineTypeIcons = new Dictionary<LineType, Image>();
     private Dictionary<LineSize, float> mLineSizeData = new Dictionary<LineSize, float>();
 
-    private int mSIzesCount = 3;
+    private int mSizesCount = 3;
 
     public LineType ActiveLineType { get => mCurrentLineType; }
 
@@ -66,15 +66,15 @@ public class PaintingGameSizeHandler : MonoBehaviour
     {
         // Cycles 0, 1, 2, 0, which is Large, Medium, Small, Large.
         mActiveSize++;
-        if (mActiveSize > mSIzesCount-1)
+        if (mActiveSize > mSizesCount-1)
         {
             mActiveSize = 0;
         }
 
         OnClickSizeIcon((LineSize)mActiveSize);
-        foreach (var sizeIcons in _SizeIcons)
+        foreach (var sizeIcon in _SizeIcons)
         {
-            sizeIcons.SetActive(false);
+            sizeIcon.SetActive(false);
         }
         // Only the new size's icon stays shown. _SizeIcons needs at least three entries.
         _SizeIcons[mActiveSize].SetActive(true);
