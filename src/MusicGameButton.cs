@@ -100,7 +100,7 @@ public class MusicGameButton : MonoBehaviour
     /// <summary>
     /// Each particle object is optional; a null reference is skipped.
     /// </summary>
-    private void SetUpParticles(bool isActive, int color = 0)
+    private void SetUpParticles(bool isActive, int colorIndex = 0)
     {
         if (_MusicQuaverParticles != null)
         {
@@ -109,7 +109,7 @@ public class MusicGameButton : MonoBehaviour
             var particles = _MusicQuaverParticles.GetComponent<ParticleSystem>();
             var main      = particles.main;
 
-            main.startColor = _QuaverColors[color];
+            main.startColor = _QuaverColors[colorIndex];
         }
 
         if (_MusicNotesParticles != null)
@@ -119,7 +119,7 @@ public class MusicGameButton : MonoBehaviour
             var particles = _MusicNotesParticles.GetComponent<ParticleSystem>();
             var main      = particles.main;
 
-            main.startColor = _NotesColors[color];
+            main.startColor = _NotesColors[colorIndex];
         }
 
         if (_Particles != null)
