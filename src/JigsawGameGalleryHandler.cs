@@ -69,10 +69,10 @@ public class JigsawGameGalleryHandler : CalletorSingleton<JigsawGameGalleryHandl
         SetUpGalleryPictures(realmPictures);
     }
 
-    public void OnDifficultyChanged(float i)
+    public void OnDifficultyChanged(float value)
     {
         // A fractional slider value is truncated by the cast, so whole-number steps are expected.
-        CalletorSingleton<JigsawUIManager>.Get.SelectedDifficulty = (Difficulty)i;
+        CalletorSingleton<JigsawUIManager>.Get.SelectedDifficulty = (Difficulty)value;
 
         CalletorSingleton<AudioController>.Get.GetTitleSpecificAudioHandler<CyteraSpecificAudio>().PlayFX(GameSFX.SFX.CLICK);
     }
@@ -152,7 +152,7 @@ public class JigsawGameGalleryHandler : CalletorSingleton<JigsawGameGalleryHandl
     }
 
     #region Private Methods
-    private void SetUpGalleryPictures(List<ActivityPicture> RealmPictures)
+    private void SetUpGalleryPictures(List<ActivityPicture> realmPictures)
     {
         // Clears whatever sits in both rows before filling them.
         foreach (Transform content in _GalleryContentUpper)
@@ -163,18 +163,18 @@ public class JigsawGameGalleryHandler : CalletorSingleton<JigsawGameGalleryHandl
         {
             Destroy(content.gameObject);
         }
-        for (int i = 0; i < RealmPictures.Count; i++)
+        for (int i = 0; i < realmPictures.Count; i++)
         {
-            GameObject cButton = (GameObject)Resources.Load(cJigsawPath + cButtonPath);
+            GameObject buttonPrefab = (GameObject)Resources.Load(cJigsawPath + cButtonPath);
             // Even indices fill the upper row and odd ones the lower: pictures 0, 2, 4 go up and
             // 1, 3 go down.
-            GameObject thisButton = Instantiate(cButton, i % 2 == 0 ? _GalleryContentUpper : _GalleryContentLower);
+            GameObject thisButton = Instantiate(buttonPrefab, i % 2 == 0 ? _GalleryContentUpper : _GalleryContentLower);
             mButtons.Add(thisButton);
             JigsawGameGalleryButton galleryButton = thisButton.GetComponent<JigsawGameGalleryButton>();
             galleryButton.RealmId = mCurrentRealm;
             // A missing resource leaves the texture null and the button blank.
-            Texture texture = Resources.Load("JigsawGameImages/" + RealmPictures[i].Path) as Texture;
-            galleryButton.Path = RealmPictures[i].Path;
+            Texture texture = Resources.Load("JigsawGameImages/" + realmPictures[i].Path) as Texture;
+            galleryButton.Path = realmPictures[i].Path;
             galleryButton.Picture.texture = texture;
             galleryButton.BackButton = _BackButton;
 
@@ -188,8 +188,8 @@ public class JigsawGameGalleryHandler : CalletorSingleton<JigsawGameGalleryHandl
             // after 3 pictures (2 upper, 1 lower) it makes the upper row 3.
             for (int i = 0; i < pictures.Count; i++)
             {
-                GameObject cButton = (GameObject)Resources.Load(cJigsawPath + cButtonPath);
-                GameObject thisButton = Instantiate(cButton, i % 2 == 0 ? _GalleryContentUpper : _GalleryContentLower);
+                GameObject buttonPrefab = (GameObject)Resources.Load(cJigsawPath + cButtonPath);
+                GameObject thisButton = Instantiate(buttonPrefab, i % 2 == 0 ? _GalleryContentUpper : _GalleryContentLower);
                 mButtons.Add(thisButton);
                 JigsawGameGalleryButton galleryButton = thisButton.GetComponent<JigsawGameGalleryButton>();
                 galleryButton.RealmId = mCurrentRealm;
