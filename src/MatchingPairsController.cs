@@ -312,10 +312,10 @@ public class MatchingPairsController : CalletorSingleton<MatchingPairsController
 
         _Blocker.SetActive(false);
         // Checked only after a pair is resolved, so the round ends on the final matching pair.
-        CheckForFinshedGame();
+        CheckForFinishedGame();
     }
 
-    private void CheckForFinshedGame()
+    private void CheckForFinishedGame()
     {
         if (mPairsFound == mNumberOfImages)
         {
