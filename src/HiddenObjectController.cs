@@ -68,9 +68,9 @@ public class HiddenObjectController : CalletorSingleton<HiddenObjectController>
     private void Start()
     {
         // Clears placeholder children left in the scene before anything is loaded.
-        foreach (Transform go in _GameRoot.transform)
+        foreach (Transform child in _GameRoot.transform)
         {
-            Destroy(go.gameObject);
+            Destroy(child.gameObject);
         }
         _LoaderRoot.SetActive(true);
         _LoaderRoot.transform.parent.gameObject.SetActive(true);
@@ -101,9 +101,9 @@ public class HiddenObjectController : CalletorSingleton<HiddenObjectController>
 
     public void SetUpGame(GameObject gamePrefab, ClueType clueType)
     {
-        foreach (Transform go in _GameRoot)
+        foreach (Transform child in _GameRoot)
         {
-            Destroy(go.gameObject);
+            Destroy(child.gameObject);
         }
         // The background list is replaced with an empty one each round and nothing adds to it
         // here.
@@ -214,9 +214,9 @@ public class HiddenObjectController : CalletorSingleton<HiddenObjectController>
 
     private void ClearWords()
     {
-        foreach (Transform go in _WordCluesRoot.transform)
+        foreach (Transform child in _WordCluesRoot.transform)
         {
-            Destroy(go.gameObject);
+            Destroy(child.gameObject);
         }
         _WordCluesRoot.SetActive(true);
         _ImagesCluesRoot.SetActive(false);
@@ -224,9 +224,9 @@ public class HiddenObjectController : CalletorSingleton<HiddenObjectController>
 
     private void ClearImages()
     {
-        foreach (Transform go in _ImagesCluesRoot.transform)
+        foreach (Transform child in _ImagesCluesRoot.transform)
         {
-            Destroy(go.gameObject);
+            Destroy(child.gameObject);
         }
         _ImagesCluesRoot.SetActive(true);
         _WordCluesRoot.SetActive(false);
