@@ -279,7 +279,7 @@ public class CyteraGestureGameManager : MonoBehaviour
     /// Moves only the local y; z is dropped to 0 by the two-argument Vector3. A transition time of
     /// 0 or less skips the loop and leaves the transform unmoved.
     /// </summary>
-    IEnumerator MoveTransform(Transform transform, float localStartPositionY, float localEndPositionY)
+    IEnumerator MoveTransform(Transform target, float localStartPositionY, float localEndPositionY)
     {
         float timer = 0;
         float yPos = 0;
@@ -289,13 +289,13 @@ public class CyteraGestureGameManager : MonoBehaviour
             timer += Time.deltaTime;
 
             yPos = Mathf.Lerp(localStartPositionY, localEndPositionY, Mathf.Clamp01(timer / _BackgroundTransitionTime));
-            transform.localPosition = new Vector3(transform.localPosition.x, yPos);
+            target.localPosition = new Vector3(target.localPosition.x, yPos);
 
             yield return null;
         }
     }
 
-    IEnumerator MoveTransform(Transform transform, Vector2 localStartPosition, Vector2 localEndPosition)
+    IEnumerator MoveTransform(Transform target, Vector2 localStartPosition, Vector2 localEndPosition)
     {
         float timer = 0;
         float yPos = 0;
@@ -307,7 +307,7 @@ public class CyteraGestureGameManager : MonoBehaviour
 
             xPos = Mathf.Lerp(localStartPosition.x, localEndPosition.x, Mathf.Clamp01(timer / _BackgroundTransitionTime));
             yPos = Mathf.Lerp(localStartPosition.y, localEndPosition.y, Mathf.Clamp01(timer / _BackgroundTransitionTime));
-            transform.localPosition = new Vector3(xPos,yPos);
+            target.localPosition = new Vector3(xPos,yPos);
 
             yield return null;
         }
@@ -472,20 +472,20 @@ public class CyteraGestureGameManager : MonoBehaviour
         {
             traveledDistance += Vector2.Distance(currentPieces[i].Position, currentPieces[i - 1].Position);
             
-            GestureGamePatternGenerator.PatternPiece temp = currentPieces[i];
-            temp.RelativeDistanceAlongLine = traveledDistance / total;
+            GestureGamePatternGenerator.PatternPiece piece = currentPieces[i];
+            piece.RelativeDistanceAlongLine = traveledDistance / total;
 
             // PatternPiece is copied out, changed and stored back, so a value type would not lose
             // the change.
-            _GestureGameManager.CurrentPattern.PatternPieces[i] = temp;
+            _GestureGameManager.CurrentPattern.PatternPieces[i] = piece;
         }
     }
 
-    private IEnumerator PlaySoundWithDelay(Action a, float t)
+    private IEnumerator PlaySoundWithDelay(Action playSound, float delay)
     {
-        yield return new WaitForSeconds(t);
-        Debug.Log(a.ToString());
-        a();
+        yield return new WaitForSeconds(delay);
+        Debug.Log(playSound.ToString());
+        playSound();
     }
 
     private IEnumerator Onboarding()
