@@ -49,8 +49,8 @@ public class GestureGameManager : MonoBehaviour
 
     // Number of completed patterns for the sessions.
     int mCompletedGames;
-    // Record the session time.
-    float mSessionTime;
+    // When the session started.
+    float mSessionStartTime;
 
     // Index to the pattern being used to draw.
     int mPatternIndex = -1;//If it's -1 it should be random
@@ -77,7 +77,7 @@ public class GestureGameManager : MonoBehaviour
         _DataHandler.Load();
         _DataHandler.GestureGamePatterns.Patterns.Shuffle();
         // Register the session time
-        mSessionTime = Time.time;
+        mSessionStartTime = Time.time;
         // Its not yet waiting to click
         mIsWaitingToClick = false;
     }
@@ -117,7 +117,7 @@ public class GestureGameManager : MonoBehaviour
         if (EventsManager.Get != null)
         {
             // Send the session analytics
-            EventsManager.Get.MinigamesEventsManager.AnalyticsActivitySessionTime(ActivityID.GestureGame, Time.time - mSessionTime, RealmManager.Get.CurrentRealm);
+            EventsManager.Get.MinigamesEventsManager.AnalyticsActivitySessionTime(ActivityID.GestureGame, Time.time - mSessionStartTime, RealmManager.Get.CurrentRealm);
             // Send the number of completed puzzles this session
             EventsManager.Get.MinigamesEventsManager.AnalyticsSessionCompletedGames(ActivityID.GestureGame, mCompletedGames, RealmManager.Get.CurrentRealm);
         }
