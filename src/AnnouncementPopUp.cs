@@ -28,17 +28,17 @@ public class AnnouncementPopUp : AnimatedCalletorPopup
         _Text.text = text;
 
         //get realm name
-        String name = String.Empty;
+        String realmName = String.Empty;
 
         // Hub falls through to Frozen; other realms leave the name empty.
         switch (CalletorSingleton<RealmManager>.Get.CurrentRealm)
         {
             case RealmID.Belle:
-                name = "Beauty and the Beast";
+                realmName = "Beauty and the Beast";
                 break;
             case RealmID.Hub:
             case RealmID.Frozen:
-                name = "Frozen";
+                realmName = "Frozen";
                 break;
             default:
                 break;
@@ -46,9 +46,7 @@ public class AnnouncementPopUp : AnimatedCalletorPopup
 
 
         //replace text
-        var fixedText = _Text.text.Replace("[realm]", name);
-
-        _Text.text = fixedText;
+        _Text.text = _Text.text.Replace("[realm]", realmName);
 
 
     }

@@ -26,8 +26,7 @@ public class PopUpUnlockRealmComplete : AnimatedCalletorPopup
                 break;
         }
 
-        string description = _Header.text.Replace("[realm]", realmName);
-        _Header.text = description;
+        _Header.text = _Header.text.Replace("[realm]", realmName);
     }
 
     /// <summary>

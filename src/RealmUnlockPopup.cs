@@ -26,8 +26,7 @@ public class RealmUnlockPopup : AnimatedCalletorPopup
                 break;
         }
 
-        string description = _Text.text.Replace("[realm]", realmName);
-        _Text.text = description;
+        _Text.text = _Text.text.Replace("[realm]", realmName);
     }
     
     public override void Show()
