@@ -140,9 +140,9 @@ public class DailyRewardManager : CalletorSingleton<DailyRewardManager>
 
     public bool PlayerHasAllRewards()
     {
-        int i = mDailyRewardTracker.ObjectsData.Count;
+        int claimedCount = mDailyRewardTracker.ObjectsData.Count;
 
-        if(mDailyRewardData.Count == i)
+        if(mDailyRewardData.Count == claimedCount)
         {
             return true;
         }
@@ -179,9 +179,9 @@ public class DailyRewardManager : CalletorSingleton<DailyRewardManager>
     /// </summary>
     private bool IsBonusDayClaimed()
     {
-        int i = mDailyRewardTracker.ObjectsData.Count;
+        int claimedCount = mDailyRewardTracker.ObjectsData.Count;
 
-        if(i == mBonusDay)
+        if(claimedCount == mBonusDay)
         {
             return true;
         }

@@ -27,9 +27,8 @@ public class DailyRewardPopUp : AnimatedCalletorPopup
     private void SetUpImage()
     {
         //set up Image
-        string spritePath = CalletorSingleton<DailyRewardManager>.Get.GetRewardImageId();
-        var path = Path;
-        _RewardImage.sprite = Resources.Load<Sprite>(path + spritePath);
+        string imageId = CalletorSingleton<DailyRewardManager>.Get.GetRewardImageId();
+        _RewardImage.sprite = Resources.Load<Sprite>(Path + imageId);
     }
 
     public void OnPressClaim()
