@@ -12,17 +12,17 @@ public class DevSceneActivities : MonoBehaviour
 
     private void Start()
     {
-        System.Array enumArray = System.Enum.GetNames(typeof(ActivityID));
+        string[] enumNames = System.Enum.GetNames(typeof(ActivityID));
         _ActivityDropdown.options = new List<Dropdown.OptionData>();
-        _ActivityDropdown.AddOptions(new List<string>((string[])enumArray));
+        _ActivityDropdown.AddOptions(new List<string>(enumNames));
 
-        enumArray = System.Enum.GetNames(typeof(RealmID));
-        List<string> enumList = new List<string>((string[])enumArray);
+        enumNames = System.Enum.GetNames(typeof(RealmID));
+        List<string> realmNames = new List<string>(enumNames);
         // Cinderella is removed from the list, so dropdown indexes from this point on sit one
         // below the enum values.
-        enumList.Remove("Cinderella");
+        realmNames.Remove("Cinderella");
         _RealmDropdown.options = new List<Dropdown.OptionData>();
-        _RealmDropdown.AddOptions(enumList);
+        _RealmDropdown.AddOptions(realmNames);
     }
 
     public void OnClickSubmit()
