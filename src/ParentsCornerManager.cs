@@ -40,12 +40,12 @@ public class ParentsCornerManager : CalletorSingleton<ParentsCornerManager>
             return false;
         }
 
-        int gameLength = (int)CalletorSingleton<UserSaveDataManager>.Get.UserSaveData.ParentGameLength;
-        float timeRemaining = ParentsCornerSettings.GameLengthMins[gameLength];
+        int presetIndex = (int)CalletorSingleton<UserSaveDataManager>.Get.UserSaveData.ParentGameLength;
+        float gameLengthSeconds = ParentsCornerSettings.GameLengthMins[presetIndex];
 
-        if (timeRemaining > 0)
+        if (gameLengthSeconds > 0)
         {
-            var timeOutAt = CalletorSingleton<UserSaveDataManager>.Get.UserSaveData.ParentGameStartTime.AddSeconds(timeRemaining);
+            var timeOutAt = CalletorSingleton<UserSaveDataManager>.Get.UserSaveData.ParentGameStartTime.AddSeconds(gameLengthSeconds);
 
             if (timeOutAt < DateTime.Now)
             {
