@@ -14,13 +14,13 @@ public class ScreenShotManager : CalletorSingleton<ScreenShotManager>
 	protected override void Awake()
 	{
 		base.Awake();
-		EnsureScrrenShotFolderIsExisistAndEmpty();
+		EnsureScreenShotFolderExistsAndEmpty();
 	}
 	
 	
 	public void OnStartNewSeassion()
 	{
-		EnsureScrrenShotFolderIsExisistAndEmpty();
+		EnsureScreenShotFolderExistsAndEmpty();
 	}
 	
 	public void TakeScreenShot(ScreenShotParameters param)
@@ -40,8 +40,7 @@ public class ScreenShotManager : CalletorSingleton<ScreenShotManager>
 
     public static Texture2D LoadScreenShot(string fileName)
     {
-        string path = cScrenShotFolder;
-        string filePath = CalletorPath.Combine(path, fileName);
+        string filePath = CalletorPath.Combine(cScrenShotFolder, fileName);
         byte[] fileBytes = Serialization.ReadAllBytes(filePath);
 
         Texture2D image = new Texture2D((int)RESOLUTION.x, (int)RESOLUTION.y, TextureFormat.RGB24, false);
@@ -99,12 +98,11 @@ public class ScreenShotManager : CalletorSingleton<ScreenShotManager>
 	
 	private void SaveScreenShot(string fileName, Texture2D texture2D)
 	{
-        string path = cScrenShotFolder;
-		mScreenShotSaveDataPath = CalletorPath.Combine(path, fileName);
+		mScreenShotSaveDataPath = CalletorPath.Combine(cScrenShotFolder, fileName);
 		WriteFile(texture2D, mScreenShotSaveDataPath, fileName);
 	}
 	
-	void EnsureScrrenShotFolderIsExisistAndEmpty()
+	void EnsureScreenShotFolderExistsAndEmpty()
 	{
 		if (Serialization.DirectoryExists(cScrenShotFolder))
 		{
