@@ -63,14 +63,14 @@ public class StarMapGroupNode : StarMapNodeBase
 
             StarMapNodeBase child = children[i];
 
-            Vector3 vector = memberDirection;
-            vector = Quaternion.AngleAxis(angle, Vector3.forward) * vector;
+            Vector3 childDirection = memberDirection;
+            childDirection = Quaternion.AngleAxis(angle, Vector3.forward) * childDirection;
 
             float lengthBetweenChild = parent.Size * 0.75f * scale.x;
 
-            child.SetPosition(parent.Position + vector * lengthBetweenChild);
+            child.SetPosition(parent.Position + childDirection * lengthBetweenChild);
 
-            float angleBetweenParent = Vector3.Angle(parent.RotationTransform.up, vector);
+            float angleBetweenParent = Vector3.Angle(parent.RotationTransform.up, childDirection);
 
             if (i % 2 == 0)
             {
@@ -79,7 +79,7 @@ public class StarMapGroupNode : StarMapNodeBase
 
             child.SetRotation(Quaternion.Euler(new Vector3(0f, 0f, angleBetweenParent)));
 
-            memberDirection = vector;
+            memberDirection = childDirection;
         }
     }
 
