@@ -113,12 +113,12 @@ public class StoryBookProgressPopup : AnimatedCalletorPopup
         // tick.
         if (mCurrentUnlockedPage == _Ticks.Count - 1)
         {
-            GameObject _FinalSparks = Instantiate(sparksPrefab, _ChapterImage.transform.parent.parent);
-            _FinalSparks.transform.localScale = Vector3.one * _FinalSparkAnimScale;
+            GameObject finalSparks = Instantiate(sparksPrefab, _ChapterImage.transform.parent.parent);
+            finalSparks.transform.localScale = Vector3.one * _FinalSparkAnimScale;
         }
         else
         {
-            GameObject sparks = Instantiate(sparksPrefab, _Ticks[mCurrentUnlockedPage].transform.parent);
+            Instantiate(sparksPrefab, _Ticks[mCurrentUnlockedPage].transform.parent);
         }
         
         _Ticks[mCurrentUnlockedPage].SetActive(true);
