@@ -171,10 +171,10 @@ public class RealmSelectManager : CalletorSingleton<RealmSelectManager>
         _Book.DragRightPageToPoint(new Vector3(364.7f, -287.2f));
         // The book is locked during the hint so user input can't fight the scripted drag.
         _Book.interactable = false;
-        StartCoroutine(AnimTest());
+        StartCoroutine(CurlPageCornerRoutine());
     }
 
-    IEnumerator AnimTest()
+    IEnumerator CurlPageCornerRoutine()
     {
         float t = 0f;
         while (t < 1f)
@@ -229,9 +229,7 @@ public class RealmSelectManager : CalletorSingleton<RealmSelectManager>
             return;
         }
 
-        var calletorInput = CalletorInputManager.Get.GetCalletorInputController<CalletorGestureSwipe>();
-
-        mSwipeHandler = calletorInput as CalletorGestureSwipe;
+        mSwipeHandler = CalletorInputManager.Get.GetCalletorInputController<CalletorGestureSwipe>() as CalletorGestureSwipe;
         mSwipeHandler.SuccessfulSwipe += OnSwipe;
     }
 

@@ -749,10 +749,10 @@ public class StoryBookManager : CalletorSingleton<StoryBookManager>
         _Book.DragRightPageToPoint(new Vector3(364.7f, -287.2f));
         // Input stays off until the coroutine releases the page.
         _Book.interactable = false;
-        StartCoroutine(AnimTest());
+        StartCoroutine(CurlPageCornerRoutine());
     }
 
-    IEnumerator AnimTest()
+    IEnumerator CurlPageCornerRoutine()
     {
         float t = 0f;
         while (t < 1f)
@@ -776,10 +776,7 @@ public class StoryBookManager : CalletorSingleton<StoryBookManager>
 
     private void SubscribeToSwipeEvents()
     {
-        CalletorGestureSwipe inputController;
-        inputController = CalletorSingleton<CalletorInputManager>.Get.GetCalletorInputController<CalletorGestureSwipe>() as CalletorGestureSwipe;
-
-        mSwipeHandler = inputController;
+        mSwipeHandler = CalletorSingleton<CalletorInputManager>.Get.GetCalletorInputController<CalletorGestureSwipe>() as CalletorGestureSwipe;
 
         mSwipeHandler.SuccessfulSwipe += OnSwipe;
     }
