@@ -15,12 +15,11 @@ public class HubEventAreaManager : MonoBehaviour
     public GameObject GetRewardedObject()
     {
         string rewardId = CalletorSingleton<DailyRewardManager>.Get.GetRewardId();
-        foreach (GameObject gObj in _Objects)
+        foreach (GameObject eventObject in _Objects)
         {
-            string gObjRewardId = gObj.GetComponent<EventObjectHandler>().ObjectId;
-            if (gObjRewardId == rewardId) 
+            if (eventObject.GetComponent<EventObjectHandler>().ObjectId == rewardId) 
             { 
-                return gObj; 
+                return eventObject; 
             }
         }
         return null;
@@ -29,8 +28,8 @@ public class HubEventAreaManager : MonoBehaviour
     public void UnlockReward(RewardType type)
     {
         CalletorSingleton<AudioController>.Get.GetTitleSpecificAudioHandler<CyteraSpecificAudio>().PlayFX(GameSFX.SFX.PUFF_OF_SMOKE);
-        GameObject p = Resources.Load<GameObject>("Particles/Smoke");
-        Instantiate(p, GetRewardedObject().GetComponent<EventObjectHandler>().ParticlesTransform.position, Quaternion.identity);
+        GameObject smokePrefab = Resources.Load<GameObject>("Particles/Smoke");
+        Instantiate(smokePrefab, GetRewardedObject().GetComponent<EventObjectHandler>().ParticlesTransform.position, Quaternion.identity);
         GetRewardedObject().SetActive(true);
         _Objects.Remove(GetRewardedObject());
     }
@@ -42,13 +41,13 @@ public class HubEventAreaManager : MonoBehaviour
 
     private void ShowUnlockedObjects()
     {
-        List<string> savedDataString = CalletorSingleton<DailyRewardManager>.Get.DailyRewardTracker.ObjectsData;
+        List<string> unlockedObjectIds = CalletorSingleton<DailyRewardManager>.Get.DailyRewardTracker.ObjectsData;
         
         for (int i = _Objects.Count - 1; i > -1; i--)
         {
-            string databaseId = _Objects[i].GetComponent<EventObjectHandler>().ObjectId;
+            string objectId = _Objects[i].GetComponent<EventObjectHandler>().ObjectId;
             
-            if (savedDataString.Contains(databaseId))
+            if (unlockedObjectIds.Contains(objectId))
             {
                 _Objects[i].SetActive(true);
                 _Objects.Remove(_Objects[i]);
