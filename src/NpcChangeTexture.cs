@@ -13,23 +13,23 @@ public class NpcChangeTexture : MonoBehaviour
     private void Start()
     {
         // Random.Range with ints excludes the maximum, so the variants 0, 1 and 2 are picked.
-        int random = UnityEngine.Random.Range(0, 3);
-        Material newTexture = null;
+        int variant = UnityEngine.Random.Range(0, 3);
+        Material newMaterial = null;
 
         if (_IsMan)
-            newTexture = Resources.Load<Material>(cPath + cManPath + random.ToString());
+            newMaterial = Resources.Load<Material>(cPath + cManPath + variant.ToString());
         else
-            newTexture = Resources.Load<Material>(cPath + cWomanPath + random.ToString());
+            newMaterial = Resources.Load<Material>(cPath + cWomanPath + variant.ToString());
 
         mRenderer = this.gameObject.GetComponent<Renderer>();
-        mRenderer.material = newTexture;
+        mRenderer.material = newMaterial;
 
         // The renderer must have at least two material slots, because both are set to the loaded
         // material.
-        Material[] mats = mRenderer.materials;
-        mats[0] = newTexture;
-        mats[1] = newTexture;
+        Material[] materials = mRenderer.materials;
+        materials[0] = newMaterial;
+        materials[1] = newMaterial;
 
-        mRenderer.materials = mats;
+        mRenderer.materials = materials;
     }
 }
