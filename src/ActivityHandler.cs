@@ -15,7 +15,7 @@ public class ActivityHandler : CalletorSingleton<ActivityHandler>
 
     private float mCounter;
     private float mTime;
-    int index;
+    private int mPointIndex;
 
     private Vector3 mStartPos;
     private Vector3 mNewPos;
@@ -41,15 +41,15 @@ public class ActivityHandler : CalletorSingleton<ActivityHandler>
         else
         {
             mCounter = 0;
-            index++;
+            mPointIndex++;
 
-            if (index > _Points.Count-1)
+            if (mPointIndex > _Points.Count-1)
             {
                 _Particles.transform.position = mStartPos;
-                index = 1;
+                mPointIndex = 1;
             }
 
-            mNewPos = _Points[index].position;
+            mNewPos = _Points[mPointIndex].position;
             mTime = Vector3.Distance(_Particles.transform.position, mNewPos) / 100;
         }
     }
@@ -65,11 +65,11 @@ public class ActivityHandler : CalletorSingleton<ActivityHandler>
     /// </summary>
     private void Initialise()
     {
-        string activityStr = Firebase.RemoteConfig.FirebaseRemoteConfig.GetValue(CalletorAnalyticsRemoteConfigValues.FreeMinigame).StringValue;
+        string freeMinigame = Firebase.RemoteConfig.FirebaseRemoteConfig.GetValue(CalletorAnalyticsRemoteConfigValues.FreeMinigame).StringValue;
 
         foreach (var minigame in _Activities)
         {
-            if (minigame.ActivityID.ToString() == activityStr)
+            if (minigame.ActivityID.ToString() == freeMinigame)
                 mTargetTransform = minigame.gameObject.transform;
         }
     }

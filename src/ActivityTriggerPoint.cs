@@ -119,9 +119,9 @@ public class ActivityTriggerPoint : MonoBehaviour
             return;
         }
 
-        foreach(Transform transf in this.transform)
+        foreach(Transform child in this.transform)
         {
-            Destroy(transf.gameObject);
+            Destroy(child.gameObject);
         }
 
         GameObject particlesPrefab;

@@ -22,8 +22,8 @@ public class SatateDrivenCameraManager : CalletorSingleton<SatateDrivenCameraMan
 
         // Every bool is cleared first so only one camera state is ever true; a name that is not a
         // parameter leaves all false.
-        foreach (UnityEngine.AnimatorControllerParameter p in mStateDrivenCamera.m_AnimatedTarget.parameters)
-            mStateDrivenCamera.m_AnimatedTarget.SetBool(p.name, false);
+        foreach (UnityEngine.AnimatorControllerParameter parameter in mStateDrivenCamera.m_AnimatedTarget.parameters)
+            mStateDrivenCamera.m_AnimatedTarget.SetBool(parameter.name, false);
 
         mStateDrivenCamera.m_AnimatedTarget.SetBool(newState, true);
     }
