@@ -114,10 +114,10 @@ public class CameraLerpManager : MonoBehaviour
 		// the target view.
 		relativePointInAnim					= _CameraLerpSettings.AnimationCurve.Evaluate(relativePointInAnim);
 		_CameraController._NormalViewFOV 	= Mathf.Lerp(mInitialViewFOV, targetFOV, relativePointInAnim);
-		Vector3 camPos						= _CameraController.transform.rotation.eulerAngles;
+		Vector3 camRotation					= _CameraController.transform.rotation.eulerAngles;
 		// Only the pitch is blended; yaw and roll keep their current values.
-		camPos.x 							= Mathf.Lerp( mInitialRotation.x, targetRotation, relativePointInAnim );
-		_CameraController.transform.rotation = Quaternion.Euler(camPos);
+		camRotation.x 						= Mathf.Lerp( mInitialRotation.x, targetRotation, relativePointInAnim );
+		_CameraController.transform.rotation = Quaternion.Euler(camRotation);
 	}
     /// <summary>
     /// Current player z posiiton

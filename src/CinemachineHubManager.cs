@@ -28,9 +28,9 @@ public class CinemachineHubManager : CalletorSingleton<CinemachineHubManager>
     private Transform mPlayerTransform;
     private Vector3 mChristmasRoomCameraRotation;
     /// <summary>
-    /// mDist keeps the previous frame's depth so movement towards the camera can be detected.
+    /// mPreviousDist keeps the previous frame's depth so movement towards the camera can be detected.
     /// </summary>
-    private float mCurrentDist, mDist;
+    private float mCurrentDist, mPreviousDist;
 
     private CameraState mCurrentState;
 
@@ -80,7 +80,7 @@ public class CinemachineHubManager : CalletorSingleton<CinemachineHubManager>
             }
             else
             {
-                // Called only on this branch, so mDist is refreshed only while the player is in
+                // Called only on this branch, so mPreviousDist is refreshed only while the player is in
                 // the x range and below the threshold.
                 if(PlayerMovingTowardsCamera())
                 {
@@ -108,7 +108,7 @@ public class CinemachineHubManager : CalletorSingleton<CinemachineHubManager>
     }
 
     // new state setter
-    public void SetState(CameraState state, RewardType RewardType = RewardType.Null)
+    public void SetState(CameraState state, RewardType rewardType = RewardType.Null)
     {
         mCurrentState = state;
         switch (state)
@@ -135,7 +135,7 @@ public class CinemachineHubManager : CalletorSingleton<CinemachineHubManager>
                 CalletorSingleton<SatateDrivenCameraManager>.Get.ChangeCameraState("SnowmanCamera");
                 break;
             case CameraState.Reward:
-                ShowUnlockedReward(RewardType);
+                ShowUnlockedReward(rewardType);
                 // Movement stays off until the reward sequence enables it again or a popup does.
                 CalletorSingleton<PlayerGlobals>.Get.MoveHandler.DisableMovement();
                 break;
@@ -237,12 +237,12 @@ public class CinemachineHubManager : CalletorSingleton<CinemachineHubManager>
     /// </summary>
     private bool PlayerMovingTowardsCamera()
     {
-        if (mCurrentDist < mDist)
+        if (mCurrentDist < mPreviousDist)
         {
-            mDist = mCurrentDist;
+            mPreviousDist = mCurrentDist;
             return true;
         }
-        mDist = mCurrentDist;
+        mPreviousDist = mCurrentDist;
         return false;
     }
 }

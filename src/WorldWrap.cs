@@ -68,8 +68,8 @@ public class WorldWrap : CalletorSingleton<WorldWrap>
    
         // Moving by the full box width places the player at the matching point on the far edge;
         // with a width of 100, x = 51 becomes -49.
-        float length = mBoxCollider.bounds.size.x;
-        position -= new Vector3(length, 0, 0);
+        float width = mBoxCollider.bounds.size.x;
+        position -= new Vector3(width, 0, 0);
         // The destination's overshoot past the crossed edge is passed on so the move continues
         // after the warp.
         Vector3 adjustment = new Vector3(mMovementHandler.CurrentDestination.x - mBoxCollider.bounds.max.x,0,0);
@@ -80,8 +80,8 @@ public class WorldWrap : CalletorSingleton<WorldWrap>
     {
         Vector3 position = playerTransform.position;
 
-        float length = mBoxCollider.bounds.size.x;
-        position += new Vector3(length, 0, 0);
+        float width = mBoxCollider.bounds.size.x;
+        position += new Vector3(width, 0, 0);
         Vector3 adjustment = new Vector3(mMovementHandler.CurrentDestination.x - mBoxCollider.bounds.min.x, 0, 0);
         WarpTo(playerTransform, position, adjustment);
     }

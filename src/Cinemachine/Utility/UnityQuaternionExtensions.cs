@@ -33,13 +33,13 @@ namespace Cinemachine.Utility
             Quaternion qAinv = Quaternion.Inverse(qAProj);
             // Both rotations are re-expressed relative to the projected frame of qA, so the
             // per-axis lerp below turns about "up".
-            Quaternion delta = qAinv * qA;
-            Quaternion deltaInverse = qAinv * qB;
+            Quaternion localA = qAinv * qA;
+            Quaternion localB = qAinv * qB;
 
             // LerpAngle takes the short way round on each axis, e.g. 350 to 10 degrees passes
             // through 0, not 180.
-            Vector3 e1 = delta.eulerAngles;
-            Vector3 e2 = deltaInverse.eulerAngles;
+            Vector3 e1 = localA.eulerAngles;
+            Vector3 e2 = localB.eulerAngles;
             return qAProj * Quaternion.Euler(
                 Mathf.LerpAngle(e1.x, e2.x, t),
                 Mathf.LerpAngle(e1.y, e2.y, t),
