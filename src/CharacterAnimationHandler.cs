@@ -100,7 +100,7 @@ public class CharacterAnimationHandler : MonoBehaviour
         mCurrentWalkAnim = cDefaultWalk;
     }
 
-    public void StartNpcInteraction(Transform npcTransform, InteractionPoints character, string interactionAnim)
+    public void StartNpcInteraction(Transform npcTransform, InteractionPoints interactionPoint, string interactionAnim)
     {
         // Already doing an interaction
         if (mIsInteracting)
@@ -144,18 +144,17 @@ public class CharacterAnimationHandler : MonoBehaviour
     /// </summary>
     public List<string> GetInteractionVariants()
     {
-        List<string> lAnimations = new List<string>();
+        List<string> interactionVariants = new List<string>();
        
-        AnimatorControllerParameter[] aniparams = mActiveAnimator.parameters;
-        foreach (var para in aniparams)
+        foreach (var parameter in mActiveAnimator.parameters)
         {
-            if (para.name.Contains(cRndInteraction))
+            if (parameter.name.Contains(cRndInteraction))
             {
-                lAnimations.Add(para.name);
+                interactionVariants.Add(parameter.name);
             }
         }
 
-        return lAnimations;
+        return interactionVariants;
     }
 
     public void SetAnimator(Animator animator)

@@ -112,11 +112,11 @@ public class NpcInteractionAnimationHandler : MonoBehaviour
         switch(playerState)
         {
             case PlayerAnimState.Specific:
-                mPlayerInteractionName = SetSpecificCharacterAnimation(this.gameObject.name);
+                mPlayerInteractionName = GetSpecificCharacterAnimation(this.gameObject.name);
                 break;
 
             case PlayerAnimState.Random:
-                mPlayerInteractionName = SetRandomCharacterAnimation(CalletorSingleton<PlayerGlobals>.Get.AnimationHandler.GetInteractionVariants());
+                mPlayerInteractionName = GetRandomCharacterAnimation(CalletorSingleton<PlayerGlobals>.Get.AnimationHandler.GetInteractionVariants());
                 break;
 
             default:
@@ -125,24 +125,24 @@ public class NpcInteractionAnimationHandler : MonoBehaviour
         PlayPlayerAnimation(mPlayerInteractionName);
     }
 
-    private void SetNpcAnimationState(NpcAnimState NpcState)
+    private void SetNpcAnimationState(NpcAnimState npcState)
     {
         SetNpcPosition();
 
-        switch (NpcState)
+        switch (npcState)
         {
             case NpcAnimState.Specific:
                 SetSpecificNpcAnimation();
                 break;
 
             case NpcAnimState.Random:
-                mNpcInteractionName = SetRandomCharacterAnimation(GetInteractionVariants());
+                mNpcInteractionName = GetRandomCharacterAnimation(GetInteractionVariants());
                 break;
 
             // SecondNpc plays the Group interaction on both the secondary animator and the main
             // one.
             case NpcAnimState.SecondNpc:
-                mNpcInteractionName = SetSpecificCharacterAnimation(cGroupInteraction);
+                mNpcInteractionName = GetSpecificCharacterAnimation(cGroupInteraction);
                 PlayNpcAnimation(_OptionalSecondaryNpcAnimator,mNpcInteractionName);
                 break;
 
@@ -181,19 +181,17 @@ public class NpcInteractionAnimationHandler : MonoBehaviour
        animator.SetBool(animString, true);
     }
 
-    private string SetSpecificCharacterAnimation(string character)
+    private string GetSpecificCharacterAnimation(string character)
     {
-        string animationName = character + cInteractionSufix;
-        return animationName;
+        return character + cInteractionSufix;
     }
 
     /// <summary>
     /// The list must not be empty, or indexing throws.
     /// </summary>
-    private string SetRandomCharacterAnimation(List<string> interactionVariants)
+    private string GetRandomCharacterAnimation(List<string> interactionVariants)
     {
-        int random = Random.Range(0, interactionVariants.Count);
-        return interactionVariants[random];
+        return interactionVariants[Random.Range(0, interactionVariants.Count)];
     }
 
     /// <summary>
@@ -204,12 +202,11 @@ public class NpcInteractionAnimationHandler : MonoBehaviour
     {
         var interactionVariants = new List<string>();
 
-        AnimatorControllerParameter[] cParameters = mAnimator.parameters;
-        foreach (AnimatorControllerParameter cParam in cParameters)
+        foreach (AnimatorControllerParameter parameter in mAnimator.parameters)
         {
-            if (cParam.name.Contains(cRndInteraction))
+            if (parameter.name.Contains(cRndInteraction))
             {
-                interactionVariants.Add(cParam.name);
+                interactionVariants.Add(parameter.name);
             }
         }
 
@@ -224,16 +221,16 @@ public class NpcInteractionAnimationHandler : MonoBehaviour
     {
         string playerName = CalletorSingleton<PlayerGlobals>.Get.AnimationHandler.ActiveAnimator.name;
 
-        foreach(GameObject NPC in _NpcInteractionWithSpecificPlayer)
+        foreach(GameObject npc in _NpcInteractionWithSpecificPlayer)
         {
-            if(NPC.name.Contains(playerName))
+            if(npc.name.Contains(playerName))
             {
-                mNpcInteractionName = SetSpecificCharacterAnimation(NPC.name);
+                mNpcInteractionName = GetSpecificCharacterAnimation(npc.name);
                 return;
             }
         }
 
-        mNpcInteractionName = SetRandomCharacterAnimation(GetInteractionVariants());
+        mNpcInteractionName = GetRandomCharacterAnimation(GetInteractionVariants());
     }
     #endregion
 
