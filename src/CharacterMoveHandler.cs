@@ -17,7 +17,7 @@ public class CharacterMoveHandler : MonoBehaviour
 
     public bool MovementEnabled = true;
 
-    bool OverrideInput;
+    bool mSkipNextInput;
 
     float mNormalSpeed;
     float mNormalAcceleration;
@@ -80,15 +80,15 @@ public class CharacterMoveHandler : MonoBehaviour
         if (Input.GetMouseButton(0))
         {
             // Skip input for this frame
-            if (OverrideInput)
+            if (mSkipNextInput)
             {
-                OverrideInput = false;
+                mSkipNextInput = false;
                 return;
             }
 
             Ray lRay = Camera.main.ScreenPointToRay(Input.mousePosition);
             RaycastHit lHit;
-            if (Physics.Raycast(lRay, out lHit, Mathf.Infinity, mTerrainLayer))
+            if (Physics.Raycast(lRay, out lHit, Mathf.Infinity, sTerrainLayerMask))
             {
                _NavMeshAgent.destination = lHit.point;
             }
@@ -112,7 +112,7 @@ public class CharacterMoveHandler : MonoBehaviour
     {
         _NavMeshAgent.destination = _NavMeshAgent.destination + adjustment;
 
-        OverrideInput = true;
+        mSkipNextInput = true;
     }
 
     /// <summary>
@@ -120,13 +120,13 @@ public class CharacterMoveHandler : MonoBehaviour
     /// </summary>
     public void AccelerationBoost() => StartCoroutine(AccelerationBoost(0.5f));
 
-    IEnumerator AccelerationBoost(float t)
+    IEnumerator AccelerationBoost(float duration)
     {
         // Max acceleration lets the agent reach full speed at once; animation updates are paused
-        // meanwhile and both are restored after t seconds, to the acceleration kept at Start.
+        // meanwhile and both are restored after duration seconds, to the acceleration kept at Start.
         _NavMeshAgent.acceleration = float.MaxValue;
         PlayerGlobals.Get.AnimationHandler.Pause = true;
-        yield return new WaitForSeconds(t);
+        yield return new WaitForSeconds(duration);
         _NavMeshAgent.acceleration = mNormalAcceleration;
         PlayerGlobals.Get.AnimationHandler.Pause = false;
     }
@@ -165,5 +165,5 @@ public class CharacterMoveHandler : MonoBehaviour
     /// <summary>
     /// Layer 9 only, e.g. 1 &lt;&lt; 9 = 512.
     /// </summary>
-    private static int mTerrainLayer = 1 << 9;
+    private static int sTerrainLayerMask = 1 << 9;
 }

@@ -158,10 +158,10 @@ public class FootstepHandler : MonoBehaviour
         RaycastHit hit;
         // Casts down from 5 units above the foot over 10 units, so terrain up to 5 below the foot
         // is found.
-        Ray vRay = new Ray(position + Vector3.up * 5f, Vector3.down);
-        int vMask = 1 << LayerMask.NameToLayer("Terrain");
+        Ray ray = new Ray(position + Vector3.up * 5f, Vector3.down);
+        int terrainMask = 1 << LayerMask.NameToLayer("Terrain");
 
-        if (Physics.Raycast(vRay, out hit, 10f, vMask))
+        if (Physics.Raycast(ray, out hit, 10f, terrainMask))
         {
             // Footprints face the player's movement rotation, not the foot's.
             Instantiate(_FootPrint, hit.point + _FootstepFloorOffset, CalletorSingleton<PlayerGlobals>.Get.MoveHandler.transform.rotation); 

@@ -11,7 +11,7 @@ public class HubParticleTrail : MonoBehaviour
     [SerializeField] private float _RotateSpeed;
     [SerializeField] private float _MinimumPitch = 1.0f;
     [SerializeField] private float _MaximumPitch = 1.0f;
-    private float _MinimumVolume = 0.4f;
+    private float mMinimumVolume = 0.4f;
     
     private float mMaxVolume;
 
@@ -32,8 +32,8 @@ public class HubParticleTrail : MonoBehaviour
             transform.RotateAround(transform.parent.position, Vector3.up, _RotateSpeed * Time.deltaTime );
         }
         
-        // Based on player velocity, adjust the volume from _MinimumVolume up to 1f;
-        _AudioSource.volume = _MinimumVolume + (1f - _MinimumVolume) * (_NavMeshAgent.velocity.magnitude / _NavMeshAgent.speed);
+        // Based on player velocity, adjust the volume from mMinimumVolume up to 1f;
+        _AudioSource.volume = mMinimumVolume + (1f - mMinimumVolume) * (_NavMeshAgent.velocity.magnitude / _NavMeshAgent.speed);
         _AudioSource.pitch = _MinimumPitch + (_MaximumPitch - _MinimumPitch) * (_NavMeshAgent.velocity.magnitude / _NavMeshAgent.speed);
         
         if (!CalletorSingleton<AudioController>.Get)

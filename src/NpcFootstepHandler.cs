@@ -90,16 +90,16 @@ public class NpcFootstepHandler : MonoBehaviour
         CalletorSingleton<AudioController>.Get.GetTitleSpecificAudioHandler<CyteraSpecificAudio>().NpcFootStep(footstep, mVolume);
     }
 
-    private void SetLayerRecursively(GameObject obj, int newLayer)
+    private void SetLayerRecursively(GameObject target, int newLayer)
     {
-        if (null == obj)
+        if (null == target)
         {
             return;
         }
 
-        obj.layer = newLayer;
+        target.layer = newLayer;
 
-        foreach (Transform child in obj.transform)
+        foreach (Transform child in target.transform)
         {
             if (null == child)
             {

@@ -92,8 +92,7 @@ public class RealmSpecificActivityHandler : MonoBehaviour
                 onFail.Invoke();
                 yield break;
             }
-            var bytes = www.bytes;
-            File.WriteAllBytes(savePath, bytes);
+            File.WriteAllBytes(savePath, www.bytes);
         }
         else
         {
