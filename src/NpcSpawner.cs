@@ -21,9 +21,9 @@ public class NpcSpawner : CalletorSingleton<NpcSpawner>
         SpawnNpcs(_NumberOfNpcs);
     }
 
-    public void SpawnNpcOnSpecificPositionWithDelay(Transform position, float delay)
+    public void SpawnNpcOnSpecificPositionWithDelay(Transform spawnPoint, float delay)
     {
-        StartCoroutine(SpawnNpcInSpecificPos(position,delay));
+        StartCoroutine(SpawnNpcInSpecificPos(spawnPoint,delay));
     }
 
     /// <summary>
@@ -52,7 +52,7 @@ public class NpcSpawner : CalletorSingleton<NpcSpawner>
         }
     }
 
-    private IEnumerator SpawnNpcInSpecificPos(Transform newTrans,float delay)
+    private IEnumerator SpawnNpcInSpecificPos(Transform spawnPoint,float delay)
     {
         yield return new WaitForSeconds(delay);
         int rndNpc = Random.Range(0, 2);
@@ -68,12 +68,12 @@ public class NpcSpawner : CalletorSingleton<NpcSpawner>
 
         GameObject npc = Instantiate(Resources.Load<GameObject>(path), transform);
         // The NPC is placed at height -3, 3 units behind the given point on z.
-        npc.transform.position = new Vector3(newTrans.position.x, -3f, newTrans.position.z - 3);
+        npc.transform.position = new Vector3(spawnPoint.position.x, -3f, spawnPoint.position.z - 3);
         npc.GetComponent<NpcMoveHandler>().enabled = true;
         npc.GetComponent<NpcMoveHandler>().MoveArea = _Ground;
 
         // The given transform's object is activated 5 seconds after the NPC appears.
         yield return new WaitForSeconds(5f);
-        newTrans.gameObject.SetActive(true);
+        spawnPoint.gameObject.SetActive(true);
     }
 }
