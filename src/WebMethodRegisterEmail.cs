@@ -45,12 +45,11 @@ public class WebMethodRegisterEmail : WebMethod
     {
         DebugUtils.LogMessage(MessageFilter.Network, "RegisterEmailWebMethod.Send");
 
-        EmailPayload email = new EmailPayload(emailProperties.ParentAddress, emailProperties.TemplateName);
+        EmailPayload payload = new EmailPayload(emailProperties.ParentAddress, emailProperties.TemplateName);
 
-        string json = JsonUtility.ToJson(email);
-        byte[] dataAsString = Encoding.ASCII.GetBytes(json);
+        string json = JsonUtility.ToJson(payload);
 
-        SendRequest(dataAsString);
+        SendRequest(Encoding.ASCII.GetBytes(json));
     }
 
     /// <summary>
