@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class BaseResponseParser {
 
-	//VertToken names we want to read in the response we got.
+	//Token names we want to read in the response we got.
 	public List<string> VisibleTokenNames;
 
     //Store the tokens values in a dictionary.
@@ -49,12 +49,12 @@ public class BaseResponseParser {
 
         string printValue = string.Empty;
 
-        string v;
+        string value;
         foreach (string key in VisibleTokenNames)
         {
-            if (mVisibleTokens.TryGetValue(key, out v))
+            if (mVisibleTokens.TryGetValue(key, out value))
             {
-                printValue += (key + " : " + mVisibleTokens[key] + "  ");
+                printValue += (key + " : " + value + "  ");
             }
         }
 
