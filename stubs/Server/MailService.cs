@@ -19,7 +19,7 @@ namespace LocalServer
 
         public Reply Send(byte[] body) => Keep(body, mSent, "Sent to");
 
-        static Reply Keep(byte[] body, List<(string, string)> list, string done)
+        static Reply Keep(byte[] body, List<(string, string)> addresses, string done)
         {
             string email, template;
             try
@@ -42,7 +42,7 @@ namespace LocalServer
                 return Reply.Json(400, "{\"message\":\"email is required\"}");
             }
 
-            lock (list) list.Add((email, template));
+            lock (addresses) addresses.Add((email, template));
             return Reply.Json(200, JsonSerializer.Serialize(new Dictionary<string, string> { { "message", done + " " + email } }));
         }
     }
