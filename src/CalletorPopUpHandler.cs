@@ -16,7 +16,7 @@ public class CalletorPopUpHandler : CalletorSingleton<CalletorPopUpHandler>
         }
         catch (System.InvalidCastException e)
         {
-            Debug.LogError("InvalidCastException - GetTitleSpecificAudioHandler() \n " + e);
+            Debug.LogError("InvalidCastException - GetTitleSpecificPopUps() \n " + e);
             return default(T);
         }
     }
